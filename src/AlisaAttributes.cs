@@ -77,7 +77,7 @@ public class AlisaAttributes : MonoBehaviour
     bool cooldownActive;
     public GameObject glasses;
     bool glassesToggle;
-    LowResEffect lowres;
+    CameraEffects lowres;
 
     //Others
     public GameObject tail;
@@ -507,7 +507,7 @@ public class AlisaAttributes : MonoBehaviour
 
             // The screen effect's Die runs 2.4 s later, which gives the death animation time to
             // play.
-            Camera.main.GetComponent<LowResEffect>().Invoke("Die", 2.4f);
+            Camera.main.GetComponent<CameraEffects>().Invoke("Die", 2.4f);
             pauze.softPauzed = false; //to prevent bugs while dying
             fadeOutSound = true;
             hitParticles.Emit(Random.Range(5, 10));

@@ -156,7 +156,7 @@ public partial class Interaction : MonoBehaviour
 				}
 				
 				//If it's health
-				else if (interactWhat.collider.gameObject.GetComponent<ItemIdentity>().WhatItem == ItemIdentity.ItemType.Health)
+				else if (interactWhat.collider.gameObject.GetComponent<ItemIdentity>().WhatItem == ItemIdentity.ItemType.HealthPack)
 				{
 					interactWhat.collider.gameObject.GetComponent<ItemIdentity>().StartHealItemPickup();
 					interactionIsActive = true;
@@ -1716,7 +1716,7 @@ public partial class Interaction : MonoBehaviour
 			
 			if (interactWhat.collider.gameObject.name == "EyeKeyDoor")
 			{
-				if (interactWhat.collider.GetComponent<EyeKeyDoor>().whatDoor == EyeKeyDoor.doorName.LibraryGate)
+				if (interactWhat.collider.GetComponent<EyeKeyDoor>().whatDoor == EyeKeyDoor.doorName.libraryDoor)
 				{
 					ProgressManager.instance.data.libraryDoor1Locked = true;
 				}
@@ -1735,7 +1735,7 @@ public partial class Interaction : MonoBehaviour
 			
 			if (interactWhat.collider.gameObject.name == "FishKeyDoor")
 			{
-				if (interactWhat.collider.GetComponent<FishKeyDoor>().whatDoor == FishKeyDoor.doorName.SancumDoor)
+				if (interactWhat.collider.GetComponent<FishKeyDoor>().whatDoor == FishKeyDoor.doorName.SanctumGate)
 				{
 					ProgressManager.instance.data.sanctumDoorLocked = true;
 				}
@@ -1768,7 +1768,7 @@ public partial class Interaction : MonoBehaviour
 			{
 				// All three garden gates record the same upperCorridorDoorLocked flag, and they
 				// play the fence sound instead of the door sound.
-				if (interactWhat.collider.GetComponent<AppleKeyDoor>().whatDoor == AppleKeyDoor.doorName.GardenPart3Gate)
+				if (interactWhat.collider.GetComponent<AppleKeyDoor>().whatDoor == AppleKeyDoor.doorName.GardenPart2Gate)
 				{
 					ProgressManager.instance.data.upperCorridorDoorLocked = true;
 				}
@@ -1792,7 +1792,7 @@ public partial class Interaction : MonoBehaviour
 			
 			if (interactWhat.collider.gameObject.name == "RightHandKeyDoor")
 			{
-				if (interactWhat.collider.GetComponent<RightHandKeyDoor>().whatDoor == RightHandKeyDoor.doorName.ArchiveDoor)
+				if (interactWhat.collider.GetComponent<RightHandKeyDoor>().whatDoor == RightHandKeyDoor.doorName.archiveDoor)
 				{
 					ProgressManager.instance.data.archiveDoorLocked = true;
 				}
@@ -1919,7 +1919,7 @@ public partial class Interaction : MonoBehaviour
 				pauze.pauzeOn();
 				}
 				
-				if (interactWhat.collider.gameObject.GetComponent<ItemIdentity>().WhatItem == ItemIdentity.ItemType.Health)
+				if (interactWhat.collider.gameObject.GetComponent<ItemIdentity>().WhatItem == ItemIdentity.ItemType.HealthPack)
 				{
 					interactWhat.collider.gameObject.GetComponent<ItemIdentity>().StartHealItemPickup();
 					interactionIsActive = true;

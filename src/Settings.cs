@@ -16,6 +16,7 @@ public class Settings : MonoBehaviour
     public bool fullscreen;
     public int language;
     public int voice;
+    public enum Voice { English = 0 }
     public int resolution;
     public bool rendering;
     public int buttonMapping;
@@ -147,7 +148,7 @@ public class Settings : MonoBehaviour
         PlayerPrefs.Save();
     }
     /// <summary>
-    /// Defaults when a pref is missing: v-sync and tips on, volume 4, newSettings on.
+    /// Defaults when a pref is missing: v-sync and tips on, volume 4, newSettings off (the first start asks for a language).
     /// </summary>
     public void LoadSettings(){//Load all the settings
         showFPS = (PlayerPrefs.GetInt("FPS", 0) == 0 ? false : true);
@@ -159,7 +160,7 @@ public class Settings : MonoBehaviour
         controlType = (PlayerPrefs.GetInt("Controls", 0) == 0 ? false : true);
         rendering = (PlayerPrefs.GetInt("Rendering", 0) == 0 ? false : true);
         musicVolume = PlayerPrefs.GetInt("MusicVolume", 4);
-        newSettings = (PlayerPrefs.GetInt("NewSettings", 1) == 0 ? false : true);
+        newSettings = (PlayerPrefs.GetInt("NewSettings", 0) == 0 ? false : true);
     }
 
     /// <summary>
