@@ -57,7 +57,7 @@ namespace UnityEngine
         /// A fresh engine: no objects, time zero, empty input, an unnamed active scene.
         public static void Reset()
         {
-            foreach (var go in objects) go.destroyed = true;
+            foreach (var go in objects) { go.destroyed = true; foreach (var c in go.components) c.destroyed = true; }
             objects.Clear(); coroutines.Clear(); invokes.Clear(); pendingDestroys.Clear();
             Time.deltaTime = Time.unscaledDeltaTime = Time.time = Time.unscaledTime = 0;
             Time.frameCount = 0; Time.timeScale = 1; Time.fixedDeltaTime = 0.02f; fixedAccumulator = 0;
@@ -71,6 +71,9 @@ namespace UnityEngine
 
         /// True while no coroutine, invoke, destroy or scene load is pending.
         public static bool Idle => coroutines.All(c => c.done) && invokes.Count == 0 && pendingDestroys.Count == 0 && !SceneManager.LoadPending;
+
+        /// A prefab for Instantiate, as a scene hands one to its scripts: it is never found or run.
+        public static GameObject Prefab(string name) => new GameObject(name) { asset = true };
 
         /// Runs frames of the given length until the given number of seconds has passed.
         public static void Run(float seconds, float dt = 1f / 30f)

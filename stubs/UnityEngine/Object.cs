@@ -92,7 +92,9 @@ namespace UnityEngine
         public Transform transform => ownTransform;
         public GameObject gameObject => this;
         public bool activeSelf => active;
-        public bool activeInHierarchy => !destroyed && active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
+        public bool activeInHierarchy => !destroyed && active && !asset && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
+        /// A prefab: an asset outside the scene, never awake itself; its copies are ordinary objects.
+        internal bool asset;
 
         public void SetActive(bool value)
         {
