@@ -923,8 +923,6 @@ public class MainMenu : MonoBehaviour
             audioSource.PlayOneShot(startSound);
             print("Set to default xbox");
 
-            // Cancel is set to button 1 and Sprint to button 2, but the labels below show Sprint
-            // as JS_Button1 and Cancel as JS_Button2.
             settingsManager.keys["Action"] = KeyCode.JoystickButton0;
             settingsManager.keys["Cancel"] = KeyCode.JoystickButton1;
             settingsManager.keys["Sprint"] = KeyCode.JoystickButton2;
@@ -946,8 +944,8 @@ public class MainMenu : MonoBehaviour
             settingsManager.verticalAxis = -2;
 
             keyBind.action.GetComponentInChildren<Text>().text = "JS_Button0";
-            keyBind.sprint.GetComponentInChildren<Text>().text = "JS_Button1";
-            keyBind.cancel.GetComponentInChildren<Text>().text = "JS_Button2";
+            keyBind.sprint.GetComponentInChildren<Text>().text = "JS_Button2";
+            keyBind.cancel.GetComponentInChildren<Text>().text = "JS_Button1";
             keyBind.switchWeapon.GetComponentInChildren<Text>().text = "JS_Button3";
             keyBind.aim.GetComponentInChildren<Text>().text = "JS_Button5";
             keyBind.submit.GetComponentInChildren<Text>().text = "JS_Button7";

@@ -850,8 +850,8 @@ public class PauseMenu : MonoBehaviour
 			
 			
 			keyBind.action.GetComponentInChildren<Text>().text = "JS_Button0";
-			keyBind.sprint.GetComponentInChildren<Text>().text = "JS_Button1";
-			keyBind.cancel.GetComponentInChildren<Text>().text = "JS_Button2";
+			keyBind.sprint.GetComponentInChildren<Text>().text = "JS_Button2";
+			keyBind.cancel.GetComponentInChildren<Text>().text = "JS_Button1";
 			keyBind.switchWeapon.GetComponentInChildren<Text>().text = "JS_Button3";
 			keyBind.aim.GetComponentInChildren<Text>().text = "JS_Button5";
 			keyBind.submit.GetComponentInChildren<Text>().text = "JS_Button7";

@@ -444,7 +444,7 @@ public class Settings : MonoBehaviour
 	/// changes. The keys indexer throws if LoadButtons has not run.
 	/// </summary>
 	public void CheckControlType(){
-		if(Application.platform != RuntimePlatform.OSXPlayer && keys["Action"] == KeyCode.JoystickButton0 && keys["Cancel"] == KeyCode.JoystickButton1 && keys["Sprint"] == KeyCode.JoystickButton2 && keys["SwitchWeapon"] == KeyCode.JoystickButton4 && keys["Aim"] == KeyCode.JoystickButton5 && keys["Submit"] == KeyCode.JoystickButton7 && keys["Select"] == KeyCode.JoystickButton6 && keys["Reload"] == KeyCode.None && keys["Special"] == KeyCode.None)
+		if(Application.platform != RuntimePlatform.OSXPlayer && keys["Action"] == KeyCode.JoystickButton0 && keys["Cancel"] == KeyCode.JoystickButton1 && keys["Sprint"] == KeyCode.JoystickButton2 && keys["SwitchWeapon"] == KeyCode.JoystickButton3 && keys["Aim"] == KeyCode.JoystickButton5 && keys["Submit"] == KeyCode.JoystickButton7 && keys["Select"] == KeyCode.JoystickButton6 && keys["Reload"] == KeyCode.None && keys["Special"] == KeyCode.None)
         {
 			if(horizontalAxis == 1 && verticalAxis == -2)
 			{

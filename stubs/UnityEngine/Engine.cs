@@ -100,7 +100,8 @@ namespace UnityEngine
                 Physics.Simulate();
             }
 
-            foreach (var c in Live()) if (c.started && Runs(c)) Call((MonoBehaviour)c, "Update");
+            // A behaviour enabled during this pass gets its first Update next frame, as in the engine.
+            foreach (var c in Live().Where(c => c.started && Runs(c)).ToList()) if (Runs(c)) Call((MonoBehaviour)c, "Update");
             foreach (var c in AllComponents()) if (c.owner.activeInHierarchy && (!(c is Behaviour b) || b.enabled)) c.EngineUpdate();
             RunInvokes();
             RunCoroutines();
