@@ -20,8 +20,8 @@ public class EmblemBugFixer : MonoBehaviour
     {
         itemList = gameObject.GetComponent<KeyItemList>();
 
-        // count is never reset, so a second Check call starts from the old count and can pick the
-        // wrong index.
+        count = 0;
+        upperHeavenChecked = false;
         foreach (string key in ProgressManager.instance.data.sceneProgressKeys)
         {
             if (key == "UpperHeaven")

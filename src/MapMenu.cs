@@ -459,9 +459,9 @@ public class MapMenu : MonoBehaviour {
                 audioSource.PlayOneShot(nextPage, 0.7f);
                 pushedRawAxis = true;
             }
-            // Keyboard paging axis chosen by layout. WASD is used when keyboardAlt is 0, and ZQSD
-            // for any positive value. The paging rules are the same as on the default axis.
-            if (settings.keyboardAlt == 0)
+            // Keyboard paging axis chosen by layout. WASD is used when keyboardAlt is positive, and
+            // ZQSD when it is negative. The paging rules are the same as on the default axis.
+            if (settings.keyboardAlt > 0)
             {
                 if (Input.GetAxis("Vertical_WASD") > 0.1f && pushedRawAxis == false)
                 {
@@ -501,7 +501,7 @@ public class MapMenu : MonoBehaviour {
                     pushedRawAxis = true;
                 }
             }
-            else if (settings.keyboardAlt > 0)
+            else if (settings.keyboardAlt < 0)
             {
                 if (Input.GetAxis("Vertical_ZQSD") > 0.1f && pushedRawAxis == false)
                 {
@@ -2117,7 +2117,7 @@ public class MapMenu : MonoBehaviour {
             gardenBridge_Current.SetActive(false);
         }
 
-        if(currentScene.name == "GardenBoss")
+        if(currentScene.name == "GardenBossRoom")
         {
             gardenBoss_Current.SetActive(true);
         }

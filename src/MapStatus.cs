@@ -23,7 +23,7 @@ public class MapStatus : MonoBehaviour
                 ProgressManager.instance.data.stockroom01 = true;
             }
         }
-        if (currentScene.name == "Lounge01V2")
+        if (currentScene.name == "Lounge01" || currentScene.name == "Lounge01V2")
         {
             if (!ProgressManager.instance.data.lounge01)
             {
