@@ -83,7 +83,7 @@ public class AmmoDrop : MonoBehaviour
         else if (randomAmmo == 1)
         {
             if (ProgressManager.instance.data.slot01Weapon == 2 || ProgressManager.instance.data.slot02Weapon == 2
-                || ProgressManager.instance.data.slot01Weapon == 12 || ProgressManager.instance.data.slot02Weapon == 12)
+                || ProgressManager.instance.data.slot01Weapon == 11 || ProgressManager.instance.data.slot02Weapon == 11)
             { 
                 GameObject spawnedAmmo = Instantiate(ammo[1], transform.position, rot) as GameObject;
             }

@@ -155,10 +155,10 @@ public class CherubMinion : MonoBehaviour
         if (weapon.weaponGone)
         {
             timer += Time.deltaTime;
-            // After 1.2 s with the weapon gone it keeps calling unholster every frame; timer is
-            // never reset here.
+            // After 1.2 s with the weapon gone it unholsters and restarts the timer for the next holster.
             if(timer > 1.2f)
             {
+                timer = 0;
                 weapon.WeaponUnholster();
                 print("weapon unholster");
             }

@@ -71,7 +71,6 @@ public class FistCollider : MonoBehaviour {
                         if(enemy != null && enemy.meleeHitActive == false) {
                             enemy.hitHeight = transform.position.y;
                             enemy.GotMeleeHit();
-                            enemy.meleeHitActive = true;
                             enemy.enemyHealth -= strength;
                                 // Heal-on-hit from the outfit. The player gains 4 health, clamped
                                 // to 100; at 98 health the result is 100, not 102.

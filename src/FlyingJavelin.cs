@@ -392,9 +392,6 @@ public class FlyingJavelin : MonoBehaviour
 
         pickUpIsActive = true;
 
-        // The pickup sound is played a second time here, right after the first.
-        audioSource.PlayOneShot(myPickUpSound, 1);
-
         ProgressManager.instance.data.javelin_Holding += 1;
 
         // Turning the pickup colliders off stops the same javelin being taken again before

@@ -221,17 +221,6 @@ public class JavelinWeapon : MonoBehaviour
         if (Physics.Raycast(targeter.position, targeter.forward, out hit, 200.0f))
         {
             throwTarget.position = hit.point;
-
-            if (hit.collider.tag == "Block")
-            {
-                // A ray touching an enemy's block collider, other than the player's own
-                // "FistBlockCol", calls BlockHit on that enemy every frame the ray stays on it.
-                if (hit.collider.name != "FistBlockCol")
-                {
-                    EnemyController enemyController = hit.collider.GetComponentInParent<EnemyController>();
-                    enemyController.BlockHit();
-                }
-            }
         }
         else
         {

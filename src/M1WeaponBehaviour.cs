@@ -368,9 +368,8 @@ public class M1WeaponBehaviour : MonoBehaviour
 
                                 if (enemy != null)
                                 {
-                                    // This branch sets no hitHeight for a body hit. The enemy
-                                    // keeps whatever height was recorded earlier.
                                     enemy.enemyHealth -= weaponStrength;
+                                    enemy.hitHeight = rayHit.point.y; //for blood pos height
                                     enemy.GotHit(); //BOOM!!
                                 }
 
@@ -401,9 +400,8 @@ public class M1WeaponBehaviour : MonoBehaviour
                             //HIT JACK IN THE BOX
                             if (rayHit.collider.gameObject.name == "JackBoxInteract")
                             {
-                                // This branch also leaves hitHeight unchanged, for the jack in the
-                                // box and for the boss parts below.
                                 JackBox jackinthebox = rayHit.collider.GetComponentInParent<JackBox>();
+                                jackinthebox.hitHeight = rayHit.point.y; //for blood pos height
                                 jackinthebox.enemyHealth -= weaponStrength;
                                 jackinthebox.GotHit(); //BOOM!!
                             }
@@ -412,6 +410,7 @@ public class M1WeaponBehaviour : MonoBehaviour
                             if (rayHit.collider.name == "BodyTop")
                             {
                                 Ballerina enemy = rayHit.collider.GetComponentInParent<Ballerina>();
+                                enemy.hitHeight = rayHit.point.y; //for blood pos height
                                 enemy.enemyHealth -= (weaponStrength * 1.5f); //DIES QUICK!!!!
                                 enemy.TopHit(); //BOOM!!!
                             }
@@ -419,35 +418,42 @@ public class M1WeaponBehaviour : MonoBehaviour
                             //ATTACK THE HEAD AND BODY PARTS OF GLASSHAG
                             if (rayHit.collider.name == "GlassHead")
                             {
-                                // In semi-automatic mode GlassHag parts lose health and wake, but
-                                // GotHit is not called.
                                 GlassHag enemy = rayHit.collider.GetComponentInParent<GlassHag>();
+                                enemy.hitHeight = rayHit.point.y; //for blood pos height
                                 enemy.headHealth -= weaponStrength; //HEAD SHOTS REALLLLL GOOD
                                 enemy.awake = true;
+                                enemy.GotHit(); //BOOM!!!
                             }
                             if (rayHit.collider.name == "Spine01")
                             {
                                 GlassHag enemy = rayHit.collider.GetComponentInParent<GlassHag>();
+                                enemy.hitHeight = rayHit.point.y; //for blood pos height
                                 enemy.bodyHealth -= weaponStrength; //OUCHIE
                                 enemy.awake = true;
+                                enemy.GotHit(); //BOOM!!!
                             }
                             if (rayHit.collider.name == "UpperArm.L")
                             {
                                 GlassHag enemy = rayHit.collider.GetComponentInParent<GlassHag>();
+                                enemy.hitHeight = rayHit.point.y; //for blood pos height
                                 enemy.leftArmHealth -= weaponStrength; //SHWACK
                                 enemy.awake = true;
+                                enemy.GotHit(); //BOOM!!!
                             }
                             if (rayHit.collider.name == "UpperArm.R")
                             {
                                 GlassHag enemy = rayHit.collider.GetComponentInParent<GlassHag>();
+                                enemy.hitHeight = rayHit.point.y; //for blood pos height
                                 enemy.rightArmHealth -= weaponStrength; //SHWACK
                                 enemy.awake = true;
+                                enemy.GotHit(); //BOOM!!!
                             }
 
                             //ATTACK THE TOP OF THE QUEEN
                             if (rayHit.collider.name == "BossTop")
                             {
                                 Octoqueen enemy = rayHit.collider.GetComponentInParent<Octoqueen>();
+                                enemy.hitHeight = rayHit.point.y; //for blood pos height
                                 enemy.enemyHealth -= (weaponStrength * 1.5f); //DIES QUICK!!!!
                                 enemy.TopHit(); //BOOM!!!
                             }

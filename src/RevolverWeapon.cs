@@ -95,7 +95,7 @@ public class RevolverWeapon : MonoBehaviour
         shotSource.pitch = soundPitch;
 
         // A hit or slide interrupts the reload, so the hand swap is undone at once.
-        if (anim.GetCurrentAnimatorStateInfo(0).IsTag("hit") || anim.GetCurrentAnimatorStateInfo(0).IsTag("Slide"))
+        if (anim.GetCurrentAnimatorStateInfo(0).IsTag("Hit") || anim.GetCurrentAnimatorStateInfo(0).IsTag("Slide"))
         {
             if (revolverHandSwapped)
             {
