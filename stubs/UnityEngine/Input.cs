@@ -126,8 +126,6 @@ namespace UnityEngine
 
         static bool MouseOk(int button) => button >= 0 && button <= 6;
         public static bool GetMouseButton(int button) => MouseOk(button) && GetKey(KeyCode.Mouse0 + button);
-        public static bool GetMouseButtonDown(int button) => MouseOk(button) && GetKeyDown(KeyCode.Mouse0 + button);
-        public static bool GetMouseButtonUp(int button) => MouseOk(button) && GetKeyUp(KeyCode.Mouse0 + button);
 
         public static float GetAxis(string axisName)
         {
@@ -148,7 +146,6 @@ namespace UnityEngine
 
         public static bool GetButton(string buttonName) => (buttonName != null && buttonsHeld.Contains(buttonName)) || AnyIn(held, buttonName);
         public static bool GetButtonDown(string buttonName) => (buttonName != null && buttonsDown.Contains(buttonName)) || AnyIn(down, buttonName);
-        public static bool GetButtonUp(string buttonName) => (buttonName != null && buttonsUp.Contains(buttonName)) || AnyIn(up, buttonName);
 
         public static bool anyKey => held.Count > 0 || buttonsHeld.Count > 0;
         public static bool anyKeyDown => down.Count > 0 || buttonsDown.Count > 0;

@@ -163,10 +163,6 @@ namespace UnityEngine
             if (!received && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }
-        public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            foreach (var c in GetComponentsInChildren<MonoBehaviour>()) Engine.CallWith(c, methodName, value);
-        }
 
         public static GameObject Find(string name)
         {
@@ -247,7 +243,6 @@ namespace UnityEngine
 
     public partial class MonoBehaviour : Behaviour
     {
-        public bool useGUILayout = true;
         public static void print(object message) => Debug.Log(message);
 
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
@@ -257,16 +252,6 @@ namespace UnityEngine
             var m = Engine.FindMethod(GetType(), methodName);
             var args = m.GetParameters().Length == 0 ? null : new[] { value };
             return StartCoroutine((IEnumerator)m.Invoke(this, args));
-        }
-        public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (var c in Engine.coroutines) if (c.owner == this && c.stack.Contains(routine)) c.done = true;
-        }
-        public void StopCoroutine(string methodName)
-        {
-            foreach (var c in Engine.coroutines)
-                if (c.owner == this && c.stack.Count > 0 && c.stack.Last().GetType().Name.Contains("<" + methodName + ">")) c.done = true;
         }
         public void StopAllCoroutines()
         {

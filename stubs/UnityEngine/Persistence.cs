@@ -114,7 +114,6 @@ namespace UnityEngine
         public static string GetString(string key) => GetString(key, "");
         public static string GetString(string key, string defaultValue) => Get(key) is string s ? s : defaultValue;
         public static void SetString(string key, string value) => Set(key, value ?? "");
-        public static bool HasKey(string key) => Get(key) != null;
 
         public static void DeleteAll()
         {
@@ -156,12 +155,6 @@ namespace UnityEngine
             return target;
         }
 
-        public static void FromJsonOverwrite(string json, object objectToOverwrite)
-        {
-            if (objectToOverwrite == null) throw new ArgumentNullException(nameof(objectToOverwrite));
-            if (string.IsNullOrWhiteSpace(json)) return;
-            ReadInto(Parse(json), objectToOverwrite, objectToOverwrite.GetType(), 0);
-        }
 
         static JsonElement Parse(string json)
         {
