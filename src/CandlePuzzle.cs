@@ -73,6 +73,7 @@ public class CandlePuzzle : MonoBehaviour
 
         settings = GameObject.FindGameObjectWithTag("PersistenceManager").gameObject.GetComponent<Settings>();
         audioSource = GameObject.FindWithTag("PlayerUI").GetComponent<AudioSource>();
+        result = "0";
 
         // Restores the solved look on reload. 5.937 is the same height at which the fence lift in
         // Update stops.

@@ -62,8 +62,6 @@ public class LetterBlockButton : MonoBehaviour, ICancelHandler, ISelectHandler, 
                 puzzleManager.audioSource.PlayOneShot(puzzleManager.rotateBlockSound, 1.0f);
             }
 
-            // Both alternate-key groups test the same setting, so the ZQSD branch below is never
-            // reached while this condition stands.
             if (settings.keyboardAlt > 0)
             {
                 if (Input.GetAxis("Vertical_WASD") > 0)
@@ -79,7 +77,7 @@ public class LetterBlockButton : MonoBehaviour, ICancelHandler, ISelectHandler, 
                 }
             }
 
-            else if (settings.keyboardAlt > 0)
+            else if (settings.keyboardAlt < 0)
             {
                 if (Input.GetAxis("Vertical_ZQSD") > 0)
                 {

@@ -48,8 +48,7 @@ public class ShortcutManager : MonoBehaviour
 
     public void SetShortcut()
     {
-        // Always names the rope toward the water holes, whatever isGarden is set to.
-        doorObj.name = "RopeToWaterHoles";
+        doorObj.name = isGarden ? "RopeToWaterHoles" : "RopeToGarden";
         StartCoroutine(MakeShortcutFade());
     }
 
@@ -66,6 +65,8 @@ public class ShortcutManager : MonoBehaviour
         // hidden.
         yield return new WaitForSeconds(0.4f);
         camera01.sprite = background01;
+        if (camera02 != null)
+            camera02.sprite = background02;
         ProgressManager.instance.data.shortcutMade = true;
         audioSource.PlayOneShot(makeRopeSound);
 

@@ -84,9 +84,10 @@ public class SlideLockPuzzle : MonoBehaviour
 
         playerAnim = GameObject.FindWithTag("Player").GetComponentInChildren<Animator>();
 
-        // Entering this scene unconditionally writes sandwichState = 1 into the shared progress
-        // data.
-        ProgressManager.instance.data.sandwichState = 1;
+        // Entering this scene marks the trap as under way (1); a revisit after the corridor
+        // cutscene keeps 2, so that cutscene does not play again.
+        if (ProgressManager.instance.data.sandwichState < 2)
+            ProgressManager.instance.data.sandwichState = 1;
 
         lastSelectedButton = boltButton01;
 
