@@ -439,7 +439,6 @@ public class DevilShop : MonoBehaviour {
 		yield return new WaitForSeconds(0.15f);
 		audioSource.Stop();
 		SubtitlesWelcome();
-		audioSource.PlayOneShot(welcomeVoice, 0.53f);
 		yield return new WaitForSeconds(1f);
 		// Focus goes to the exit button only after the greeting has had a second to play.
 		EventSystem.current.SetSelectedGameObject(exitButton);

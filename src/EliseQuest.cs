@@ -181,13 +181,14 @@ public class EliseQuest : EnemyController
     }
 
     /// <summary>
-    /// A shot only kills her while waveNumber is 0 or 4; in other waves the hit is ignored.
+    /// A shot only kills her before the arena starts (waveNumber 0) or once all 17 of its enemies
+    /// are down; during the waves the hit is ignored.
     /// </summary>
     public override void GotHit()
     {
         if (!enemyIsDead)
         {
-            if (waveGame.waveNumber == 0 || waveGame.waveNumber == 4)
+            if (waveGame.waveNumber == 0 || waveGame.enemiesKilled == 17)
             {
                 enemyIsDead = true;
 

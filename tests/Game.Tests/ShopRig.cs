@@ -1,0 +1,160 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+namespace Game.Tests
+{
+    /// The scene wiring the shop and mini-game scripts find: the persistent root, the player, its UI,
+    /// the fade, the camera, the music player and an event system. Inspector fields are filled by Wire.
+    public abstract class ShopRig : EngineTest
+    {
+        protected GameObject player, alisa, rayPoint, playerUI;
+        protected Interaction interaction;
+        protected TextBoxManager textBox;
+        protected EquipmentMenu equipmentMenu;
+        protected KeyItemList itemList;
+        protected InventoryItems inventory;
+        protected UseKeys useKeys;
+        protected AudioSource uiAudio;
+        protected Animator fade, alisaAnim;
+        protected Settings settings;
+        protected PauzeGame pauze;
+
+        /// Builds the common scene wiring. The player's own controllers (attributes, weapon, movement,
+        /// menus) are present for the scripts to find but switched off: their jobs are not these.
+        /// handInteraction sets Interaction's inspector fields before it wakes; a scene name loads
+        /// that scene first.
+        protected void BuildPlayer(Action<Interaction> handInteraction = null, string scene = null)
+        {
+            if (scene != null) { UnityEngine.SceneManagement.SceneManager.LoadScene(scene); Frames(1); }
+            var root = PersistenceRoot();
+            settings = root.GetComponent<Settings>();
+            pauze = root.GetComponent<PauzeGame>();
+            fade = Make("FadeEffect", "FadeEffect").AddComponent<Animator>();
+            Make("Main Camera", "MainCamera").AddComponent<Camera>();
+            var music = Make("MusicPlayer", "MusicPlayer", active: false);
+            music.AddComponent<AudioSource>();
+            music.AddComponent<MusicPlayer>();
+            music.SetActive(true);
+            Make("EventSystem").AddComponent<EventSystem>();
+            Make("TextObject", "Text").AddComponent<Text>();
+            inventory = Make("RenderTextureSet", "RenderTextureSet").AddComponent<InventoryItems>();
+            inventory.itemList = new GameObject[30];
+            for (int i = 0; i < 30; i++) inventory.itemList[i] = Make("InventoryItem" + i, active: i == 29);
+
+            var holder = Make("PlayerUIHolder", active: false);
+            playerUI = Make("PlayerUI", "PlayerUI", holder);
+            uiAudio = playerUI.AddComponent<AudioSource>();
+            equipmentMenu = playerUI.AddComponent<EquipmentMenu>();
+            equipmentMenu.enabled = false;
+            playerUI.AddComponent<ClosetManager>().enabled = false;
+            itemList = playerUI.AddComponent<KeyItemList>();
+            itemList.itemsTotal = new GameObject[30];
+            for (int i = 0; i < 30; i++) itemList.itemsTotal[i] = Make("Item" + i, active: false);
+            Make("EquipmentScreen", parent: playerUI);
+            Make("EquipmentIconHolder", parent: playerUI);
+            Make("WeaponClosetScreen", parent: playerUI);
+            Make("TextHolder", parent: playerUI).AddComponent<Text>();
+            var quickUi = Make("UI_Base", parent: Make("QuickUI", parent: playerUI), active: false);
+            var quick = quickUi.AddComponent<QuickUIController>();
+            quick.rayOrigin = quick.rayOriginMelee = quick.rayOriginFireBall = quickUi.transform;
+            quick.enabled = false;
+            holder.SetActive(true);
+
+            player = Make("AlisaController", "Player", active: false);
+            player.AddComponent<Rigidbody>().isKinematic = true; // standing; the rig has no floor
+            player.AddComponent<AudioSource>();
+            player.AddComponent<AlisaAttributes>().enabled = false;
+            var weapon = player.AddComponent<WeaponControl>();
+            weapon.holsteredJavelin = Make("HolsteredJavelin", parent: player);
+            weapon.enabled = false;
+            player.AddComponent<AlisaMovement>().enabled = false;
+            useKeys = player.AddComponent<UseKeys>();
+            alisa = Make("Alisa", parent: player);
+            alisaAnim = alisa.AddComponent<Animator>();
+            rayPoint = Make("RayCastPoint", "RayCastPoint", player);
+            var lines = new TextAsset(string.Join("\n", Enumerable.Range(0, 1000).Select(i => "Line " + i)));
+            rayPoint.AddComponent<ActivateTextAtLine>().theText = lines;
+            interaction = rayPoint.AddComponent<Interaction>();
+            interaction.mapScreen = Make("MapScreen", active: false);
+            textBox = Make("TextManager", parent: player).AddComponent<TextBoxManager>();
+            textBox.textFile = lines;
+            handInteraction?.Invoke(interaction);
+            player.SetActive(true);
+            quickUi.SetActive(true);
+            Engine.Run(0.3f); // the text box's start-up release of interaction runs out
+        }
+
+        /// Fills the unset public fields of a script as a scene's inspector would: objects (named after
+        /// the field, carrying the renderers and image the scripts read), texts, animators, clips,
+        /// sprites, materials, and arrays of them.
+        protected static T Wire<T>(T script, int arrayLength = 17) where T : Component
+        {
+            foreach (var f in script.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
+            {
+                if (f.GetValue(script) is object v && !(v is Array a && a.Length == 0)) continue;
+                var t = f.FieldType;
+                if (t.IsArray)
+                {
+                    var arr = Array.CreateInstance(t.GetElementType(), arrayLength);
+                    for (int i = 0; i < arrayLength; i++) arr.SetValue(Make(t.GetElementType(), f.Name + i), i);
+                    if (arr.GetValue(0) != null) f.SetValue(script, arr);
+                }
+                else if (Make(t, f.Name) is object made) f.SetValue(script, made);
+            }
+            return script;
+        }
+
+        static object Make(Type t, string name)
+        {
+            if (t == typeof(AudioClip)) return new AudioClip(name, 1f);
+            if (t == typeof(Sprite)) return new Sprite { name = name };
+            if (t == typeof(Material)) return new Material { name = name };
+            if (t == typeof(GameObject))
+            {
+                var go = new GameObject(name);
+                go.AddComponent<MeshRenderer>();
+                go.AddComponent<SkinnedMeshRenderer>();
+                go.AddComponent<Image>();
+                go.AddComponent<AudioSource>();
+                return go;
+            }
+            if (t == typeof(Transform))
+            {
+                var go = new GameObject(name);
+                go.AddComponent<AudioSource>();
+                go.AddComponent<Animator>();
+                return go.transform;
+            }
+            if (t == typeof(RectTransform))
+            {
+                var go = new GameObject(name, typeof(RectTransform));
+                go.AddComponent<Image>();
+                go.AddComponent<Animator>();
+                return go.transform;
+            }
+            if (t == typeof(Text) || t == typeof(Image) || t == typeof(Animator) || t == typeof(MeshRenderer)
+                || t == typeof(SkinnedMeshRenderer) || t == typeof(AudioSource) || t == typeof(ParticleSystem)
+                || t == typeof(LineRenderer) || t == typeof(Canvas) || t == typeof(Camera))
+                return new GameObject(name).AddComponent(t);
+            return null;
+        }
+
+        /// Makes the objects along a "/"-separated path under a parent; returns the last.
+        protected static GameObject MakePath(GameObject parent, string path)
+        {
+            foreach (var part in path.Split('/'))
+                parent = parent.transform.Find(part)?.gameObject ?? Make(part, parent: parent);
+            return parent;
+        }
+
+        protected static void Press(KeyCode key, int frames = 1)
+        {
+            Input.PressKey(key);
+            Frames(frames);
+        }
+    }
+}
