@@ -11,7 +11,7 @@ public class Door01ColorFade : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
         myRenderer = GetComponentInChildren<SkinnedMeshRenderer>();
-        myRenderer.material.color = bright;
+        myRenderer.material.SetColor("_Tint", bright);
         targetColor = bright;
         anim = GetComponent<Animator>();
 	}

@@ -173,9 +173,8 @@ public class InHouseManager : MonoBehaviour
             }
         }
 
-        // This clip follows on from the previous one without a new subtitle line and without
-        // checking settings.voice.
-        if (timer > 2f && timer < 3.5f && !audioSource.isPlaying)
+        // This clip follows on from the previous one without a new subtitle line.
+        if (timer > 2f && timer < 3.5f && !audioSource.isPlaying && settings.voice == 0)
         {
             audioSource.PlayOneShot(youTheOnlyOne, 1f);
         }
@@ -232,7 +231,7 @@ public class InHouseManager : MonoBehaviour
             }
         }
 
-        if (timer > 19f && timer < 19.5f && !audioSource.isPlaying)
+        if (timer > 19f && timer < 19.5f && !audioSource.isPlaying && settings.voice == 0)
         {
             audioSource.PlayOneShot(whyYouStay, 1f);
         }

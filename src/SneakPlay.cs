@@ -371,6 +371,7 @@ public class SneakPlay : MonoBehaviour {
 
         playerAnim.SetTrigger("Skip");
         spidermanAnim.SetTrigger("Skip");
+        playerWalk = 0;
         spidermanRuns = false;
         spidermanTurns = false;
         spiderman.GetComponent<SpidermanAnimEvents>().SlideOff();
