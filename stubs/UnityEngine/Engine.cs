@@ -91,12 +91,16 @@ namespace UnityEngine
             foreach (var c in Live()) if (!c.started && Runs(c)) { c.started = true; Call((MonoBehaviour)c, "Start"); }
 
             fixedAccumulator += Time.deltaTime;
+            // Inside FixedUpdate, deltaTime is the fixed step, as in the engine.
+            float frameDelta = Time.deltaTime;
+            Time.deltaTime = Time.fixedDeltaTime;
             while (fixedAccumulator >= Time.fixedDeltaTime && Time.fixedDeltaTime > 0)
             {
                 fixedAccumulator -= Time.fixedDeltaTime;
                 foreach (var c in Live()) if (c.started && Runs(c)) Call((MonoBehaviour)c, "FixedUpdate");
                 Physics.Simulate();
             }
+            Time.deltaTime = frameDelta;
 
             // A behaviour enabled during this pass gets its first Update next frame, as in the engine.
             foreach (var c in Live().Where(c => c.started && Runs(c)).ToList()) if (Runs(c)) Call((MonoBehaviour)c, "Update");
