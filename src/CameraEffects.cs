@@ -78,10 +78,6 @@ public class CameraEffects : MonoBehaviour {
 			
 			oldScreenHeight = Screen.height;
 		}
-		
-		if (Input.GetKeyDown(KeyCode.Space)) {
-			Die();
-		}
 	}
 	
 	/// <summary>

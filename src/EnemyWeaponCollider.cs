@@ -67,11 +67,11 @@ public class EnemyWeaponCollider : MonoBehaviour
     {
         if (enemyTransform != null)
         {
-            if (Vector3.Angle(player.transform.forward, enemyTransform.position - player.transform.position) < 180)
+            if (Vector3.Angle(player.transform.forward, enemyTransform.position - player.transform.position) < 90)
             {
                 playerAngle = 1;
             }
-            if (Vector3.Angle(player.transform.forward, enemyTransform.position - player.transform.position) > 180)
+            if (Vector3.Angle(player.transform.forward, enemyTransform.position - player.transform.position) > 90)
             {
                 playerAngle = 0;
             }

@@ -1766,19 +1766,19 @@ public partial class Interaction : MonoBehaviour
 
 			if (interactWhat.collider.gameObject.name == "AppleKeyDoor")
 			{
-				// All three garden gates record the same upperCorridorDoorLocked flag, and they
+				// Each garden gate records the locked flag AppleKeyDoor.UnlockDoor clears, and they
 				// play the fence sound instead of the door sound.
 				if (interactWhat.collider.GetComponent<AppleKeyDoor>().whatDoor == AppleKeyDoor.doorName.GardenPart2Gate)
 				{
-					ProgressManager.instance.data.upperCorridorDoorLocked = true;
+					ProgressManager.instance.data.gardenGatePart02Locked = true;
 				}
 				if (interactWhat.collider.GetComponent<AppleKeyDoor>().whatDoor == AppleKeyDoor.doorName.GardenPart5Gate)
 				{
-					ProgressManager.instance.data.upperCorridorDoorLocked = true;
+					ProgressManager.instance.data.gardenGatePart01Locked = true;
 				}
 				if (interactWhat.collider.GetComponent<AppleKeyDoor>().whatDoor == AppleKeyDoor.doorName.GardenBossGate)
 				{
-					ProgressManager.instance.data.upperCorridorDoorLocked = true;
+					ProgressManager.instance.data.gardenBossGateLocked = true;
 				}
 
 				anim.SetFloat ("inputV", 0);

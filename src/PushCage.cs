@@ -83,12 +83,10 @@ public class PushCage : MonoBehaviour
 
 		if (currentPos == 1) {
 			// The ray starts 0.5 up and 0.2 behind the player, opposite its direction, so with
-			// length 0.6 it reaches about 0.4 past the player's position. It uses localPosition,
-			// which is world space only while the player has no parent; StartPushing parents the
-			// player to the cage.
-			Debug.DrawRay (new Vector3 (player.transform.localPosition.x, player.transform.localPosition.y + 0.5f, player.transform.localPosition.z - 0.2f), Vector3.forward, Color.yellow, 0.3f);
+			// length 0.6 it reaches about 0.4 past the player's position.
+			Debug.DrawRay (new Vector3 (player.transform.position.x, player.transform.position.y + 0.5f, player.transform.position.z - 0.2f), Vector3.forward, Color.yellow, 0.3f);
 
-			if (Physics.Raycast (new Vector3(player.transform.localPosition.x, player.transform.localPosition.y + 0.5f, player.transform.localPosition.z - 0.2f), Vector3.forward, out hit, 0.6f)) {
+			if (Physics.Raycast (new Vector3(player.transform.position.x, player.transform.position.y + 0.5f, player.transform.position.z - 0.2f), Vector3.forward, out hit, 0.6f)) {
 				// A hit always has a collider, so the null check below never fails.
 				print (hit.collider.name);
 				if (hit.collider != null) {
@@ -100,9 +98,9 @@ public class PushCage : MonoBehaviour
 		}
 			
 		if (currentPos == 2) {
-			Debug.DrawRay (new Vector3 (player.transform.localPosition.x, player.transform.localPosition.y + 0.5f, player.transform.localPosition.z + 0.2f), Vector3.back, Color.yellow, 0.3f);
+			Debug.DrawRay (new Vector3 (player.transform.position.x, player.transform.position.y + 0.5f, player.transform.position.z + 0.2f), Vector3.back, Color.yellow, 0.3f);
 
-			if (Physics.Raycast (new Vector3(player.transform.localPosition.x, player.transform.localPosition.y + 0.5f, player.transform.localPosition.z + 0.2f), Vector3.back, out hit, 0.6f)) {
+			if (Physics.Raycast (new Vector3(player.transform.position.x, player.transform.position.y + 0.5f, player.transform.position.z + 0.2f), Vector3.back, out hit, 0.6f)) {
 				print (hit.collider.name);
 				if (hit.collider != null) {
 					nope = true;
@@ -113,9 +111,9 @@ public class PushCage : MonoBehaviour
 		}
 
 		if (currentPos == 3) {
-			Debug.DrawRay (new Vector3 (player.transform.localPosition.x + 0.2f, player.transform.localPosition.y + 0.5f, player.transform.localPosition.z), Vector3.left, Color.yellow, 0.3f);
+			Debug.DrawRay (new Vector3 (player.transform.position.x + 0.2f, player.transform.position.y + 0.5f, player.transform.position.z), Vector3.left, Color.yellow, 0.3f);
 
-			if (Physics.Raycast (new Vector3(player.transform.localPosition.x + 0.2f, player.transform.localPosition.y + 0.5f, player.transform.localPosition.z), Vector3.left, out hit, 0.6f)) {
+			if (Physics.Raycast (new Vector3(player.transform.position.x + 0.2f, player.transform.position.y + 0.5f, player.transform.position.z), Vector3.left, out hit, 0.6f)) {
 				print (hit.collider.name);
 				if (hit.collider != null) {
 					nope = true;
@@ -126,9 +124,9 @@ public class PushCage : MonoBehaviour
 		}
 
 		if (currentPos == 4) {
-			Debug.DrawRay (new Vector3 (player.transform.localPosition.x - 0.2f, player.transform.localPosition.y + 0.5f, player.transform.localPosition.z), Vector3.right, Color.yellow, 0.3f);
+			Debug.DrawRay (new Vector3 (player.transform.position.x - 0.2f, player.transform.position.y + 0.5f, player.transform.position.z), Vector3.right, Color.yellow, 0.3f);
 
-			if (Physics.Raycast (new Vector3(player.transform.localPosition.x - 0.2f, player.transform.localPosition.y + 0.5f, player.transform.localPosition.z), Vector3.right, out hit, 0.6f)) {
+			if (Physics.Raycast (new Vector3(player.transform.position.x - 0.2f, player.transform.position.y + 0.5f, player.transform.position.z), Vector3.right, out hit, 0.6f)) {
 				print (hit.collider.name);
 				if (hit.collider != null) {
 					nope = true;
