@@ -777,7 +777,7 @@ public partial class Interaction : MonoBehaviour
         yield return new WaitForSeconds(1f); // Give the Faded Screen to linger for X seconds if you like
         GameObject.Find("SceneContent").GetComponent<SceneContent>().OnSceneUnload();
 
-        SceneManager.LoadScene("Studyroom01");
+        SceneManager.LoadScene("StudyRoom01");
         
 
         yield return new WaitForSeconds(0.2f);
