@@ -122,8 +122,7 @@ public class Arms : EnemyController
 
     void PoseRandomizer ()
     {
-        // The int overload returns only 0 or 1, so the Idle03 branch never runs.
-        idlePose = Random.Range(0, 2);
+        idlePose = Random.Range(0, 3);
         if (idlePose == 0)
         {
             anim.SetTrigger("Idle01");

@@ -46,6 +46,8 @@ public class Ballerina : EnemyController {
 	void Start () {
 
         Init();
+        BoxCol = GetComponent<BoxCollider>();
+        CapCol = GetComponent<CapsuleCollider>();
         enemyWalkSpeed = 1.2f;
         attackDistance = 1.4f;
         // The starting value is replaced before each attack, so this one has no effect on which
@@ -247,8 +249,7 @@ public class Ballerina : EnemyController {
 
         }
 
-        // A ray with a negative length hits nothing, so this branch is never taken.
-        if (Physics.Raycast(rayPoint.transform.position, rayPoint.transform.forward, out rayHit, -2.5f) && !inStagger && !attackWait)
+        if (Physics.Raycast(rayPoint.transform.position, rayPoint.transform.forward, out rayHit, 2.5f) && !inStagger && !attackWait)
         {
 
             if (rayHit.collider.gameObject.tag == "Player")
@@ -263,7 +264,7 @@ public class Ballerina : EnemyController {
                 }
             }
         }
-        else if ( Physics.Raycast(rayPoint.transform.position, rayPoint.transform.right, out rayHit, 2.5f) || Physics.Raycast(rayPoint.transform.position, rayPoint.transform.right, out rayHit, -2.5f) && !inStagger && !attackWait)
+        else if ( Physics.Raycast(rayPoint.transform.position, rayPoint.transform.right, out rayHit, 2.5f) || Physics.Raycast(rayPoint.transform.position, -rayPoint.transform.right, out rayHit, 2.5f) && !inStagger && !attackWait)
         {
 
             if (rayHit.collider.gameObject.tag == "Player")
@@ -460,7 +461,6 @@ public class Ballerina : EnemyController {
 
     /// <summary>
     /// Turns the body colliders on and off, and switches the top box between trigger and solid.
-    /// BoxCol and CapCol are never assigned here.
     /// </summary>
     public void CollisionSwap()
     {

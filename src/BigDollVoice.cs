@@ -17,6 +17,7 @@ public class BigDollVoice : MonoBehaviour {
     float timer;
     PauzeGame pauze;
     public bool active;
+    bool roaming;
 
     EnemyController controller;
 	// Use this for initialization
@@ -26,15 +27,17 @@ public class BigDollVoice : MonoBehaviour {
         timer = Random.Range(14, 24);
         audioSource = GetComponent<AudioSource>();
         controller = GetComponent<EnemyController>();
-        if (active) {
-            SeeYou();
-        }
 	}
     void Update() {
         if (controller.enemyIsDead) {
             StopAllCoroutines();
             active = false;
 
+        }
+        // The roaming voice starts once, when the doll is first woken.
+        if (active && !roaming) {
+            roaming = true;
+            SeeYou();
         }
     }
 

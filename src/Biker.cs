@@ -241,7 +241,7 @@ public class Biker : EnemyController
                 var dir = (target.position - transform.position);
                 dir.y = 0;
 
-                if (!pauzed || noPlayerFocus == false)
+                if (!pauzed && noPlayerFocus == false)
                 {
                     transform.rotation = Quaternion.Slerp(transform.rotation, Quaternion.LookRotation(dir), (1.05f * Time.deltaTime));
                 }

@@ -166,9 +166,7 @@ public class CollectorEnemy : EnemyController
                     transform.rotation = Quaternion.Slerp(transform.rotation, Quaternion.LookRotation(move),  0 * Time.deltaTime);
                 }
 
-                // This is an assignment, so target is always set to player and the branch depends
-                // only on player being non-null.
-                if (target = player)
+                if (target == player)
                 {
                     // The enemy stops within 0.7 units so it does not push into the player.
                     if (move.magnitude > 7 / 10f && !CR_Running && !pauzed)

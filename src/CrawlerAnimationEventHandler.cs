@@ -81,9 +81,7 @@ public class CrawlerAnimationEventHandler : MonoBehaviour
 
             if (Physics.Raycast(raypoint.transform.position, -transform.forward, out hit, 65 / 100f, layerMask))
             {
-                // The condition is true whenever the ray hits anything, so any hit stops the
-                // slide.
-                if (hit.collider != null || hit.collider.name != "ToothWheelItem" || hit.collider.tag != "Item" || hit.collider != gameObject)
+                if (hit.collider != null && hit.collider.name != "ToothWheelItem" && hit.collider.tag != "Item" && hit.collider.gameObject != gameObject)
                 {
                     StopSlide();
                     print("stopped");
@@ -101,7 +99,7 @@ public class CrawlerAnimationEventHandler : MonoBehaviour
 
             if (Physics.Raycast(raypoint.transform.position, transform.forward, out hit, 65 / 100f, layerMask))
             {
-                if (hit.collider != null || hit.collider.name != "ToothWheelItem" || hit.collider.tag != "Item" || hit.collider != gameObject)
+                if (hit.collider != null && hit.collider.name != "ToothWheelItem" && hit.collider.tag != "Item" && hit.collider.gameObject != gameObject)
                 {
                     StopSlide();
                     print("stopped");

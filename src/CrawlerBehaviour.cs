@@ -251,7 +251,7 @@ public class CrawlerBehaviour : EnemyController
 			}
 			
 			if (anim.GetCurrentAnimatorStateInfo (0).IsName ("JumpDie") || anim.GetCurrentAnimatorStateInfo (0).IsName ("JumpAttack")) {
-				crawlerVoice.PainSound02 ();
+				crawlerVoice.DeathSound02 ();
 			}
 		}
 		

@@ -285,12 +285,12 @@ public class CriminalBoss : MonoBehaviour {
 			}
 			else
 			{
-				pointToMove = flyPoints[Random.Range(0 ,flyPoints.Length-1)];
+				pointToMove = flyPoints[Random.Range(0 ,flyPoints.Length)];
 			}
 
 			if(Vector3.Distance(transform.position, pointToMove.position) < 1.2f)
 			{
-				pointToMove = flyPoints[Random.Range(0, flyPoints.Length-1)];
+				pointToMove = flyPoints[Random.Range(0, flyPoints.Length)];
 			}
 		}
 	}
@@ -353,7 +353,7 @@ public class CriminalBoss : MonoBehaviour {
 					pointToMove = flyPoints[rand];
 					state = 2;
 				}
-				if(attackType == 0)
+				if(attackType == 1)
 				{
 					pointToMove = flyPoints[1];
 					state = 2;

@@ -576,7 +576,7 @@ public class GlassHag : EnemyController
 
 
                         //walk forward & impulse fix & angular velocity fix
-                        if ((target = player))
+                        if (target == player)
                         {
                             // The enemy stops within 0.7 units of the player. Velocity is zeroed
                             // every step so that physics impulses do not push it around.

@@ -337,9 +337,9 @@ public class Glassmaid : EnemyController {
     //Fixed Update
     void FixedUpdate()
     {
-        // The patrol branch runs whenever any chase condition fails. The chase branch below needs
-        // all of them to hold, so a chasing frame can also add this patrol movement first.
-        if (footsteps.groundType != 10 || ignorePlayer == true || waitForChase == true || holding == false)
+        // The patrol branch runs whenever a chase condition other than the grab fails; a grab
+        // freezes the creature below.
+        if ((footsteps.groundType != 10 || ignorePlayer == true || waitForChase == true) && holding == false)
         {
             if(pauzed == false)
             {

@@ -91,13 +91,12 @@ public class Gunner : EnemyController {
 			alertedState = true;
 		}
 
-		// Vector3.Angle returns 0 to 180, so this test holds for any non-zero vector and the ">
-		// 180" test below never does; playerAngle ends up 1 once set.
-		if (Vector3.Angle(player.transform.forward, transform.position - player.transform.position) < 180) {
+		// Front when the gunner lies within 90 degrees of the player's facing, otherwise behind.
+		if (Vector3.Angle(player.transform.forward, transform.position - player.transform.position) < 90) {
 			playerAngle = 1; 
 		}
 
-		if (Vector3.Angle(player.transform.forward, transform.position - player.transform.position) > 180) {
+		if (Vector3.Angle(player.transform.forward, transform.position - player.transform.position) > 90) {
 			playerAngle = 0; 
 		}
 		

@@ -170,7 +170,7 @@ public class HeadWalker : EnemyController
                         Vector3 lookPos = target.position - transform.position;
                         lookPos.y = 0;
 
-                        if (pauzed == false || enemyIsDead == false)
+                        if (pauzed == false && enemyIsDead == false)
                         {
                             transform.rotation = Quaternion.Slerp(transform.rotation, Quaternion.LookRotation(lookPos), 1 * Time.fixedDeltaTime);
                         }

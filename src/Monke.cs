@@ -342,13 +342,14 @@ public class Monke : EnemyController
         // start.
         if (enemyHealth <= 0 && enemyIsDead == false)
         {
+            // JumpOff starts AttackEnding, so it runs before StopAllCoroutines.
+            JumpOff();
+
             StopAllCoroutines();
 
             HitEffect();
 
             CR_Running = true; // make sure he doesn't attack anymore
-
-            JumpOff();
 
             // Both colliders are turned off so the body no longer takes hits or blocks the player.
             this.GetComponent<CapsuleCollider>().enabled = false;

@@ -50,10 +50,8 @@ public class PlanetHitBox : MonoBehaviour
 		{
 			collision.gameObject.GetComponentInParent<SaberWeaponBehaviour>().PlayBlockSound();
 			print("Block Contact");
-			// The object is switched off before PlanetBreaks runs, so the hit sound is played from
-			// an inactive object.
-			gameObject.SetActive(false);
 			PlanetBreaks();
+			gameObject.SetActive(false);
 		}
 
 		if (collision.gameObject.tag == "Player" && !attributes.invulnerable)

@@ -436,7 +436,7 @@ public class PlayerGunner : MonoBehaviour {
 		endPoint.position = hit.point;
 
 		// Set head look
-		headTargetPoint.position = Vector3.Lerp(headTargetPoint.localPosition, endPoint.position, 8f * Time.deltaTime);
+		headTargetPoint.position = Vector3.Lerp(headTargetPoint.position, endPoint.position, 8f * Time.deltaTime);
 
 		// Shoot effect
 		tracerPoints[0] = shotTrailStartPoint.position;

@@ -364,8 +364,7 @@ public class Rifleman : EnemyController {
 
             transform.Translate(Vector3.forward * 2 * Time.deltaTime);
 
-            // The ray casts backward with a negative length.
-            if (Physics.Raycast(rayPoint.transform.position, -transform.forward, out rayHit, -0.9f)) {
+            if (Physics.Raycast(rayPoint.transform.position, -transform.forward, out rayHit, 0.9f)) {
 
                 if ( rayHit.collider != null && rayHit.collider.name != "ToothWheelItem") {
 

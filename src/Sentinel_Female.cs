@@ -292,13 +292,12 @@ public class Sentinel_Female : EnemyController
         playerLookDirectionReturnValue = playerFacingDirection.transform.localEulerAngles.y;
         hitDirection = playerDetector.GetComponent<GetPlayerDirection>().theDirection;
 
-        // !enemyIsDead makes this block run once. CR_Running is set after WeaponsOff because
-        // WeaponsOff starts AttackEnding, which would clear it after 1.2 s, and StopAllCoroutines
-        // has already run.
+        // !enemyIsDead makes this block run once. WeaponsOff starts AttackEnding, so
+        // StopAllCoroutines follows it and CR_Running stays true.
         if (enemyHealth <= 0 && !enemyIsDead)
         {
-            StopAllCoroutines();
             WeaponsOff();
+            StopAllCoroutines();
             CR_Running = true;
             anim.SetTrigger("Die");
             // Both colliders are turned off so the body stops taking hits and blocking the player.

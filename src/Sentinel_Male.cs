@@ -278,11 +278,11 @@ public class Sentinel_Male : EnemyController
         // movement or attack restarts.
         if (enemyHealth <= 0 && !enemyIsDead)
         {
-            // StopAllCoroutines runs before WeaponsOff, so the AttackEnding coroutine that
-            // WeaponsOff starts survives. After 2 seconds it sets CR_Running back to false.
-            StopAllCoroutines();
-
+            // WeaponsOff runs before StopAllCoroutines, so the AttackEnding coroutine it starts is
+            // stopped and CR_Running stays true.
             WeaponsOff();
+
+            StopAllCoroutines();
 
             CR_Running = true;
 

@@ -357,9 +357,11 @@ public class Spiderman : EnemyController
             if (fallRotation)
             {
                 transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, transform.eulerAngles.z - 400f * Time.deltaTime);
-                if (transform.eulerAngles.z < 0)
+                // eulerAngles.z wraps to just under 360 once the roll passes 0.
+                if (transform.eulerAngles.z > 180)
                 {
                     fallRotation = false;
+                    transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, 0);
                 }
             }
 
@@ -501,7 +503,7 @@ public class Spiderman : EnemyController
             // rewritten to match the animation that actually plays.
             if (rollSide == 0)
             {
-                if (Physics.Raycast(rayPoint.transform.position, rayPoint.transform.right, out rayHit, -3f) && rayHit.collider != null)
+                if (Physics.Raycast(rayPoint.transform.position, -rayPoint.transform.right, out rayHit, 3f) && rayHit.collider != null)
                 {
                     anim.SetTrigger("RollLeft");
                 }

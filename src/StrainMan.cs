@@ -534,12 +534,12 @@ public class StrainMan : EnemyController
 	{
 		if (!anim.GetCurrentAnimatorStateInfo(0).IsTag("Reflect"))
 		{
-			rightWeapon.SetActive(true);
+			leftWeapon.SetActive(true);
 		}
 	}
 	public void LeftWeaponOff()
 	{
-		rightWeapon.SetActive(false);
+		leftWeapon.SetActive(false);
 	}
 	public void MainWeaponOn()
 	{
