@@ -104,36 +104,23 @@ namespace Game.Tests
             return enemy;
         }
 
-        /// Fills the null public references of a script with plain objects under owner.
-        protected static void Fill(object script, GameObject owner)
+        /// Fills the null public references of a script with plain objects under owner, as
+        /// Inspector.Wire does; an enemy's animator and rigidbody stay as they were (Init finds its
+        /// own), and the colliders made for it are off.
+        protected static void Fill(Component script, GameObject owner)
         {
-            foreach (var f in script.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
+            var enemy = script as EnemyController;
+            var own = (enemy?.anim, enemy?.rb);
+            var colliders = owner.GetComponentsInChildren<Collider>(true);
+            Inspector.Wire(script, owner, 12);
+            if (enemy != null)
             {
-                if (f.IsInitOnly || (f.GetValue(script) is object v && !(v is UnityEngine.Object o && o == null))) continue;
-                // Init finds the enemy's own animator and rigidbody.
-                if (f.DeclaringType == typeof(EnemyController) && (f.Name == "anim" || f.Name == "rb")) continue;
-                var t = f.FieldType;
-                object value = null;
-                if (t == typeof(GameObject)) value = Make(f.Name, parent: owner);
-                else if (t == typeof(Transform)) value = Make(f.Name, parent: owner).transform;
-                else if (t == typeof(AudioClip)) value = new AudioClip(f.Name, 1f);
-                else if (t == typeof(AudioClip[])) value = Enumerable.Range(0, 4).Select(i => new AudioClip(f.Name + i, 1f)).ToArray();
-                else if (t == typeof(Material)) value = new Material();
-                else if (t == typeof(Material[])) value = Enumerable.Range(0, 12).Select(i => new Material()).ToArray();
-                else if (t.IsArray && t.GetElementType().IsValueType) value = Array.CreateInstance(t.GetElementType(), 4);
-                else if (t == typeof(GameObject[])) value = Enumerable.Range(0, 3).Select(i => Make(f.Name + i, parent: owner)).ToArray();
-                else if (t == typeof(Transform[])) value = Enumerable.Range(0, 3).Select(i => Make(f.Name + i, parent: owner).transform).ToArray();
-                else if (typeof(Component).IsAssignableFrom(t) && t.Namespace != null && t.Namespace.StartsWith("UnityEngine"))
-                {
-                    var child = t.Namespace == "UnityEngine.UI" ? new GameObject(f.Name, typeof(RectTransform)) : Make(f.Name);
-                    child.transform.SetParent(owner.transform, false);
-                    var comp = child.AddComponent(t);
-                    if (comp is Collider col) { col.enabled = false; }
-                    if (comp is Renderer r) { r.material = new Material(); }
-                    value = comp;
-                }
-                if (value != null) f.SetValue(script, value);
+                if (enemy.anim != own.anim) UnityEngine.Object.DestroyImmediate(enemy.anim.gameObject);
+                if (enemy.rb != own.rb) UnityEngine.Object.DestroyImmediate(enemy.rb.gameObject);
+                (enemy.anim, enemy.rb) = own;
             }
+            foreach (var made in owner.GetComponentsInChildren<Collider>(true))
+                if (Array.IndexOf(colliders, made) < 0) made.enabled = false;
         }
 
         /// Asserts the path ran clean, naming the first exception when it did not.

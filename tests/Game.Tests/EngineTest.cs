@@ -1,6 +1,8 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
+using UnityEngine.UI;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
@@ -51,6 +53,61 @@ namespace Game.Tests
         protected static void Frames(int count, float dt = 1f / 30f)
         {
             for (int i = 0; i < count; i++) Engine.Step(dt);
+        }
+    }
+
+    /// What a scene's inspector hands a script: every unset public field (null, a destroyed object
+    /// or an empty array) that holds an object, a component, a clip, a sprite, a material, a mesh or
+    /// an array of them gets one of its own, named after the field. Made objects carry the renderers
+    /// (with a material), image and audio source the scripts read, and sit under parent when one is
+    /// given; arrays get arrayLength elements.
+    public static class Inspector
+    {
+        public static T Wire<T>(T script, GameObject parent = null, int arrayLength = 10) where T : Component
+        {
+            foreach (var f in script.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
+            {
+                var v = f.GetValue(script);
+                var unset = v == null || (v is UnityEngine.Object o && o == null) || (v is Array a && a.Length == 0);
+                if (f.IsInitOnly || !unset) continue;
+                var t = f.FieldType;
+                object made = null;
+                if (t.IsArray)
+                {
+                    var arr = Array.CreateInstance(t.GetElementType(), arrayLength);
+                    if (!t.GetElementType().IsValueType)
+                        for (int i = 0; i < arrayLength; i++) arr.SetValue(Make(t.GetElementType(), f.Name + i, parent), i);
+                    if (arrayLength > 0 && arr.GetValue(0) != null) made = arr;
+                }
+                else made = Make(t, f.Name, parent);
+                if (made != null) f.SetValue(script, made);
+            }
+            return script;
+        }
+
+        static object Make(Type t, string name, GameObject parent)
+        {
+            if (t == typeof(AudioClip)) return new AudioClip(name, 1f);
+            if (t == typeof(Sprite)) return new Sprite { name = name };
+            if (t == typeof(Material)) return new Material { name = name };
+            if (t == typeof(Mesh)) return new Mesh { name = name };
+            if (t == typeof(GameObject)) return Object(name, parent, typeof(Image), typeof(MeshRenderer), typeof(SkinnedMeshRenderer), typeof(AudioSource));
+            if (t == typeof(Transform)) return Object(name, parent, typeof(AudioSource), typeof(Animator)).transform;
+            if (t == typeof(RectTransform)) return Object(name, parent, typeof(Image), typeof(Animator)).transform;
+            if (typeof(Component).IsAssignableFrom(t) && !t.IsAbstract && t.Namespace != null && t.Namespace.StartsWith("UnityEngine"))
+                return Object(name, parent, t).GetComponent(t);
+            return null;
+        }
+
+        /// An object with the given components; UI ones give it a RectTransform, renderers a material.
+        static GameObject Object(string name, GameObject parent, params Type[] components)
+        {
+            var ui = Array.Exists(components, c => c.Namespace == "UnityEngine.UI");
+            var go = ui ? new GameObject(name, typeof(RectTransform)) : new GameObject(name);
+            if (parent != null) go.transform.SetParent(parent.transform, false);
+            foreach (var c in components)
+                if (go.AddComponent(c) is Renderer r) r.material = new Material();
+            return go;
         }
     }
 }

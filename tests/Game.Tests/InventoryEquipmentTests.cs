@@ -101,7 +101,7 @@ namespace Game.Tests
             var slot2 = Make("Slot02", parent: props, active: false).AddComponent<EquipmentMenuSlotButtonSelect>();
             slot2.renderTextureSet = renderSet;
             slot2.slotButton02 = true;
-            Wire(slot2);
+            Inspector.Wire(slot2, props);
             var slot3 = Make("Slot03", parent: props, active: false).AddComponent<EquipmentMenuSlotButtonSelect>();
             var none = Make("Exit", parent: props, active: false).AddComponent<EquipmentMenuSlotButtonSelect>();
             foreach (var f in typeof(EquipmentMenuSlotButtonSelect).GetFields())
@@ -145,7 +145,7 @@ namespace Game.Tests
             PersistenceRoot();
             Make("EventSystem").AddComponent<EventSystem>();
             var closet = Make("Closet", active: false).AddComponent<ClosetManager>();
-            Wire(closet);
+            Inspector.Wire(closet, props);
             closet.m1Button01.SetActive(false);
             closet.m1Button02.SetActive(false);
             closet.rifleButton01.SetActive(false);

@@ -66,7 +66,7 @@ namespace Game.Tests
             tabs.keysMenu = menu.gameObject;
             var orb = menu.itemList.itemsTotal[1].AddComponent<Item_GlassOrb>();
             orb.keyMenuScreen = menu.gameObject;
-            Wire(orb);
+            Inspector.Wire(orb, props);
             player.AddComponent<UseKeys>();
             var textBox = player.GetComponentInChildren<TextBoxManager>();
             Frames(2);
@@ -209,7 +209,7 @@ namespace Game.Tests
             var menu = AddKeysMenu(0, 1);
             var item = (KeyItemFunction)menu.itemList.itemsTotal[1].AddComponent(itemType);
             item.keyMenuScreen = menu.gameObject;
-            Wire(item);
+            Inspector.Wire(item, props);
             player.AddComponent<UseKeys>();
             menu.gameObject.SetActive(true);
             Frames(2);
@@ -229,7 +229,7 @@ namespace Game.Tests
             var menu = AddKeysMenu(0, 1, 2);
             var cherub = menu.itemList.itemsTotal[1].AddComponent<Item_Cherub>();
             var thorns = menu.itemList.itemsTotal[2].AddComponent<Item_IronThorns>();
-            foreach (var item in new KeyItemFunction[] { cherub, thorns }) { item.keyMenuScreen = menu.gameObject; Wire(item); }
+            foreach (var item in new KeyItemFunction[] { cherub, thorns }) { item.keyMenuScreen = menu.gameObject; Inspector.Wire(item, props); }
             var keys = player.AddComponent<UseKeys>();
             keys.cherubPrefab = Make("CherubMinion", parent: props);
             keys.ironThornsSpawner = Make("IronThornSpawner", parent: props);
@@ -271,10 +271,10 @@ namespace Game.Tests
             var medkit = menu.itemList.itemsTotal[1].AddComponent<Item_Medkit>();
             medkit.gameObject.AddComponent<Animator>();
             medkit.keyMenuScreen = menu.gameObject;
-            Wire(medkit);
+            Inspector.Wire(medkit, props);
             player.AddComponent<AudioSource>();
             Make("Body", parent: alisa).AddComponent<SkinnedMeshRenderer>();
-            interaction.animEvents = Wire(alisa.AddComponent<AlisaAnimationEvents>());
+            interaction.animEvents = Inspector.Wire(alisa.AddComponent<AlisaAnimationEvents>(), props);
             var weapons = player.GetComponent<WeaponControl>();
             var weaponInHand = weapons.weaponSlot1;
             weaponInHand.tag = "WeaponSlot1";

@@ -17,7 +17,7 @@ namespace Game.Tests
             var tabs = AddTabs();
             var map = mapScreen.AddComponent<MapMenu>();
             map.equipmentScreen = equipmentScreen;
-            Wire(map);
+            Inspector.Wire(map, props);
             tabs.groundFloor = map.groundFloor;
             tabs.firstFloor = map.firstFloor;
             data.currentFloor = 0;
@@ -59,7 +59,7 @@ namespace Game.Tests
             BuildScene();
             var map = mapScreen.AddComponent<MapMenu>();
             map.equipmentScreen = equipmentScreen;
-            Wire(map);
+            Inspector.Wire(map, props);
             Frames(1);
             settings.keyboardAlt = keyboardAlt;
             data.currentFloorScroller = 2;
@@ -96,7 +96,7 @@ namespace Game.Tests
             player.AddComponent<MapStatus>();
             var map = mapScreen.AddComponent<MapMenu>();
             map.equipmentScreen = equipmentScreen;
-            Wire(map);
+            Inspector.Wire(map, props);
             mapScreen.SetActive(true);
             Frames(2);
             Assert.True((bool)typeof(ProgressData).GetField(flag).GetValue(data));

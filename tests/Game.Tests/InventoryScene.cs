@@ -1,4 +1,3 @@
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -16,22 +15,6 @@ namespace Game.Tests
         protected QuickUIController quickUI;
         protected Settings settings;
         protected ProgressData data => ProgressManager.instance.data;
-
-        /// Fills the unset public object fields of a component (objects, UI parts, clips) with fresh ones.
-        protected T Wire<T>(T c) where T : Component
-        {
-            foreach (var f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
-            {
-                var v = f.GetValue(c);
-                if (v is Object o ? o != null : v != null) continue;
-                var t = f.FieldType;
-                if (t == typeof(GameObject)) f.SetValue(c, Make(f.Name, parent: props));
-                else if (t == typeof(AudioClip)) f.SetValue(c, new AudioClip(f.Name, 1f));
-                else if (typeof(Component).IsAssignableFrom(t) && t.Namespace != null && t.Namespace.StartsWith("UnityEngine") && !t.IsAbstract)
-                    f.SetValue(c, Make(f.Name, parent: props).AddComponent(t));
-            }
-            return c;
-        }
 
         /// Builds the scene wiring; the player and the UI wake together once everything is in place.
         protected void BuildScene()
@@ -55,7 +38,7 @@ namespace Game.Tests
             var weapons = player.AddComponent<WeaponControl>();
             weapons.holsteredJavelin = Make("HolsteredJavelin", parent: props);
             weapons.holsteredJavelin.AddComponent<MeshRenderer>();
-            Wire(weapons).enabled = false;
+            Inspector.Wire(weapons, props).enabled = false;
             player.AddComponent<AlisaMovement>().enabled = false;
             player.AddComponent<AlisaAttributes>().enabled = false;
             player.AddComponent<Rigidbody>().isKinematic = true;
@@ -77,10 +60,10 @@ namespace Game.Tests
             mapScreen = Make("MapScreen", parent: playerUI, active: false);
             equipmentMenu = playerUI.AddComponent<EquipmentMenu>();
             equipmentMenu.playerUI = playerUI.AddComponent<Canvas>();
-            Wire(equipmentMenu);
+            Inspector.Wire(equipmentMenu, props);
 
             renderSet = Make("RenderTextureSet", "RenderTextureSet", active: false);
-            Wire(renderSet.AddComponent<GuiObjects>());
+            Inspector.Wire(renderSet.AddComponent<GuiObjects>(), props);
             var inventory = renderSet.AddComponent<InventoryItems>();
             inventory.itemList = new GameObject[28];
             for (int i = 0; i < 28; i++) inventory.itemList[i] = Make("InventoryItem" + i, parent: props);
@@ -88,7 +71,7 @@ namespace Game.Tests
             ray.AddComponent<ActivateTextAtLine>().theText = new TextAsset("line");
             interaction = ray.AddComponent<Interaction>();
             interaction.mapScreen = mapScreen;
-            Wire(interaction);
+            Inspector.Wire(interaction, props);
             holder.SetActive(true);
             renderSet.SetActive(true);
             player.SetActive(true);
@@ -104,12 +87,7 @@ namespace Game.Tests
             var buttons = playerUI.AddComponent<EquipmentMenuButtons>();
             buttons.playerGraphics = graphics;
             buttons.renderTextureSet = renderSet;
-            foreach (var f in typeof(EquipmentMenuButtons).GetFields())
-            {
-                if (f.FieldType == typeof(Mesh)) f.SetValue(buttons, new Mesh { name = f.Name });
-                if (f.FieldType == typeof(Material)) f.SetValue(buttons, new Material { name = f.Name });
-            }
-            Wire(buttons);
+            Inspector.Wire(buttons, props);
             foreach (var f in typeof(EquipmentMenuButtons).GetFields())
                 if ((f.Name.Contains("AtSlot0") || f.Name.StartsWith("straightJacketSlot0")) && f.GetValue(buttons) is GameObject indicator) indicator.SetActive(false);
             return buttons;
@@ -141,7 +119,7 @@ namespace Game.Tests
             }
             menu.statsScreen = statsScreen;
             menu.fadeEffect = fade;
-            Wire(menu);
+            Inspector.Wire(menu, props);
             parent.SetActive(true);
             return menu;
         }
@@ -167,7 +145,7 @@ namespace Game.Tests
             menu.rayPoint = Make("RayPoint", parent: menuObject).transform;
             menu.equipmentScreen = equipmentScreen;
             menu.itemsCurrent = new System.Collections.Generic.List<GameObject>();
-            Wire(menu);
+            Inspector.Wire(menu, props);
             menu.previousItem = menu.currentSelectedItem = null;
             foreach (var key in new[] { menu.key02, menu.key03, menu.key04, menu.key05, menu.key06, menu.key07, menu.key08 }) key.SetActive(false);
             menu.itemList.gameObject.SetActive(true);
@@ -187,7 +165,7 @@ namespace Game.Tests
             tabs.renderTextureSet = renderSet;
             tabs.equipmentIconHolder = iconHolder;
             tabs.mapScreen = mapScreen;
-            return Wire(tabs);
+            return Inspector.Wire(tabs, props);
         }
     }
 }

@@ -18,7 +18,7 @@ namespace Game.Tests
             for (int i = 0; i < 8; i++) stats.statsText[i] = Make("Stat" + i, parent: screen).AddComponent<Text>();
             stats.character = Make("StatsCharacter", parent: screen).transform;
             Make("StatsModel", parent: stats.character.gameObject).AddComponent<Animator>();
-            return Wire(stats);
+            return Inspector.Wire(stats, props);
         }
 
         [Fact]
@@ -80,7 +80,7 @@ namespace Game.Tests
             var tabs = AddTabs();
             var help = Make("HelpScreen", parent: playerUI, active: false).AddComponent<HelpScreen>();
             help.equipmentScreen = equipmentScreen;
-            Wire(help);
+            Inspector.Wire(help, props);
             help.gameObject.SetActive(true);
             Frames(1);
             settings.keyboardAlt = 1;

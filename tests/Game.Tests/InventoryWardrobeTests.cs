@@ -14,7 +14,7 @@ namespace Game.Tests
             button.AddComponent<UIButton>();
             var selected = button.AddComponent<ButtonSelected>();
             selected.renderTextureSet = renderSet;
-            Wire(selected);
+            Inspector.Wire(selected, props);
             return selected;
         }
 
@@ -52,12 +52,12 @@ namespace Game.Tests
             for (int i = 0; i < 12; i++) sorting.buttonsSlot03[i] = ClosetButton("Dress" + i).gameObject;
             foreach (var f in typeof(ClosetButtonsSorting).GetFields())
                 if (f.Name.StartsWith("buttonNextPage") || f.Name.StartsWith("buttonPreviousPage")) f.SetValue(sorting, ClosetButton(f.Name).gameObject);
-            Wire(sorting);
+            Inspector.Wire(sorting, props);
             slotButtonObject.AddComponent<Button>();
             slotButtonObject.AddComponent<UIButton>();
             var slotButton = slotButtonObject.AddComponent<ButtonSelected>();
             slotButton.renderTextureSet = renderSet;
-            Wire(slotButton);
+            Inspector.Wire(slotButton, props);
             slotButton.slotButton01 = true;
             buttons.slot01Button = slotButton.gameObject;
             var doors = Make("CharlotteDoors", "Charlotte", active: false);
@@ -66,7 +66,7 @@ namespace Game.Tests
             var doorAnim = doors.AddComponent<Animator>();
             doors.AddComponent<AudioSource>();
             var sounds = doors.AddComponent<CharlotteSounds>();
-            Wire(sounds);
+            Inspector.Wire(sounds, props);
             var cutscene = Make("Cutscene03_2Manager").AddComponent<Cutscene03_2>();
             cutscene.enabled = false;
             cutscene.cutsceneActive = true;

@@ -33,7 +33,7 @@ namespace Game.Tests
             pause.customBackground.SetActive(false);
             MenuRig.KeyConfig(pause.customBackground, null, pause);
             pause.fadeEffect = GameObject.FindWithTag("FadeEffect").GetComponent<Animator>();
-            MenuRig.Wire(pause);
+            Inspector.Wire(pause);
             foreach (var hidden in new[] { pause.gameSettingsBackground, pause.ButtonConfigBackground, pause.xboxButton, pause.xboxBackground })
                 hidden.SetActive(false);
             parts.equipment.pauseMenu = go;

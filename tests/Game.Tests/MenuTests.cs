@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
@@ -8,32 +7,10 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// What a menu scene hands its scripts in the inspector: every unset object, image, label,
-    /// sprite, clip and array field gets one of its own, named after the field.
+    /// The parts of the menu scenes the menu scripts find; their inspector fields are filled by
+    /// Inspector.Wire.
     static class MenuRig
     {
-        public static T Wire<T>(T mb) where T : MonoBehaviour
-        {
-            foreach (var f in mb.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
-            {
-                if (f.GetValue(mb) is object set && !(set is Object o && o == null)) continue;
-                object v = null;
-                var t = f.FieldType;
-                if (t == typeof(GameObject)) v = Widget(f.Name).gameObject;
-                else if (t == typeof(Image)) v = Widget(f.Name);
-                else if (t == typeof(Text)) v = Label(f.Name, null);
-                else if (t == typeof(Sprite)) v = new Sprite { name = f.Name };
-                else if (t == typeof(AudioClip)) v = new AudioClip(f.Name, 0.2f);
-                else if (t == typeof(Animator)) v = new GameObject(f.Name).AddComponent<Animator>();
-                else if (t == typeof(Transform)) v = new GameObject(f.Name).transform;
-                else if (t == typeof(Sprite[])) v = Enumerable.Range(0, 10).Select(i => new Sprite { name = f.Name + i }).ToArray();
-                else if (t == typeof(GameObject[])) v = Enumerable.Range(0, 3).Select(i => Widget(f.Name + i).gameObject).ToArray();
-                else if (t == typeof(Text[])) v = Enumerable.Range(0, 3).Select(i => Label(f.Name + i, null)).ToArray();
-                if (v != null) f.SetValue(mb, v);
-            }
-            return mb;
-        }
-
         public static Image Widget(string name) => new GameObject(name, typeof(RectTransform)).AddComponent<Image>();
 
         public static Text Label(string name, GameObject parent)
@@ -183,7 +160,7 @@ namespace Game.Tests
             menu.loadScreen.SetActive(false);
             var load = menu.loadScreen.AddComponent<LoadMenu>();
             load.menu = menu;
-            Wire(load);
+            Inspector.Wire(load);
             load.cursor = new GameObject("Cursor", typeof(RectTransform)).transform;
             load.deleteHoldBar = Widget("DeleteHoldBar");
             foreach (var mark in load.newGamePlusMark) mark.SetActive(false);
@@ -193,7 +170,7 @@ namespace Game.Tests
             menu.buttonConfigButton = Widget("ButtonConfigButton").gameObject;
             menu.buttonConfigButton.AddComponent<Button>();
             menu.buttonConfigButton.AddComponent<LanguageChangingSprite>();
-            Wire(menu);
+            Inspector.Wire(menu);
             foreach (var hidden in new[] { menu.prologueButton, menu.chapterButton, menu.gameSettingsButton, menu.buttonConfigButton,
                 menu.gameSettingsBackground, menu.ButtonConfigBackground, menu.xboxButton, menu.xboxBackground }.Concat(menu.consoleControlsScreen))
                 hidden.SetActive(false);
@@ -380,7 +357,7 @@ namespace Game.Tests
             img.SetActive(false);
             img.AddComponent<Image>();
             var button = img.AddComponent<Button>();
-            var sprite = MenuRig.Wire(img.AddComponent<LanguageChangingSprite>());
+            var sprite = Inspector.Wire(img.AddComponent<LanguageChangingSprite>());
             sprite.isButton = true;
             var arrow = new GameObject("Arrow").AddComponent<SettingsButtonArrow>();
             arrow.posX = new[] { 10f, 20f, 30f, 40f };
@@ -595,7 +572,7 @@ namespace Game.Tests
             pm.data.location = 3;
             var go = new GameObject("AutoAimQuestion");
             go.SetActive(false);
-            var question = MenuRig.Wire(go.AddComponent<AutoAimQuestion>());
+            var question = Inspector.Wire(go.AddComponent<AutoAimQuestion>());
             question.bg.SetActive(false);
             go.SetActive(true);
             Engine.Run(0.7f);

@@ -59,7 +59,7 @@ namespace Game.Tests
             waves.ammo = new[] { ammo, ammo, ammo, ammo, ammo };
             waves.dollLegItem = leg;
             waves.questText = Make("QuestCollider").AddComponent<ActivateTextAtLine>();
-            Wire(waves, 4);
+            Inspector.Wire(waves, arrayLength: 4);
             starter.SetActive(true);
             Frames(1);
         }

@@ -20,7 +20,7 @@ namespace Game.Tests
             devilAudio = go.AddComponent<AudioSource>();
             go.AddComponent<AudioListener>();
             go.AddComponent<ActivateTextAtLine>().theText = textBox.textFile;
-            devil = Wire(go.AddComponent<DevilShop>(), 5);
+            devil = Inspector.Wire(go.AddComponent<DevilShop>(), arrayLength: 5);
             for (int i = 0; i < 5; i++) devil.itemSlots[i].localPosition = new Vector3(-240 + 120 * i, -222, 0);
             devil.trap = devil.gameObject.AddComponent<SkinnedMeshRenderer>();
             foreach (var mark in devil.soldMarks) mark.SetActive(false);

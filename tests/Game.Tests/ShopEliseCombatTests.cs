@@ -54,7 +54,7 @@ namespace Game.Tests
             blade.AddComponent<Rigidbody>().isKinematic = true;
             blade.AddComponent<EliseBladeCollider>();
             elise.weapon = blade;
-            Wire(elise, 8);
+            Inspector.Wire(elise, arrayLength: 8);
             elise.movePoint01.position = new Vector3(0, floorY, 18);
             elise.movePoint02.position = new Vector3(0, floorY, 38);
             go.SetActive(true);

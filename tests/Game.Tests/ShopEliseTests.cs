@@ -42,7 +42,7 @@ namespace Game.Tests
             questText.endLine = 176;
             elise.questCollider = quest;
             elise.waveGame = waves;
-            Wire(elise, 8);
+            Inspector.Wire(elise, arrayLength: 8);
             elise.exitHole.position = new Vector3(8, talkSpot.y, 36.6f);
             elise.bookItem.gameObject.AddComponent<BoxCollider>();
             elise.ladderCol.name = "DialogueCollider";

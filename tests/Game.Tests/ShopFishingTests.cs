@@ -32,7 +32,7 @@ namespace Game.Tests
             canvas = go.AddComponent<Canvas>();
             canvas.enabled = false;
             go.AddComponent<AudioSource>();
-            fish = Wire(go.AddComponent<FishingGame>(), 3);
+            fish = Inspector.Wire(go.AddComponent<FishingGame>(), arrayLength: 3);
             fish.shotBar.sizeDelta = new Vector2(16, 160);
             fish.ui02.SetActive(false);
             // The rod is left active, as Start reads its audio sources from it.
@@ -204,7 +204,7 @@ namespace Game.Tests
             var maidScript = maidPrefab.AddComponent<GlassmaidFishing>();
             maidScript.anim = maidPrefab.AddComponent<Animator>();
             maidScript.pointHolders = new Transform[3];
-            Wire(maidScript, 8);
+            Inspector.Wire(maidScript, arrayLength: 8);
             maidScript.moveTarget = null;
             maidScript.graphics.material = new Material();
             fish.glassmaidPrefab = maidPrefab;

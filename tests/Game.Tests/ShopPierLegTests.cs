@@ -36,7 +36,7 @@ namespace Game.Tests
             pierText.theText = textBox.textFile;
             pierText.startLine = 300;
             pierText.endLine = 302;
-            pier = Wire(go.AddComponent<PierLegQuest>());
+            pier = Inspector.Wire(go.AddComponent<PierLegQuest>(), arrayLength: 17);
             go.SetActive(true);
             Frames(1);
         }

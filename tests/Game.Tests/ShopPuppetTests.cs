@@ -17,7 +17,7 @@ namespace Game.Tests
         {
             shopScreen = Make("ShopScreen", active: false);
             shopScreen.AddComponent<Image>();
-            shop = Wire(shopScreen.AddComponent<PuppetShopMenu>());
+            shop = Inspector.Wire(shopScreen.AddComponent<PuppetShopMenu>(), arrayLength: 17);
             // Screens, marks, slots and panels start hidden; the menu shows what it opens.
             foreach (var f in typeof(PuppetShopMenu).GetFields())
             {
@@ -252,7 +252,7 @@ namespace Game.Tests
             var cutscene = Make("Cutscene03_3", active: false);
             cutscene.AddComponent<AudioSource>();
             cutscene.AddComponent<BoxCollider>();
-            var cut = Wire(cutscene.AddComponent<Cutscene03_3>());
+            var cut = Inspector.Wire(cutscene.AddComponent<Cutscene03_3>(), arrayLength: 17);
             cut.blackBars.gameObject.AddComponent<Canvas>();
             cutscene.SetActive(true);
             PuppetAnimationTriggers Puppet(string name, bool pier, Vector3 at)
@@ -261,7 +261,7 @@ namespace Game.Tests
                 go.transform.position = at;
                 go.AddComponent<AudioSource>();
                 go.AddComponent<Animator>();
-                var p = Wire(go.AddComponent<PuppetAnimationTriggers>());
+                var p = Inspector.Wire(go.AddComponent<PuppetAnimationTriggers>(), arrayLength: 17);
                 p.isPier = pier;
                 p.cutscene3_3 = cut;
                 go.SetActive(true);

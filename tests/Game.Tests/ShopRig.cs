@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -8,7 +7,8 @@ using UnityEngine.UI;
 namespace Game.Tests
 {
     /// The scene wiring the shop and mini-game scripts find: the persistent root, the player, its UI,
-    /// the fade, the camera, the music player and an event system. Inspector fields are filled by Wire.
+    /// the fade, the camera, the music player and an event system. Inspector fields are filled by
+    /// Inspector.Wire.
     public abstract class ShopRig : EngineTest
     {
         protected GameObject player, alisa, rayPoint, playerUI;
@@ -86,61 +86,6 @@ namespace Game.Tests
             player.SetActive(true);
             quickUi.SetActive(true);
             Engine.Run(0.3f); // the text box's start-up release of interaction runs out
-        }
-
-        /// Fills the unset public fields of a script as a scene's inspector would: objects (named after
-        /// the field, carrying the renderers and image the scripts read), texts, animators, clips,
-        /// sprites, materials, and arrays of them.
-        protected static T Wire<T>(T script, int arrayLength = 17) where T : Component
-        {
-            foreach (var f in script.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
-            {
-                if (f.GetValue(script) is object v && !(v is Array a && a.Length == 0)) continue;
-                var t = f.FieldType;
-                if (t.IsArray)
-                {
-                    var arr = Array.CreateInstance(t.GetElementType(), arrayLength);
-                    for (int i = 0; i < arrayLength; i++) arr.SetValue(Make(t.GetElementType(), f.Name + i), i);
-                    if (arr.GetValue(0) != null) f.SetValue(script, arr);
-                }
-                else if (Make(t, f.Name) is object made) f.SetValue(script, made);
-            }
-            return script;
-        }
-
-        static object Make(Type t, string name)
-        {
-            if (t == typeof(AudioClip)) return new AudioClip(name, 1f);
-            if (t == typeof(Sprite)) return new Sprite { name = name };
-            if (t == typeof(Material)) return new Material { name = name };
-            if (t == typeof(GameObject))
-            {
-                var go = new GameObject(name);
-                go.AddComponent<MeshRenderer>();
-                go.AddComponent<SkinnedMeshRenderer>();
-                go.AddComponent<Image>();
-                go.AddComponent<AudioSource>();
-                return go;
-            }
-            if (t == typeof(Transform))
-            {
-                var go = new GameObject(name);
-                go.AddComponent<AudioSource>();
-                go.AddComponent<Animator>();
-                return go.transform;
-            }
-            if (t == typeof(RectTransform))
-            {
-                var go = new GameObject(name, typeof(RectTransform));
-                go.AddComponent<Image>();
-                go.AddComponent<Animator>();
-                return go.transform;
-            }
-            if (t == typeof(Text) || t == typeof(Image) || t == typeof(Animator) || t == typeof(MeshRenderer)
-                || t == typeof(SkinnedMeshRenderer) || t == typeof(AudioSource) || t == typeof(ParticleSystem)
-                || t == typeof(LineRenderer) || t == typeof(Canvas) || t == typeof(Camera))
-                return new GameObject(name).AddComponent(t);
-            return null;
         }
 
         /// Makes the objects along a "/"-separated path under a parent; returns the last.

@@ -563,7 +563,7 @@ namespace Game.Tests
             water.baba.gameObject.AddComponent<Animator>();
             water.cutsceneCanvas = rig.canvas.GetComponent<Canvas>();
             water.blackBars = rig.blackBars;
-            MenuRig.Wire(water);
+            Inspector.Wire(water);
             foreach (var cam in new[] { water.camera01, water.camera02, water.camera03, water.firstCamera, water.eliseCamera, water.bigDoorCamera, water.camera11, water.camera07, water.endCamera }) cam.SetActive(false);
             go.SetActive(true);
             Frames(1);

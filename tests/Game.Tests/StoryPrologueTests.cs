@@ -43,7 +43,7 @@ namespace Game.Tests
             scene.shotPositions = Enumerable.Range(0, 7).Select(i => new Vector3(-2, 4.5f + i * 0.1f, -2.5f)).ToArray();
             scene.blackBars = rig.blackBars;
             scene.cutsceneCanvas = rig.canvas.GetComponent<Canvas>();
-            MenuRig.Wire(scene);
+            Inspector.Wire(scene);
             StoryRig.Clips(scene, 1f);
             go.SetActive(true);
             return scene;

@@ -145,7 +145,7 @@ namespace Game.Tests
                 if (scene.name == "EndResults")
                 {
                     var go = Make("ResultScreen", active: false);
-                    results = MenuRig.Wire(go.AddComponent<ResultScreen>());
+                    results = Inspector.Wire(go.AddComponent<ResultScreen>());
                     go.SetActive(true);
                 }
             };
