@@ -18,9 +18,6 @@ public class DollMasterCutscenes : MonoBehaviour
     Animator playerAnim;
     WeaponControl weaponControl;
 
-    int weapon;
-    GameObject weapon01;
-    GameObject weapon02;
 
     public DollMaster dollMaster;
     public Animator polAnim;
@@ -95,7 +92,7 @@ public class DollMasterCutscenes : MonoBehaviour
         playerAnim.SetFloat("inputV", 0f);
         playerAnim.SetFloat("inputH", 0f);
         playerAnim.SetBool("sprinting", false);
-        WeaponHolster();
+        weaponControl.WeaponHolster();
 
         mainCam = Camera.main.gameObject;
         mainCam.SetActive(false);
@@ -125,7 +122,7 @@ public class DollMasterCutscenes : MonoBehaviour
         cameras[2].SetActive(false);
         mainCam.SetActive(true);
         blackBars.SetBool("Fade", false);
-        WeaponUnholster();
+        weaponControl.WeaponUnholster();
 
         yield return new WaitForSeconds(0.3f);
 
@@ -184,7 +181,7 @@ public class DollMasterCutscenes : MonoBehaviour
         playerAnim.SetFloat("inputV", 0f);
         playerAnim.SetFloat("inputH", 0f);
         playerAnim.SetBool("sprinting", false);
-        WeaponHolster();
+        weaponControl.WeaponHolster();
 
         Camera.main.gameObject.SetActive(false);
         cameras[3].SetActive(true);
@@ -256,43 +253,5 @@ public class DollMasterCutscenes : MonoBehaviour
         bomb.localPosition = Vector3.zero;
         audioSource.PlayOneShot(plugSound);
         bombAudio.Play();
-    }
-
-    void WeaponHolster()
-    {
-        weapon01 = GameObject.FindWithTag("WeaponSlot1");
-        weaponControl.leftWeaponHolstered = true;
-
-        if (weapon01 != null)
-        {
-            weapon01.SetActive(false);
-            weapon = 1;
-        }
-        else
-        {
-            weapon02 = GameObject.FindWithTag("WeaponSlot2");
-            if (weapon02 != null)
-            {
-                weapon02.SetActive(false);
-                weapon = 2;
-            }
-        }
-    }
-
-    void WeaponUnholster()
-    {
-        if (weapon == 1)
-        {
-            weapon01.SetActive(true);
-        }
-        if (weapon == 2)
-        {
-            weapon02.SetActive(true);
-        }
-        weapon01 = null;
-        weapon02 = null;
-        weapon = 0;
-
-        weaponControl.leftWeaponHolstered = false;
     }
 }

@@ -18,9 +18,6 @@ public class KnightFloraCutscene : MonoBehaviour
     WeaponControl weaponControl;
     BoxCollider myCollision;
 
-    int weapon;
-    GameObject weapon01;
-    GameObject weapon02;
 
     public KnightFlora flora;
     Animator floraAnim;
@@ -173,7 +170,7 @@ public class KnightFloraCutscene : MonoBehaviour
         playerAnim.SetFloat("inputV", 0f);
         playerAnim.SetFloat("inputH", 0f);
         playerAnim.SetBool("sprinting", false);
-        WeaponHolster();
+        weaponControl.WeaponHolster();
 
         mainCam = Camera.main.gameObject;
         mainCam.SetActive(false);
@@ -196,7 +193,7 @@ public class KnightFloraCutscene : MonoBehaviour
         mainCam.SetActive(true);
         blackBars.SetBool("Fade", false);
         playerAnim.ResetTrigger("StopAttack");
-        WeaponUnholster();
+        weaponControl.WeaponUnholster();
 
         yield return new WaitForSeconds(0.3f);
 
@@ -234,43 +231,5 @@ public class KnightFloraCutscene : MonoBehaviour
     {
         cameras[1].SetActive(false);
         cameras[2].SetActive(true);
-    }
-
-    void WeaponHolster()
-    {
-        weapon01 = GameObject.FindWithTag("WeaponSlot1");
-        weaponControl.leftWeaponHolstered = true;
-
-        if (weapon01 != null)
-        {
-            weapon01.SetActive(false);
-            weapon = 1;
-        }
-        else
-        {
-            weapon02 = GameObject.FindWithTag("WeaponSlot2");
-            if (weapon02 != null)
-            {
-                weapon02.SetActive(false);
-                weapon = 2;
-            }
-        }
-    }
-
-    void WeaponUnholster()
-    {
-        if (weapon == 1)
-        {
-            weapon01.SetActive(true);
-        }
-        if (weapon == 2)
-        {
-            weapon02.SetActive(true);
-        }
-        weapon01 = null;
-        weapon02 = null;
-        weapon = 0;
-
-        weaponControl.leftWeaponHolstered = false;
     }
 }

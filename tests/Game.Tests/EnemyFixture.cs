@@ -57,6 +57,7 @@ namespace Game.Tests
             var weapon = player.AddComponent<WeaponControl>();
             weapon.enabled = false;
             weapon.holsteredJavelin = Make("HolsteredJavelin", parent: player);
+            weapon.weaponSlot1 = Make("WeaponSlot1", "WeaponSlot1", player);
             player.SetActive(true);
 
             var content = Make("SceneContent", active: false);
