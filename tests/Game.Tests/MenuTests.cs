@@ -191,6 +191,18 @@ namespace Game.Tests
             return settings;
         }
 
+        /// The main menu with its key config panel open, as the settings and controls buttons leave it.
+        static MainMenu KeyConfigOpen()
+        {
+            var menu = MenuRig.MainMenuScene();
+            menu.StartTheMenu();
+            Engine.Run(1.1f);
+            menu.SettingButton();
+            menu.ButtonConfigButton();
+            Frames(1);
+            return menu;
+        }
+
         static GameObject Selected => EventSystem.current.currentSelectedGameObject;
 
         static void Press(KeyCode key)
@@ -392,13 +404,8 @@ namespace Game.Tests
         public void KeyConfigRebindsKeysPadButtonsAndAxesAndSavesOnLeaving()
         {
             var settings = Boot();
-            var menu = MenuRig.MainMenuScene();
+            var menu = KeyConfigOpen();
             var kb = menu.customBackground.GetComponent<KeyBindScript>();
-            menu.StartTheMenu();
-            Engine.Run(1.1f);
-            menu.SettingButton();
-            menu.ButtonConfigButton();
-            Frames(1);
             Assert.Equal("LeftControl", kb.action.text);
             Assert.Equal("Arrow Left", kb.leftButton.GetComponentInChildren<Text>().text);
 
@@ -479,13 +486,8 @@ namespace Game.Tests
         public void XboxPresetLabelsItsButtonsAndTheControlsButtonSwitchesViewAndPad()
         {
             var settings = Boot();
-            var menu = MenuRig.MainMenuScene();
+            var menu = KeyConfigOpen();
             var kb = menu.customBackground.GetComponent<KeyBindScript>();
-            menu.StartTheMenu();
-            Engine.Run(1.1f);
-            menu.SettingButton();
-            menu.ButtonConfigButton();
-            Frames(1);
             menu.SetDefaultXboxControls(); // the preset button on the key config panel
             Assert.Equal(1, settings.buttonMapping);
             Assert.Equal((KeyCode.JoystickButton1, "JS_Button1"), (settings.keys["Cancel"], kb.cancel.text));
