@@ -104,7 +104,9 @@ namespace UnityEngine
 
             // A behaviour enabled during this pass gets its first Update next frame, as in the engine.
             foreach (var c in Live().Where(c => c.started && Runs(c)).ToList()) if (Runs(c)) Call((MonoBehaviour)c, "Update");
-            foreach (var c in AllComponents()) if (c.owner.activeInHierarchy && (!(c is Behaviour b) || b.enabled)) c.EngineUpdate();
+            foreach (var c in AllComponents())
+                if (c.owner.activeInHierarchy && (!(c is Behaviour b) || b.enabled))
+                    try { c.EngineUpdate(); } catch (Exception e) { Debug.LogException(e); }
             RunInvokes();
             RunCoroutines();
             foreach (var c in Live()) if (c.started && Runs(c)) Call((MonoBehaviour)c, "LateUpdate");
@@ -241,7 +243,10 @@ namespace UnityEngine
             while (!co.done && co.stack.Count > 0)
             {
                 var top = co.stack.Peek();
-                if (!top.MoveNext()) { co.stack.Pop(); continue; }
+                bool more;
+                // An exception ends only this coroutine: it is logged and the frame goes on.
+                try { more = top.MoveNext(); } catch (Exception e) { Debug.LogException(e); break; }
+                if (!more) { co.stack.Pop(); continue; }
                 var y = top.Current;
                 co.waiting = y;
                 switch (y)
