@@ -372,7 +372,7 @@ public class AlisaAnimationEvents : MonoBehaviour
     /// </summary>
     public void ShowGuns()
     {
-        if (myWeapon == 1)
+        if (myWeapon == 1 && weapon01 != null)
         {
             weapon01.SetActive(true);
         }
