@@ -96,6 +96,7 @@ public class AlisaAttributes : MonoBehaviour
     bool deathVoicePlayed;
     bool inPrologue;
     bool cantDodge;
+    bool dodgePressed;
 
     CapsuleCollider capCol;
     public IronArmorKnock ironArmorKnock;
@@ -179,6 +180,12 @@ public class AlisaAttributes : MonoBehaviour
         }
 
         CheckWaterSlowdown();
+
+        // Key presses are caught per rendered frame and held until the next physics step reads them.
+        if (!pauze.pauzed && !pauze.softPauzed && (Input.GetKeyDown(settings.keys["Cancel"]) || Input.GetKeyDown(settings.keys["Special"])))
+        {
+            dodgePressed = true;
+        }
 
         if (!pauze.pauzed && !pauze.softPauzed)
         {
@@ -285,6 +292,7 @@ public class AlisaAttributes : MonoBehaviour
         {
             Dodge();
         }
+        dodgePressed = false;
     }
 
     public void GetHitBehind()
@@ -1046,7 +1054,7 @@ public class AlisaAttributes : MonoBehaviour
         // Both the Cancel and Special keys start a dodge. Every condition listed must hold,
         // including jumpState 0 and no active cooldown, so a new dodge can never start during the
         // previous one.
-        if (Input.GetKeyDown(settings.keys["Cancel"]) || Input.GetKeyDown(settings.keys["Special"]))
+        if (dodgePressed || Input.GetKeyDown(settings.keys["Cancel"]) || Input.GetKeyDown(settings.keys["Special"]))
         {
             if (!animPaused)
             {
