@@ -36,7 +36,7 @@ public class BabaCutscene : MonoBehaviour
             // The short 0.1 ray checks for the tiled floor and the longer 0.25 ray checks for
             // dirt; each snaps to its own fixed height. groundHeight is a fallback if neither is
             // hit.
-            if (Physics.Raycast(transform.position, Vector3.down, out hit, 0.1f))
+            if (Physics.Raycast(transform.position, Vector3.down, out hit, 0.1f) && hit.collider.name == "ReverbTileFloor")
             {
                 if (hit.collider.name == "ReverbTileFloor")
                 {
