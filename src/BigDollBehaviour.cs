@@ -177,7 +177,7 @@ public class BigDollBehaviour : EnemyController {
                     StartCoroutine(Attack01_Big());
                     CR_Running = true;
                 }
-                if (attackType == 1) {
+                else if (attackType == 1) {
                     StopAllCoroutines();
                     StartCoroutine(Attack02_Big());
                     CR_Running = true;
