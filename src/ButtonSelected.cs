@@ -77,6 +77,7 @@ public class ButtonSelected : MonoBehaviour, ISelectHandler, IDeselectHandler
 	ClosetButtonsSorting closetButtons;
 
 	bool selected;
+	int selectedFrame = -1;
 
 
 
@@ -98,7 +99,7 @@ public class ButtonSelected : MonoBehaviour, ISelectHandler, IDeselectHandler
 	{
 		// Only the currently selected button reacts to Cancel, so one key press is handled by one
 		// button instead of by every instance in the menu.
-		if(selected == true)
+		if(selected == true && Time.frameCount != selectedFrame)
 		{
 			if(Input.GetKeyDown(settings.keys["Cancel"]))
 			{
@@ -719,6 +720,7 @@ public class ButtonSelected : MonoBehaviour, ISelectHandler, IDeselectHandler
 
         // Set last, so Update starts handling Cancel only after selection has finished.
         selected = true;
+        selectedFrame = Time.frameCount;
 	}
 
 	/// <summary>
