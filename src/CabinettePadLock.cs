@@ -388,11 +388,13 @@ public class CabinettePadLock : MonoBehaviour
 				}
 				else if (settings.keyboardAlt > 0 &&
 				         Input.GetAxis ("Horizontal_WASD") == 0f && Input.GetAxis ("Vertical_WASD") == 0f && moving == 0 &&
+				         Input.GetAxis (settings.customHorizontalAxis) == 0f && Input.GetAxis (settings.customVerticalAxis) == 0f &&
 				         Input.GetAxis ("Horizontal") == 0f && Input.GetAxis ("Vertical") == 0f) 
 				{
 					buttonPressed = false;
 				}
 				else if (settings.keyboardAlt < 0 && Input.GetAxis ("Horizontal_ZQSD") == 0f && Input.GetAxis ("Vertical_ZQSD") == 0f && moving == 0 &&
+				         Input.GetAxis (settings.customHorizontalAxis) == 0f && Input.GetAxis (settings.customVerticalAxis) == 0f &&
 				         Input.GetAxis ("Horizontal") == 0f && Input.GetAxis ("Vertical") == 0f) 
 				{
 					buttonPressed = false;
