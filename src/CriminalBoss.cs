@@ -115,6 +115,7 @@ public class CriminalBoss : MonoBehaviour {
 		
 		// Captured after scaling so the bar reads full at the scaled health.
 		healthMax = enemyHealth;
+		lastHealth = enemyHealth;
 		ProgressManager.instance.data.boss04Active = true;
 
 		audioSource = GetComponent<AudioSource>();
