@@ -111,6 +111,11 @@ public class CrossbowBolt : MonoBehaviour
 				}
 			}
 
+			if (hit)
+			{
+				return;
+			}
+
 			// A blocked bolt falls to the ground instead of sticking, and becomes collectable
 			// after it lands.
 			if (collision.tag == "Block")
