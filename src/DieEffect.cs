@@ -74,6 +74,7 @@ public class DieEffect : MonoBehaviour {
 		image.enabled = true;
 		gameOverImage.enabled = true;
 		
+		audioSource.PlayOneShot(deathSound);
 
 		fadeTimer = 0.0f;
 		smearTimer = 0.0f;
