@@ -39,7 +39,7 @@ public class ElevatorInteraction : MonoBehaviour
 
     /// <summary>
     /// Whichever slot is not active in the hierarchy is taken to be the drawn one, so weapon ends
-    /// as 1 or 2. If slot 1 is missing or inactive, slot 2 must exist or SetActive throws.
+    /// as 1 or 2, or 0 when neither slot is found active.
     /// </summary>
     void WeaponHolster()
     {
@@ -48,8 +48,15 @@ public class ElevatorInteraction : MonoBehaviour
         if (weapon01 == null || !weapon01.activeInHierarchy)
         {
             weapon02 = GameObject.FindWithTag("WeaponSlot2");
-            weapon02.SetActive(false);
-            weapon = 2;
+            if (weapon02 != null)
+            {
+                weapon02.SetActive(false);
+                weapon = 2;
+            }
+            else
+            {
+                weapon = 0;
+            }
         }
 
         else
