@@ -33,11 +33,12 @@ public class EliseBladeCollider : MonoBehaviour
                     if (target != null)
                     {
                          target.enemyHealth -= 12;
-                         collision.GetComponent<Octoqueen>().EliseGotMeleeHit();
+                         Octoqueen queen = target.GetComponent<Octoqueen>();
+                         if (queen != null) queen.EliseGotMeleeHit();
                          // Disabling the blade after the first hit stops it from dealing damage
                          // more than once per activation.
                          gameObject.SetActive(false);
-                         collision.GetComponent<Octoqueen>().agro += 12;
+                         if (queen != null) queen.agro += 12;
                     }
                }
                else
@@ -46,16 +47,16 @@ public class EliseBladeCollider : MonoBehaviour
                     if (target.name == "KnightFlora")
                     {
                          target.enemyHealth -= 12;
-                         collision.GetComponent<KnightFlora>().EliseGotMeleeHit();
+                         target.GetComponent<KnightFlora>().EliseGotMeleeHit();
                          gameObject.SetActive(false);
-                         collision.GetComponent<KnightFlora>().agro += 12;
+                         target.GetComponent<KnightFlora>().agro += 12;
                     }
                     else
                     {
                          // Regular enemies take 16 here, against 12 for bosses, and their agro is
                          // not changed.
                          target.enemyHealth -= 16;
-                         collision.GetComponent<EnemyController>().GotMeleeHit();
+                         target.GotMeleeHit();
                          gameObject.SetActive(false);
                     }
                }
