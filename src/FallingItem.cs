@@ -31,7 +31,7 @@ public class FallingItem : MonoBehaviour
     {
         //if pauzed, freeze the appear animation and item
 
-        if (pauze.pauzed && hitGround)
+        if (pauze.pauzed || !hitGround)
         {
             anim.speed = 0;
         }
