@@ -146,11 +146,23 @@ public class FishingGame : MonoBehaviour
         shotBar.gameObject.SetActive(false);
         shotBarImg = shotBar.GetComponent<Image>();
         rodAudio = fishingRod.GetComponent<AudioSource>();
-        rodAudioExtra = fishingRod.GetComponentInChildren<AudioSource>();
+        rodAudioExtra = ChildAudio(fishingRod.transform, rodAudio);
         lureAudio = lureObj.GetComponent<AudioSource>();
-        lureAudioExtra = lureObj.GetComponentInChildren<AudioSource>();
+        lureAudioExtra = ChildAudio(lureObj, lureAudio);
         musicPlayer = GameObject.FindWithTag("MusicPlayer").GetComponent<MusicPlayer>();
         menuAudio = GetComponent<AudioSource>();
+    }
+
+    private AudioSource ChildAudio(Transform root, AudioSource own)
+    {
+        foreach (AudioSource a in root.GetComponentsInChildren<AudioSource>())
+        {
+            if (a != own)
+            {
+                return a;
+            }
+        }
+        return own;
     }
 
     void Update()
