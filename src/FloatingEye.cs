@@ -156,6 +156,7 @@ public class FloatingEye : MonoBehaviour
     {
         float minDistance = 10f;
         counter = 0;
+        targetLook = 0;
 
         // The first call only caches SceneContent; targeting begins the next frame.
         if (sceneContent == null)
@@ -215,6 +216,7 @@ public class FloatingEye : MonoBehaviour
     {
         float minDistance = 10f;
         counter = 0;
+        targetLook = 0;
 
         if (sceneContent == null)
             sceneContent = GameObject.Find("SceneContent").GetComponent<SceneContent>();
