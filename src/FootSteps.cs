@@ -154,9 +154,9 @@ public class FootSteps : MonoBehaviour
 			{
 				groundType = 8;
 			}
-			// Snaps the player to the FloorHeight value whenever the foot is over this collider.
+			// Snaps the player to the FloorHeight value whenever the player's foot is over this collider.
 			// The exact float comparison means any difference, however small, triggers a write.
-			if (currentGround.collider.name == "GroundHeightCollision" && player.position.y != currentGround.collider.GetComponent<FloorHeight>().Height)
+			if (!iAmEnemy && currentGround.collider.name == "GroundHeightCollision" && player.position.y != currentGround.collider.GetComponent<FloorHeight>().Height)
 			{
 				player.position = new Vector3(player.position.x, currentGround.collider.GetComponent<FloorHeight>().Height, player.position.z);
 			}
