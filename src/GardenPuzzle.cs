@@ -89,21 +89,21 @@ public class GardenPuzzle : MonoBehaviour {
 		}
 
 		// This check runs before the dial*rot values are refreshed below, so it tests the previous
-		// frame's floored angles. Dial six accepts a small band instead of exact 0 because its
+		// frame's rounded angles. Dial six accepts a small band instead of exact 0 because its
 		// rest angle may read back as 0 or as a value just past it.
 		if(dial01rot == 60 && dial02rot == 300 && dial03rot == 60 && dial04rot == 120 && dial05rot == 300 && dial06rot > -1 && dial06rot < 5 && puzzleActive){
 			puzzleActive = false;
 			Finished ();
 			arrowsCursor.gameObject.SetActive (false);
 		}
-		// Flooring turns a reading such as 59.9999 into 59, so the exact match above depends on
-		// the snap in RotateDial leaving clean multiples of 60.
-		dial01rot = Mathf.Floor (dial01.localEulerAngles.y);
-		dial02rot = Mathf.Floor (dial02.localEulerAngles.y);
-		dial03rot = Mathf.Floor (dial03.localEulerAngles.y);
-		dial04rot = Mathf.Floor (dial04.localEulerAngles.y);
-		dial05rot = Mathf.Floor (dial05.localEulerAngles.y);
-		dial06rot = Mathf.Floor (dial06.localEulerAngles.y);
+		// Rounding turns a reading such as 59.9999 into 60, and one just under 360 into 0, so the
+		// exact match above depends on the snap in RotateDial leaving clean multiples of 60.
+		dial01rot = Mathf.Round (dial01.localEulerAngles.y) % 360;
+		dial02rot = Mathf.Round (dial02.localEulerAngles.y) % 360;
+		dial03rot = Mathf.Round (dial03.localEulerAngles.y) % 360;
+		dial04rot = Mathf.Round (dial04.localEulerAngles.y) % 360;
+		dial05rot = Mathf.Round (dial05.localEulerAngles.y) % 360;
+		dial06rot = Mathf.Round (dial06.localEulerAngles.y) % 360;
 
 		if(keyMoving){
 			// The key moves at 0.35 units per second and tips back 20 degrees per second. When it
@@ -263,12 +263,12 @@ public class GardenPuzzle : MonoBehaviour {
 		}
 
 		// Releasing input only counts on the axes of the active keyboard layout, picked by the
-		// sign of keyboardAlt, plus the default axes.
+		// sign of keyboardAlt, plus the default and custom axes.
 		if (settings.keyboardAlt == 0 && Input.GetAxis (settings.customHorizontalAxis) == 0 && Input.GetAxis (settings.customVerticalAxis) == 0 && Input.GetAxis ("Horizontal") == 0 && Input.GetAxis ("Vertical") == 0 && moving == 0) {
 			buttonPressed = false;
-		} else if ( settings.keyboardAlt > 0 && Input.GetAxis ("Horizontal_WASD") == 0 && Input.GetAxis ("Vertical_WASD") == 0 && Input.GetAxis ("Horizontal") == 0 && Input.GetAxis ("Vertical") == 0 && moving == 0) {
+		} else if ( settings.keyboardAlt > 0 && Input.GetAxis (settings.customHorizontalAxis) == 0 && Input.GetAxis (settings.customVerticalAxis) == 0 && Input.GetAxis ("Horizontal_WASD") == 0 && Input.GetAxis ("Vertical_WASD") == 0 && Input.GetAxis ("Horizontal") == 0 && Input.GetAxis ("Vertical") == 0 && moving == 0) {
 			buttonPressed = false;
-		} else if (settings.keyboardAlt < 0 && Input.GetAxis ("Horizontal_ZQSD") == 0 && Input.GetAxis ("Vertical_ZQSD") == 0 && Input.GetAxis ("Horizontal") == 0 && Input.GetAxis ("Vertical") == 0 && moving == 0) {
+		} else if (settings.keyboardAlt < 0 && Input.GetAxis (settings.customHorizontalAxis) == 0 && Input.GetAxis (settings.customVerticalAxis) == 0 && Input.GetAxis ("Horizontal_ZQSD") == 0 && Input.GetAxis ("Vertical_ZQSD") == 0 && Input.GetAxis ("Horizontal") == 0 && Input.GetAxis ("Vertical") == 0 && moving == 0) {
 			buttonPressed = false;
 		}
 	}
@@ -322,19 +322,19 @@ public class GardenPuzzle : MonoBehaviour {
 		// the same way as the selected dial. These branches must match the rotation signs used in
 		// RotateDial, or the final snap would jump the neighbours.
 		if (currentSelectedDial == dial02 || currentSelectedDial == dial06){
-			nextDialRot = new Vector3 (0, Mathf.Floor (currentSelectedDial.localEulerAngles.y + 60), 0);
-			otherNextDialRot = new Vector3 (0, Mathf.Floor (otherSelectedDial.localEulerAngles.y - 60), 0);
+			nextDialRot = new Vector3 (0, Mathf.Round (currentSelectedDial.localEulerAngles.y + 60), 0);
+			otherNextDialRot = new Vector3 (0, Mathf.Round (otherSelectedDial.localEulerAngles.y - 60), 0);
 			// Dials two and six always have a second neighbour, so no null guard is needed here;
 			// the mapping in the selectedDial blocks above must keep it that way.
-			otherNextDialRot2 = new Vector3 (0, Mathf.Floor (otherSelectedDial2.localEulerAngles.y + 60), 0);
+			otherNextDialRot2 = new Vector3 (0, Mathf.Round (otherSelectedDial2.localEulerAngles.y + 60), 0);
 		}else if (currentSelectedDial == dial01 || currentSelectedDial == dial04 || currentSelectedDial == dial05){
-			nextDialRot = new Vector3 (0, Mathf.Floor (currentSelectedDial.localEulerAngles.y + 60), 0);
-			otherNextDialRot = new Vector3 (0, Mathf.Floor (otherSelectedDial.localEulerAngles.y - 60), 0);
+			nextDialRot = new Vector3 (0, Mathf.Round (currentSelectedDial.localEulerAngles.y + 60), 0);
+			otherNextDialRot = new Vector3 (0, Mathf.Round (otherSelectedDial.localEulerAngles.y - 60), 0);
 			if(otherSelectedDial2 != null){
-			otherNextDialRot2 = new Vector3 (0, Mathf.Floor (otherSelectedDial2.localEulerAngles.y - 60), 0);}
+			otherNextDialRot2 = new Vector3 (0, Mathf.Round (otherSelectedDial2.localEulerAngles.y - 60), 0);}
 		}else{
-			nextDialRot = new Vector3 (0, Mathf.Floor (currentSelectedDial.localEulerAngles.y + 60), 0);
-			otherNextDialRot = new Vector3 (0, Mathf.Floor (otherSelectedDial.localEulerAngles.y + 60), 0);
+			nextDialRot = new Vector3 (0, Mathf.Round (currentSelectedDial.localEulerAngles.y + 60), 0);
+			otherNextDialRot = new Vector3 (0, Mathf.Round (otherSelectedDial.localEulerAngles.y + 60), 0);
 		}
 		// Example: a dial at 330 moved left gives 390; the target becomes 60 so that it stays in
 		// the 0..360 range that eulerAngles reports.
@@ -392,17 +392,17 @@ public class GardenPuzzle : MonoBehaviour {
 
 
 		if (currentSelectedDial == dial02 || currentSelectedDial == dial06){
-			nextDialRot = new Vector3 (0, Mathf.Floor (currentSelectedDial.localEulerAngles.y - 60), 0);
-			otherNextDialRot = new Vector3 (0, Mathf.Floor (otherSelectedDial.localEulerAngles.y + 60), 0);
-			otherNextDialRot2 = new Vector3 (0, Mathf.Floor (otherSelectedDial2.localEulerAngles.y - 60), 0);
+			nextDialRot = new Vector3 (0, Mathf.Round (currentSelectedDial.localEulerAngles.y - 60), 0);
+			otherNextDialRot = new Vector3 (0, Mathf.Round (otherSelectedDial.localEulerAngles.y + 60), 0);
+			otherNextDialRot2 = new Vector3 (0, Mathf.Round (otherSelectedDial2.localEulerAngles.y - 60), 0);
 		}else if (currentSelectedDial == dial01 || currentSelectedDial == dial04 || currentSelectedDial == dial05){
-			nextDialRot = new Vector3 (0, Mathf.Floor (currentSelectedDial.localEulerAngles.y - 60), 0);
-			otherNextDialRot = new Vector3 (0, Mathf.Floor (otherSelectedDial.localEulerAngles.y + 60), 0);
+			nextDialRot = new Vector3 (0, Mathf.Round (currentSelectedDial.localEulerAngles.y - 60), 0);
+			otherNextDialRot = new Vector3 (0, Mathf.Round (otherSelectedDial.localEulerAngles.y + 60), 0);
 			if(otherSelectedDial2 != null){
-				otherNextDialRot2 = new Vector3 (0, Mathf.Floor (otherSelectedDial2.localEulerAngles.y + 60), 0);}
+				otherNextDialRot2 = new Vector3 (0, Mathf.Round (otherSelectedDial2.localEulerAngles.y + 60), 0);}
 		}else{
-			nextDialRot = new Vector3 (0, Mathf.Floor (currentSelectedDial.localEulerAngles.y - 60), 0);
-			otherNextDialRot = new Vector3 (0, Mathf.Floor (otherSelectedDial.localEulerAngles.y - 60), 0);
+			nextDialRot = new Vector3 (0, Mathf.Round (currentSelectedDial.localEulerAngles.y - 60), 0);
+			otherNextDialRot = new Vector3 (0, Mathf.Round (otherSelectedDial.localEulerAngles.y - 60), 0);
 		}
 		// A right turn from 60 gives 0, which is stored as 360 so the wrap branch of the stop test
 		// handles it. A right turn from 0 gives -60, which is stored as 300.
