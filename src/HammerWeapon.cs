@@ -87,6 +87,7 @@ public class HammerWeapon : MonoBehaviour
                 {
                     if (!anim.GetCurrentAnimatorStateInfo(0).IsTag("Attack") && !anim.GetCurrentAnimatorStateInfo(0).IsTag("Block"))
                     {
+                        bool attackStarted = !anim.GetBool("shooting");
                         anim.SetBool("shooting", true);
 
                         // Strength is fixed when the attack starts: 15 + 5 with super strength
@@ -94,9 +95,12 @@ public class HammerWeapon : MonoBehaviour
                         currentStrength = weaponStrength + addon;
                         canBlock = false;
 
-                        // Index 16 counts hammer attacks started; it is raised once for each frame
-                        // this condition holds.
-                        ProgressManager.instance.data.weaponOfChoice[16]+=1;
+                        // Index 16 counts hammer attacks started; it is raised once when an attack
+                        // starts.
+                        if (attackStarted)
+                        {
+                            ProgressManager.instance.data.weaponOfChoice[16]+=1;
+                        }
                     }
                 }
 
