@@ -336,7 +336,10 @@ public class HeadWalker : EnemyController
     /// </summary>
     public override void GotHit()
     {
-        StopAllCoroutines();
+        if (!enemyIsDead)
+        {
+            StopAllCoroutines();
+        }
 
         if (enemyHealth > 0)
         {
@@ -356,9 +359,12 @@ public class HeadWalker : EnemyController
     }
     public override void GotMeleeHit()
     {
-        StopAllCoroutines();
-        StopAllCoroutines();
-        StopAllCoroutines();
+        if (!enemyIsDead)
+        {
+            StopAllCoroutines();
+            StopAllCoroutines();
+            StopAllCoroutines();
+        }
 
         if (enemyHealth > 0)
         {
