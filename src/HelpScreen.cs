@@ -137,10 +137,10 @@ public class HelpScreen : MonoBehaviour
             if (settings.keyboardAlt == 0 && Input.GetAxis("Horizontal") == 0 && Input.GetAxis(settings.customHorizontalAxis) == 0)
             {
                 pushedRawAxis = false;
-            } else if (settings.keyboardAlt > 0 && Input.GetAxis("Horizontal") == 0 && Input.GetAxis("Horizontal_WASD") == 0)
+            } else if (settings.keyboardAlt > 0 && Input.GetAxis("Horizontal") == 0 && Input.GetAxis("Horizontal_WASD") == 0 && Input.GetAxis(settings.customHorizontalAxis) == 0)
             {
                 pushedRawAxis = false;
-            } else if (settings.keyboardAlt < 0 && Input.GetAxis("Horizontal") == 0 && Input.GetAxis("Horizontal_ZQSD") == 0)
+            } else if (settings.keyboardAlt < 0 && Input.GetAxis("Horizontal") == 0 && Input.GetAxis("Horizontal_ZQSD") == 0 && Input.GetAxis(settings.customHorizontalAxis) == 0)
             {
                 pushedRawAxis = false;
             }
