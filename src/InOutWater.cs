@@ -53,6 +53,7 @@ public class InOutWater : MonoBehaviour
                     {
                         // On rounded edges the position comes from Pos, a point along this
                         // object's forward axis, rather than a fixed z offset.
+                        Pos = new Ray(transform.position, transform.forward).GetPoint(0.25f);
                         player.position = new Vector3(Pos.x, player.position.y - 1.145f, Pos.z);
                     }
 
