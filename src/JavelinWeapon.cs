@@ -179,6 +179,11 @@ public class JavelinWeapon : MonoBehaviour
                     fireSpawn.LookAt(aimPoint);
                     anim.SetBool("FireBalls", true);
                 }
+                else if (anim.GetBool("FireBalls"))
+                {
+                    anim.SetBool("FireBalls", false);
+                    handFire.Stop();
+                }
             }
 
         }
