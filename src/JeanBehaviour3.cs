@@ -59,7 +59,7 @@ public class JeanBehaviour3 : MonoBehaviour {
                 running = true;
             }
         }
-        if (player.position.x - transform.position.x < 1 && running)     {
+        if (player.position.x - transform.position.x < 1 && running && stage != 9)     {
             running = false;
         }
 
