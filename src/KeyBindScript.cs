@@ -3492,6 +3492,7 @@ public class KeyBindScript : MonoBehaviour
                     if (key != currentKey.name && count < 9)
                     {
                         thatKey = key;
+                        settings.keys[key] = KeyCode.None;
                         buttons[count].text = "None";
                     }
                 }

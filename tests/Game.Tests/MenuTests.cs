@@ -457,6 +457,12 @@ namespace Game.Tests
             Assert.Equal("1st Axis +", left.text);
             Assert.Equal("1st Axis -", kb.rightButton.GetComponentInChildren<Text>().text);
 
+            StartBinding(kb.reload);
+            Press(KeyCode.W);
+            Engine.Run(0.15f);
+            StartBinding(kb.special);
+            Press(KeyCode.D);
+            Engine.Run(0.15f);
             StartBinding(kb.leftButton.GetComponentInChildren<Text>());
             Input.SetKey(KeyCode.A, true); // WASD
             Frames(1);
@@ -464,6 +470,7 @@ namespace Game.Tests
             Engine.Run(0.15f);
             Assert.Equal((1, 0, 0), (settings.keyboardAlt, settings.horizontalAxis, settings.verticalAxis));
             Assert.Equal("W", kb.upButton.GetComponentInChildren<Text>().text);
+            Assert.Equal((KeyCode.None, KeyCode.None), (settings.keys["Reload"], settings.keys["Special"]));
             kb.RefreshButtons();
             Assert.Equal("JoystickButton3", kb.action.text);
 
