@@ -389,6 +389,7 @@ public class KeysMenuV2 : MonoBehaviour, UnityEngine.EventSystems.IEventSystemHa
                     {
                         nextPos = new Vector3(nextPos.x + 0.65f, 0, 0);
                         moving = true;
+                        buttonPushed = true;
                         audioSource.PlayOneShot(ScrollSound, 0.8f);
                     }
                 }
@@ -409,6 +410,7 @@ public class KeysMenuV2 : MonoBehaviour, UnityEngine.EventSystems.IEventSystemHa
                     {
                         nextPos = new Vector3(nextPos.x - 0.65f, 0, 0);
                         moving = true;
+                        buttonPushed = true;
                         audioSource.PlayOneShot(ScrollSound, 0.8f);
                     }
                 }
@@ -433,6 +435,7 @@ public class KeysMenuV2 : MonoBehaviour, UnityEngine.EventSystems.IEventSystemHa
                     {
                         nextPos = new Vector3(nextPos.x + 0.65f, 0, 0);
                         moving = true;
+                        buttonPushed = true;
                         audioSource.PlayOneShot(ScrollSound, 0.8f);
                     }
                 }
@@ -453,6 +456,7 @@ public class KeysMenuV2 : MonoBehaviour, UnityEngine.EventSystems.IEventSystemHa
                     {
                         nextPos = new Vector3(nextPos.x - 0.65f, 0, 0);
                         moving = true;
+                        buttonPushed = true;
                         audioSource.PlayOneShot(ScrollSound, 0.8f);
                     }
                 }
