@@ -680,10 +680,12 @@ public class KnightFlora : EnemyController {
 		// cutscene are each given a single time.
 		if (enemyHealth <= 0 && !enemyIsDead) {
 
-			// Stops attack and stagger coroutines first so none can reset CR_Running after death.
+			// Stops attack and stagger coroutines so none can reset CR_Running after death.
 			StopAllCoroutines();
 
 			WeaponsOff();
+
+			StopAllCoroutines();
 
 			GetComponent<BoxCollider>().enabled = false;
 			GetComponent<CapsuleCollider>().enabled = false;
@@ -776,7 +778,7 @@ public class KnightFlora : EnemyController {
 		// total switch on aggression.
 		if (eliseDistance < 1.1f) {
 			
-			if (!eliseAI.dead || elise.gameObject.activeSelf) {
+			if (!eliseAI.dead && elise.gameObject.activeSelf) {
 
 				closeRangeTimer += 1 * Time.deltaTime;
 
@@ -812,7 +814,7 @@ public class KnightFlora : EnemyController {
 
 		} else {
 
-			if (eliseDistance > 1.2f && (!eliseAI.dead || elise.gameObject.activeSelf)) {
+			if (eliseDistance > 1.2f && (!eliseAI.dead && elise.gameObject.activeSelf)) {
 
 				longRange = true;
 
@@ -830,7 +832,7 @@ public class KnightFlora : EnemyController {
 
 				if (alisaDistance < 1.1f && eliseDistance < 1.1f) {
 
-					if (!eliseAI.dead || elise.gameObject.activeSelf) {
+					if (!eliseAI.dead && elise.gameObject.activeSelf) {
 
 
 						longRange = false;
