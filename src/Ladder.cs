@@ -52,7 +52,7 @@ public class Ladder : MonoBehaviour {
 				moveDown = true;
 				// Snaps the player just above endHeight, offset 0.29 behind the ladder, before the
 				// sliding phase starts.
-				player.transform.position = new Vector3 (transform.position.x, endHeight + 0.2f, transform.position.z - 0.29f);
+				player.transform.position = new Vector3 (transform.position.x, endHeight + 0.2f, transform.position.z + (transform.eulerAngles.y == 180f ? 0.29f : -0.29f));
 				playerAnim.SetTrigger ("CutsceneNext");
 			}
 		}
