@@ -153,7 +153,7 @@ public class LoadMenu : MonoBehaviour
 		}
 		if(settings.horizontalAxis < 0 && !buttonPressed)
 		{
-			if(Input.GetAxis(settings.customHorizontalAxis) < -0.5f)
+			if(Input.GetAxis(settings.customHorizontalAxis) > 0.5f)
 			{
 				buttonPressed = true;
 				if(canSelectDelete)
@@ -165,7 +165,7 @@ public class LoadMenu : MonoBehaviour
 					deleteSelected = false;
 				}
 			}
-			if(Input.GetAxis(settings.customHorizontalAxis) > 0.5f)
+			if(Input.GetAxis(settings.customHorizontalAxis) < -0.5f)
 			{
 				buttonPressed = true;
 				if(canSelectDelete)
@@ -457,14 +457,14 @@ public class LoadMenu : MonoBehaviour
 		}
 		else if(settings.keyboardAlt > 0)
 		{
-			if(Input.GetAxis("Vertical_WASD") == 0 && Input.GetAxis("Horizontal_WASD") == 0 && Input.GetAxis("Vertical") == 0 && Input.GetAxis("Horizontal") == 0)
+			if(Input.GetAxis("Vertical_WASD") == 0 && Input.GetAxis("Horizontal_WASD") == 0 && Input.GetAxis("Vertical") == 0 && Input.GetAxis("Horizontal") == 0 && Input.GetAxis(settings.customHorizontalAxis) == 0 && Input.GetAxis(settings.customVerticalAxis) == 0)
 			{
 				buttonPressed = false;
 			}
 		}
 		else if(settings.keyboardAlt < 0)
 		{
-			if(Input.GetAxis("Vertical_ZQSD") == 0 && Input.GetAxis("Horizontal_ZQSD") == 0 && Input.GetAxis("Vertical") == 0 && Input.GetAxis("Horizontal") == 0)
+			if(Input.GetAxis("Vertical_ZQSD") == 0 && Input.GetAxis("Horizontal_ZQSD") == 0 && Input.GetAxis("Vertical") == 0 && Input.GetAxis("Horizontal") == 0 && Input.GetAxis(settings.customHorizontalAxis) == 0 && Input.GetAxis(settings.customVerticalAxis) == 0)
 			{
 				buttonPressed = false;
 			}
