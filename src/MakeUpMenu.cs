@@ -376,6 +376,9 @@ public class MakeUpMenu : MonoBehaviour {
 		character.eulerAngles = new Vector3(0, 0, 0);
 		ResetIconRot();
 		audioSource.PlayOneShot(changeMakeUpSound);
+		bool demonShown = ProgressManager.instance.data.slot03Dress == 10 && slotSelected == 0;
+		wings.SetActive(demonShown);
+		tail.SetActive(demonShown);
 	}
 
 	void ExitMenu () {
