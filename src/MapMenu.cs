@@ -2184,7 +2184,7 @@ public class MapMenu : MonoBehaviour {
         {
             // Upper heaven cameras in this list are part 1, Camera08 is the upper area, and every
             // other camera is part 2. A camera missing from the list lands in part 2.
-            if (Camera.main.name == "Camera01" || Camera.main.name == "Camera02" || Camera.main.name == "Camera012" ||
+            if (Camera.main.name == "Camera01" || Camera.main.name == "Camera02" || Camera.main.name == "Camera12" ||
                  Camera.main.name == "Camera14" || Camera.main.name == "Camera15" ||
                  Camera.main.name == "Camera16" || Camera.main.name == "Camera17" || Camera.main.name == "Camera18")
             {
