@@ -720,7 +720,10 @@ public class Monke : EnemyController
     {
         yield return new WaitForSeconds(1.5f);
 
-        CR_Running = false; // if an attack successfully ended, allow transition into the next attack / walk
+        if (enemyIsDead == false)
+        {
+            CR_Running = false; // if an attack successfully ended, allow transition into the next attack / walk
+        }
     }
     /// <summary>
     /// Death fade steps through eight materials with growing gaps of 0.35 to 1 second; material
