@@ -154,6 +154,8 @@ public class MusicPlayer : MonoBehaviour {
     }
 
     public void PlayHallwaySong() {
+        fading = false;
+        quickFading = false;
         fader = 1f;
         audioSource.clip = hallwaySong;
         audioSource.Play();
