@@ -102,6 +102,7 @@ public class Octoqueen : EnemyController {
         if(ProgressManager.instance.data.eliseQuest == 1){
             enemyHealth = 1200;
             maxHealth = 1200;
+            lastHealth = 1200;
         }
     }
 
@@ -293,9 +294,9 @@ public class Octoqueen : EnemyController {
         }  
 
         //Checks for engaging in combat by close range melee, detect distance or at a distance (if far enough)
-        lookangle = Vector3.Angle(transform.forward, playerGroundPoint.position - transform.position);
-        // The facing angle is measured toward the player's ground point, but the range check is
-        // made against the current attack target.
+        lookangle = Vector3.Angle(transform.forward, (attackTarget == player ? playerGroundPoint.position : attackTarget.position) - transform.position);
+        // The facing angle and the range check are both made against the current attack target;
+        // the player is measured at her ground point.
         if(lookangle < 15 && awake && !attacking && !enemyIsDead && !cantattack && Vector3.Distance(attackTarget.position, transform.position) < attackDistance+0.75f){
             playerLookDirection = player.eulerAngles.y;
             if(!CR_Running && !cantMove){
