@@ -49,14 +49,14 @@ public class PendulumHitBox : MonoBehaviour
 
 	void TheDirection()
     {
-		// At exactly 0.5 neither branch runs and the last direction stays; normalizedTime above 1
-		// on later loops always gives direction 1.
-		if(anim.GetCurrentAnimatorStateInfo(0).normalizedTime < 0.5f)
+		// At exactly 0.5 neither branch runs and the last direction stays; on later loops only the
+		// fractional part of normalizedTime is used.
+		if(anim.GetCurrentAnimatorStateInfo(0).normalizedTime % 1f < 0.5f)
         {
 			direction = 0;
 		}
 
-		if(anim.GetCurrentAnimatorStateInfo(0).normalizedTime > 0.5f)
+		if(anim.GetCurrentAnimatorStateInfo(0).normalizedTime % 1f > 0.5f)
         {
 			direction = 1;
         }
