@@ -165,6 +165,13 @@ public class ProgressManager : MonoBehaviour
         data = JsonUtility.FromJson<ProgressData>(DecodeString(reader.ReadToEnd()));
         reader.Close();
 
+        data.sceneProgressDictionary = new Dictionary<string, SceneProgress>();
+
+        for (int i = 0; i < data.sceneProgressKeys.Length; i++)
+        {
+            data.sceneProgressDictionary.Add(data.sceneProgressKeys[i], data.sceneProgressValues[i]);
+        }
+
         data.playtime = saveTime;
         data.noteScenes = saveNotes;
         data.timesDied = saveTimesDied + 1;

@@ -40,6 +40,8 @@ namespace Game.Tests
             var rig = Rig();
             var data = ProgressManager.instance.data;
             data.slot03Dress = 1;
+            ProgressManager.instance.SaveScene(new[] { true }, new bool[0]);
+            ProgressManager.instance.SaveGame();
             var camera = Make("Main Camera", "MainCamera", active: false);
             camera.AddComponent<Camera>();
             var effects = camera.AddComponent<CameraEffects>();
@@ -77,6 +79,7 @@ namespace Game.Tests
             Assert.Equal("GameOver", SceneManager.GetActiveScene().name);
             Frames(1);
             Assert.Equal(1, ProgressManager.instance.data.timesDied);
+            Assert.True(ProgressManager.instance.data.sceneProgressDictionary[""].enemies[0]);
             Assert.Null(GameObject.FindWithTag("Player"));
 
             screen.ContinueButton();
