@@ -764,12 +764,11 @@ public class PuppetShopMenu : MonoBehaviour
 			if(!healItemSoldOut.activeSelf)
 				healItemSoldOut.SetActive(true);
 
-			// Reading MeshRenderer.material gives the renderer's own material instance, not the
-			// shared asset, so this comparison may never match and the assignment may run every
-			// frame.
-			if(renderhealItem.GetComponent<MeshRenderer>().material != soldMat)
+			// MeshRenderer.sharedMaterial is the assigned asset itself, so this comparison matches
+			// once set and the assignment runs only when the state changes.
+			if(renderhealItem.GetComponent<MeshRenderer>().sharedMaterial != soldMat)
 			{
-				renderhealItem.GetComponent<MeshRenderer>().material = soldMat;
+				renderhealItem.GetComponent<MeshRenderer>().sharedMaterial = soldMat;
 			}
 		}
 		else if(ProgressManager.instance.data.healItemStock > 0)
@@ -777,9 +776,9 @@ public class PuppetShopMenu : MonoBehaviour
 			if(healItemSoldOut.activeSelf)
 				healItemSoldOut.SetActive(false);
 			
-			if(renderhealItem.GetComponent<MeshRenderer>().material != healItem_Mat)
+			if(renderhealItem.GetComponent<MeshRenderer>().sharedMaterial != healItem_Mat)
 			{
-				renderhealItem.GetComponent<MeshRenderer>().material = healItem_Mat;
+				renderhealItem.GetComponent<MeshRenderer>().sharedMaterial = healItem_Mat;
 			}
 		}
 
@@ -788,9 +787,9 @@ public class PuppetShopMenu : MonoBehaviour
 			if(!m1AmmoSoldOut.activeSelf)
 				m1AmmoSoldOut.SetActive(true);
 			
-			if(renderM1Ammo.GetComponent<MeshRenderer>().material != soldMat)
+			if(renderM1Ammo.GetComponent<MeshRenderer>().sharedMaterial != soldMat)
 			{
-				renderM1Ammo.GetComponent<MeshRenderer>().material = soldMat;
+				renderM1Ammo.GetComponent<MeshRenderer>().sharedMaterial = soldMat;
 			}
 		}
 		else if(ProgressManager.instance.data.luisAmmoStock > 0)
@@ -798,9 +797,9 @@ public class PuppetShopMenu : MonoBehaviour
 			if(m1AmmoSoldOut.activeSelf)
 				m1AmmoSoldOut.SetActive(false);
 			
-			if(renderM1Ammo.GetComponent<MeshRenderer>().material != luisAmmo_Mat)
+			if(renderM1Ammo.GetComponent<MeshRenderer>().sharedMaterial != luisAmmo_Mat)
 			{
-				renderM1Ammo.GetComponent<MeshRenderer>().material = luisAmmo_Mat;
+				renderM1Ammo.GetComponent<MeshRenderer>().sharedMaterial = luisAmmo_Mat;
 			}
 		}
 
@@ -809,9 +808,9 @@ public class PuppetShopMenu : MonoBehaviour
 			if(!pistolAmmoSoldOut.activeSelf)
 				pistolAmmoSoldOut.SetActive(true);
 			
-			if(renderPistolAmmo.GetComponent<MeshRenderer>().material != soldMat)
+			if(renderPistolAmmo.GetComponent<MeshRenderer>().sharedMaterial != soldMat)
 			{
-				renderPistolAmmo.GetComponent<MeshRenderer>().material = soldMat;
+				renderPistolAmmo.GetComponent<MeshRenderer>().sharedMaterial = soldMat;
 			}
 		}
 		else if(ProgressManager.instance.data.martinAmmoStock > 0)
@@ -819,9 +818,9 @@ public class PuppetShopMenu : MonoBehaviour
 			if(pistolAmmoSoldOut.activeSelf)
 				pistolAmmoSoldOut.SetActive(false);
 			
-			if(renderPistolAmmo.GetComponent<MeshRenderer>().material != martinAmmo_Mat)
+			if(renderPistolAmmo.GetComponent<MeshRenderer>().sharedMaterial != martinAmmo_Mat)
 			{
-				renderPistolAmmo.GetComponent<MeshRenderer>().material = martinAmmo_Mat;
+				renderPistolAmmo.GetComponent<MeshRenderer>().sharedMaterial = martinAmmo_Mat;
 			}
 		}
 
@@ -830,9 +829,9 @@ public class PuppetShopMenu : MonoBehaviour
 			if(!bobAmmoSoldOut.activeSelf)
 				bobAmmoSoldOut.SetActive(true);
 			
-			if(renderBobAmmo.GetComponent<MeshRenderer>().material != soldMat)
+			if(renderBobAmmo.GetComponent<MeshRenderer>().sharedMaterial != soldMat)
 			{
-				renderBobAmmo.GetComponent<MeshRenderer>().material = soldMat;
+				renderBobAmmo.GetComponent<MeshRenderer>().sharedMaterial = soldMat;
 			}
 		}
 		else if(ProgressManager.instance.data.bobAmmoStock > 0)
@@ -840,9 +839,9 @@ public class PuppetShopMenu : MonoBehaviour
 			if(bobAmmoSoldOut.activeSelf)
 				bobAmmoSoldOut.SetActive(false);
 			
-			if(renderBobAmmo.GetComponent<MeshRenderer>().material != bobAmmo_Mat)
+			if(renderBobAmmo.GetComponent<MeshRenderer>().sharedMaterial != bobAmmo_Mat)
 			{
-				renderBobAmmo.GetComponent<MeshRenderer>().material = bobAmmo_Mat;
+				renderBobAmmo.GetComponent<MeshRenderer>().sharedMaterial = bobAmmo_Mat;
 			}
 		}
 
@@ -851,9 +850,9 @@ public class PuppetShopMenu : MonoBehaviour
 			if(!hanzAmmoSoldOut.activeSelf)
 				hanzAmmoSoldOut.SetActive(true);
 			
-			if(renderHanzAmmo.GetComponent<MeshRenderer>().material != soldMat)
+			if(renderHanzAmmo.GetComponent<MeshRenderer>().sharedMaterial != soldMat)
 			{
-				renderHanzAmmo.GetComponent<MeshRenderer>().material = soldMat;
+				renderHanzAmmo.GetComponent<MeshRenderer>().sharedMaterial = soldMat;
 			}
 		}
 		else if(ProgressManager.instance.data.hanzAmmoStock > 0)
@@ -861,9 +860,9 @@ public class PuppetShopMenu : MonoBehaviour
 			if(hanzAmmoSoldOut.activeSelf)
 				hanzAmmoSoldOut.SetActive(false);
 			
-			if(renderHanzAmmo.GetComponent<MeshRenderer>().material != hanzAmmo_Mat)
+			if(renderHanzAmmo.GetComponent<MeshRenderer>().sharedMaterial != hanzAmmo_Mat)
 			{
-				renderHanzAmmo.GetComponent<MeshRenderer>().material = hanzAmmo_Mat;
+				renderHanzAmmo.GetComponent<MeshRenderer>().sharedMaterial = hanzAmmo_Mat;
 			}
 		}
 
@@ -872,9 +871,9 @@ public class PuppetShopMenu : MonoBehaviour
 			if(!boltAmmoSoldOut.activeSelf)
 				boltAmmoSoldOut.SetActive(true);
 			
-			if(renderBoltAmmo.GetComponent<MeshRenderer>().material != soldMat)
+			if(renderBoltAmmo.GetComponent<MeshRenderer>().sharedMaterial != soldMat)
 			{
-				renderBoltAmmo.GetComponent<MeshRenderer>().material = soldMat;
+				renderBoltAmmo.GetComponent<MeshRenderer>().sharedMaterial = soldMat;
 			}
 		}
 		else if(ProgressManager.instance.data.boltAmmoStock > 0)
@@ -882,9 +881,9 @@ public class PuppetShopMenu : MonoBehaviour
 			if(boltAmmoSoldOut.activeSelf)
 				boltAmmoSoldOut.SetActive(false);
 			
-			if(renderBoltAmmo.GetComponent<MeshRenderer>().material != boltAmmo_Mat)
+			if(renderBoltAmmo.GetComponent<MeshRenderer>().sharedMaterial != boltAmmo_Mat)
 			{
-				renderBoltAmmo.GetComponent<MeshRenderer>().material = boltAmmo_Mat;
+				renderBoltAmmo.GetComponent<MeshRenderer>().sharedMaterial = boltAmmo_Mat;
 			}
 		}
 	
