@@ -207,7 +207,7 @@ public class RifleWeapon : MonoBehaviour
 
                                 // Only box colliders on EnemyLayer count, so other enemy colliders
                                 // neither add nor double hits.
-                                hits = Physics.RaycastAll(transform.position, transform.forward, dist, LayerMask.GetMask("EnemyLayer"));
+                                hits = Physics.RaycastAll(rayPoint.position, rayPoint.forward, dist, LayerMask.GetMask("EnemyLayer"));
                                 
                                 for (int i = 0; i < hits.Length; i++)
                                 {
