@@ -234,11 +234,12 @@ public class Sentinel_Male : EnemyController
             }
         }
 
-        // The angle is measured to playerGroundPoint, but the range check uses player.position. An
+        // The angle is measured to playerGroundPoint when the target is the player, otherwise to
+        // the target, and the range check uses target.position. An
         // attack starts when the enemy faces within 10 degrees and stands closer than
         // attackDistance + 0.6, which is 1.35 units.
-        lookangle = Vector3.Angle(this.transform.forward, playerGroundPoint.position - this.transform.position);
-        if (lookangle < 10 && Vector3.Distance(player.position, this.transform.position) < attackDistance + 0.6f)
+        lookangle = Vector3.Angle(this.transform.forward, (target == player ? playerGroundPoint.position : target.position) - this.transform.position);
+        if (lookangle < 10 && Vector3.Distance(target.position, this.transform.position) < attackDistance + 0.6f)
         {
             if (target.tag == "Player" || target.name == "Elise")
             {
