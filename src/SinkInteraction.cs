@@ -42,7 +42,7 @@ public class SinkInteraction : MonoBehaviour {
         if (Input.GetKeyDown(settings.keys["Action"]) || Input.GetKeyDown(settings.keys["Cancel"])) {
             // Line 20 is taken as the last line of the mirror dialogue; Ending sets it to 21 at
             // once, so a second key press cannot start the ending twice.
-            if (textBox.currentLine == 20) {
+            if (textBox.currentLine == 20 && anim.GetBool("MirrorInteract")) {
                 Ending();
             }
         }
