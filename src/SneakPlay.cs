@@ -360,6 +360,7 @@ public class SneakPlay : MonoBehaviour {
     /// spider's pose, the player's position, the gunner turned off, and saved progress.
     /// </summary>
     IEnumerator Skip() {
+        playerWalk = 0;
         fadeControl.SetBool("Fade", true);
 
         yield return new WaitForSeconds(0.4f);
