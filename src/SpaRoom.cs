@@ -289,10 +289,10 @@ public class SpaRoom : MonoBehaviour
         polAnim.ResetTrigger("CutsceneNext");
         polAnim.ResetTrigger("Skip");
 
-        // A local position is written to the world position here, so the two only match when
-        // targetPosition has no parent offset.
-        player.transform.position = targetPosition.localPosition;
-        player.transform.localRotation = targetPosition.localRotation;
+        // The world pose of targetPosition is written here, matching where the normal path
+        // leaves the player.
+        player.transform.position = targetPosition.position;
+        player.transform.rotation = targetPosition.rotation;
         // The flag is cleared here as well, so a skip cannot start the cutscene again.
         ProgressManager.instance.data.cutscene03 = false;
 
