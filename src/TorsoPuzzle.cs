@@ -1208,6 +1208,11 @@ public class TorsoPuzzle : MonoBehaviour
 
         ResetCogPieces();
 
+        bottomButton01.SetActive(true);
+        bottomButton02.SetActive(true);
+        bottomButton03.SetActive(true);
+        bottomButton04.SetActive(true);
+
         lastButton = null;
         holdingCog = null;
 

@@ -178,6 +178,7 @@ namespace Game.Tests
             Engine.Run(0.3f);
             Assert.False(puzzleGO.activeSelf);
             Assert.True(torso.cogS.localPosition == torso.bottom03 && mainCamera.activeSelf && !pauze.pauzed);
+            Assert.True(torso.bottomButton03.activeSelf);
             Assert.False(ProgressManager.instance.data.torsoPuzzleDone);
             Assert.Empty(Debug.exceptions);
         }
