@@ -223,7 +223,7 @@ public class WarmRoomCutscene : MonoBehaviour
     void ChangeFirePlaceDialogue()
     {
         
-        if (attributes.Defence < 5 && firePlace.startLine != 362) 
+        if (attributes.Defence < 5) 
         {
             firePlace.startLine = 362;
             firePlace.endLine = 362;
