@@ -1441,7 +1441,7 @@ bool isDodging;
 
 /// <summary>
 /// Hides whichever slot currently exists in the scene, found by tag. FindWithTag only finds active
-/// objects, so a null here means slot 1 is hidden and slot 2 is assumed to be active.
+/// objects, so a null here means slot 1 is hidden and slot 2 is looked up instead.
 /// </summary>
 public void WeaponHolster() {
     weapon01 = GameObject.FindWithTag("WeaponSlot1");
@@ -1451,8 +1451,12 @@ public void WeaponHolster() {
 
     if (weapon01 == null) {
         weapon02 = GameObject.FindWithTag("WeaponSlot2");
-        weapon02.SetActive(false);
-        weapon = 2;
+        if (weapon02 != null) {
+            weapon02.SetActive(false);
+            weapon = 2;
+        } else {
+            weapon = 0;
+        }
         } else {
         weapon01.SetActive(false);
         weapon = 1;

@@ -171,6 +171,12 @@ namespace Game.Tests
             Assert.True(control.weaponGone);
             Engine.Run(1.3f);
             Assert.False(control.weaponGone);
+
+            // With both slots hidden there is nothing to holster or bring back.
+            control.HideWeaponSlots();
+            control.WeaponHolster();
+            control.WeaponUnholster();
+            Assert.False(slot1.activeSelf);
             Assert.Empty(Debug.exceptions);
         }
 
