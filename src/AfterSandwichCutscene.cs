@@ -116,10 +116,16 @@ public class AfterSandwichCutscene : MonoBehaviour
         weaponControl.enabled = false;
         if(weapon01 == null)
         {
-            // If neither slot tag exists, weapon02 is null and SetActive throws here.
             weapon02 = GameObject.FindWithTag("WeaponSlot2");
-            weapon02.SetActive(false);
-            weapon = 2;
+            if (weapon02 != null)
+            {
+                weapon02.SetActive(false);
+                weapon = 2;
+            }
+            else
+            {
+                weapon = 0;
+            }
         }
         else
         {

@@ -865,7 +865,7 @@ public class CriminalBossCutscene : MonoBehaviour
 
     /// <summary>
     /// Hides whichever weapon is equipped and remembers which one, so WeaponUnholster can show it
-    /// again. If no object carries the WeaponSlot1 tag, one tagged WeaponSlot2 must exist.
+    /// again. If no object carries the WeaponSlot1 tag, one tagged WeaponSlot2 is looked up.
     /// </summary>
     void WeaponHolster()
     {
@@ -877,10 +877,15 @@ public class CriminalBossCutscene : MonoBehaviour
         if (weapon01 == null)
         {
             weapon02 = GameObject.FindWithTag("WeaponSlot2");
-
-            weapon02.SetActive(false);
-
-            weapon = 2;
+            if (weapon02 != null)
+            {
+                weapon02.SetActive(false);
+                weapon = 2;
+            }
+            else
+            {
+                weapon = 0;
+            }
         }
         else
         {

@@ -316,8 +316,15 @@ public class Cutscene03_3 : MonoBehaviour
         if (weapon01 == null)
         {
             weapon02 = GameObject.FindWithTag("WeaponSlot2");
-            weapon02.SetActive(false);
-            weapon = 2;
+            if (weapon02 != null)
+            {
+                weapon02.SetActive(false);
+                weapon = 2;
+            }
+            else
+            {
+                weapon = 0;
+            }
         }
         else
         {

@@ -877,7 +877,7 @@ public class FishingGame : MonoBehaviour
     }
 
     /// <summary>
-    /// If no slot-1 weapon is found, the slot-2 weapon is assumed to exist and is hidden instead.
+    /// If no slot-1 weapon is found, the slot-2 weapon is hidden instead when there is one.
     /// </summary>
     private void WeaponHolster()
     {
@@ -887,8 +887,15 @@ public class FishingGame : MonoBehaviour
         if(weapon01 == null)
         {
             weapon02 = GameObject.FindWithTag("WeaponSlot2");
-            weapon02.SetActive(false);
-            weapon = 2;
+            if (weapon02 != null)
+            {
+                weapon02.SetActive(false);
+                weapon = 2;
+            }
+            else
+            {
+                weapon = 0;
+            }
         }
         else
         {

@@ -353,14 +353,19 @@ public class FlyingTrident : MonoBehaviour
 
         weaponControl.enabled = false;
 
-        // Slot 1 is used when found by tag; otherwise slot 2 is assumed to exist.
+        // Slot 1 is used when found by tag; otherwise slot 2 is looked up.
         if (weapon01 == null)
         {
             weapon02 = GameObject.FindWithTag("WeaponSlot2");
-
-            weapon02.SetActive(false);
-
-            weapon = 2;
+            if (weapon02 != null)
+            {
+                weapon02.SetActive(false);
+                weapon = 2;
+            }
+            else
+            {
+                weapon = 0;
+            }
         }
         else
         {

@@ -265,12 +265,19 @@ public class GardenBridge : MonoBehaviour
         weaponControl.leftWeaponHolstered = true;
         weaponControl.disabled = true;
 
-        // Slot 1 is checked first; when it is absent the slot 2 weapon is assumed to be present.
+        // Slot 1 is checked first; when it is absent the slot 2 weapon is looked up instead.
         if (weapon01 == null)
         {
             weapon02 = GameObject.FindWithTag("WeaponSlot2");
-            weapon02.SetActive(false);
-            weapon = 2;
+            if (weapon02 != null)
+            {
+                weapon02.SetActive(false);
+                weapon = 2;
+            }
+            else
+            {
+                weapon = 0;
+            }
         }
         else
         {

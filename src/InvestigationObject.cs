@@ -92,8 +92,8 @@ public class InvestigationObject : MonoBehaviour
     }
 
     /// <summary>
-    /// A weapon in slot 1 is assumed first; if none is found, slot 2 must exist or SetActive
-    /// throws.
+    /// A weapon in slot 1 is assumed first; if none is found, slot 2 is looked up, and weapon is 0
+    /// when neither is found.
     /// </summary>
     void WeaponHolster()
     {
@@ -102,9 +102,16 @@ public class InvestigationObject : MonoBehaviour
         if(weapon01 == null)
         {
             weapon02 = GameObject.FindWithTag("WeaponSlot2");
-            weapon02.SetActive(false);
-            weapon = 2;
-            playerAnim.SetBool("equipSword", false);
+            if (weapon02 != null)
+            {
+                weapon02.SetActive(false);
+                weapon = 2;
+                playerAnim.SetBool("equipSword", false);
+            }
+            else
+            {
+                weapon = 0;
+            }
         }
         else
         {

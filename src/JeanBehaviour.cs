@@ -1109,16 +1109,23 @@ public class JeanBehaviour : MonoBehaviour
     /// <summary>
     /// Hides whichever weapon the player has out for the cutscene and remembers it in weapon: 1 is
     /// the WeaponSlot1 object, 2 the WeaponSlot2 object. FindWithTag only returns active objects,
-    /// so slot 2 is assumed whenever slot 1 is not found.
+    /// so slot 2 is looked up whenever slot 1 is not found, and 0 is kept when neither is.
     /// </summary>
     void WeaponHolster()
     {
         if(GameObject.FindWithTag("WeaponSlot1") == null)
         {
             weapon02 = GameObject.FindWithTag("WeaponSlot2");
-            weapon02.SetActive(false);
-            weapon = 2;
-            playerAnim.SetBool("equipSword", false);
+            if (weapon02 != null)
+            {
+                weapon02.SetActive(false);
+                weapon = 2;
+                playerAnim.SetBool("equipSword", false);
+            }
+            else
+            {
+                weapon = 0;
+            }
         }
         else
         {

@@ -249,15 +249,21 @@ public class PrologueCutscene01 : MonoBehaviour
         weapon01 = GameObject.FindWithTag("WeaponSlot1");
         weaponControl.leftWeaponHolstered = true;
 
-        // If slot 1 is not found, slot 2 is assumed to exist. weapon records which slot was hidden
-        // so WeaponUnholster can restore it.
+        // If slot 1 is not found, slot 2 is looked up. weapon records which slot was hidden, or 0
+        // for none, so WeaponUnholster can restore it.
         if (weapon01 == null)
         {
             weapon02 = GameObject.FindWithTag("WeaponSlot2");
-            weapon02.SetActive(false);
-
-            weapon = 2;
-            playerAnim.SetBool("equipSword", false);
+            if (weapon02 != null)
+            {
+                weapon02.SetActive(false);
+                weapon = 2;
+                playerAnim.SetBool("equipSword", false);
+            }
+            else
+            {
+                weapon = 0;
+            }
         }
         else
         {

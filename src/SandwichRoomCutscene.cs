@@ -98,13 +98,19 @@ public class SandwichRoomCutscene : MonoBehaviour
         weaponControl.leftWeaponHolstered = true;
         weaponControl.enabled = false;
 
-        // Only one weapon slot is holstered: slot 1 if present, else slot 2, which must then
-        // exist.
+        // Only one weapon slot is holstered: slot 1 if present, else slot 2 if present.
         if (weapon01 == null)
         {
             weapon02 = GameObject.FindWithTag("WeaponSlot2");
-            weapon02.SetActive(false);
-            weapon = 2;
+            if (weapon02 != null)
+            {
+                weapon02.SetActive(false);
+                weapon = 2;
+            }
+            else
+            {
+                weapon = 0;
+            }
         }
         else
         {

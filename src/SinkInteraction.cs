@@ -55,8 +55,7 @@ public class SinkInteraction : MonoBehaviour {
     }
 
     /// <summary>
-    /// Slot 1 takes priority; slot 2 is looked up only when no WeaponSlot1 object is active, and it
-    /// must then exist or SetActive throws.
+    /// Slot 1 takes priority; slot 2 is looked up only when no WeaponSlot1 object is active.
     /// </summary>
     void WeaponHolster() {
         weapon01 = GameObject.FindWithTag("WeaponSlot1");
@@ -64,8 +63,12 @@ public class SinkInteraction : MonoBehaviour {
 
         if (weapon01 == null) {
             weapon02 = GameObject.FindWithTag("WeaponSlot2");
-            weapon02.SetActive(false);
-            weapon = 2;
+            if (weapon02 != null) {
+                weapon02.SetActive(false);
+                weapon = 2;
+            } else {
+                weapon = 0;
+            }
         }
         else {
             weapon01.SetActive(false);
