@@ -202,8 +202,8 @@ public class CandlePuzzle : MonoBehaviour
 	    }
 
         // buttonPressed clears only when every axis of the active scheme is centred, so a held
-        // direction moves the cursor one step, not one per frame. keyboardAlt 0 uses the custom
-        // axes, above 0 WASD, below 0 ZQSD.
+        // direction moves the cursor one step, not one per frame. The custom axes count under every
+        // layout; keyboardAlt above 0 adds WASD, below 0 ZQSD.
         if (settings.keyboardAlt == 0 &&
             Input.GetAxis(settings.customHorizontalAxis) == 0 &&
             Input.GetAxis(settings.customVerticalAxis) == 0 &&
@@ -214,6 +214,8 @@ public class CandlePuzzle : MonoBehaviour
         if (settings.keyboardAlt > 0 &&
             Input.GetAxis("Horizontal_WASD") == 0 &&
             Input.GetAxis("Vertical_WASD") == 0 &&
+            Input.GetAxis(settings.customHorizontalAxis) == 0 &&
+            Input.GetAxis(settings.customVerticalAxis) == 0 &&
             Input.GetAxis("Horizontal") == 0 &&
             Input.GetAxis("Vertical") == 0)
             buttonPressed = false;
@@ -221,6 +223,8 @@ public class CandlePuzzle : MonoBehaviour
         if (settings.keyboardAlt < 0 &&
             Input.GetAxis("Horizontal_ZQSD") == 0 &&
             Input.GetAxis("Vertical_ZQSD") == 0 &&
+            Input.GetAxis(settings.customHorizontalAxis) == 0 &&
+            Input.GetAxis(settings.customVerticalAxis) == 0 &&
             Input.GetAxis("Horizontal") == 0 &&
             Input.GetAxis("Vertical") == 0)
             buttonPressed = false;

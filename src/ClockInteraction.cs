@@ -384,8 +384,8 @@ public class ClockInteraction : MonoBehaviour {
         }
         // Cooldown om te zorgen dat de wijzers niet oneindig snel ronddraaien.
         if (Input.GetAxis(settings.customHorizontalAxis) == 0 && Input.GetAxis(settings.customVerticalAxis) == 0 && Input.GetAxis("Horizontal") ==  0 && Input.GetAxis("Vertical") ==  0 && settings.keyboardAlt == 0
-            || Input.GetAxis("Horizontal") ==  0 && Input.GetAxis("Vertical") == 0 && Input.GetAxis("Horizontal_WASD") == 0 && Input.GetAxis("Vertical_WASD") == 0 && settings.keyboardAlt > 0
-            || Input.GetAxis("Horizontal") == 0 && Input.GetAxis("Vertical") == 0 && Input.GetAxis("Horizontal_ZQSD") == 0 && Input.GetAxis("Vertical_ZQSD") == 0 && settings.keyboardAlt < 0
+            || Input.GetAxis("Horizontal") ==  0 && Input.GetAxis("Vertical") == 0 && Input.GetAxis("Horizontal_WASD") == 0 && Input.GetAxis("Vertical_WASD") == 0 && Input.GetAxis(settings.customHorizontalAxis) == 0 && Input.GetAxis(settings.customVerticalAxis) == 0 && settings.keyboardAlt > 0
+            || Input.GetAxis("Horizontal") == 0 && Input.GetAxis("Vertical") == 0 && Input.GetAxis("Horizontal_ZQSD") == 0 && Input.GetAxis("Vertical_ZQSD") == 0 && Input.GetAxis(settings.customHorizontalAxis) == 0 && Input.GetAxis(settings.customVerticalAxis) == 0 && settings.keyboardAlt < 0
         ) {
             buttonPressed = false;
         }

@@ -575,11 +575,11 @@ public class LetterBlockPuzzle : MonoBehaviour
         {
             buttonPushed = false;
         }
-        else if (settings.keyboardAlt > 0 && Input.GetAxis("Horizontal") == 0 && Input.GetAxis("Horizontal_WASD") == 0)
+        else if (settings.keyboardAlt > 0 && Input.GetAxis("Horizontal") == 0 && Input.GetAxis("Horizontal_WASD") == 0 && Input.GetAxis(settings.customHorizontalAxis) == 0)
         {
             buttonPushed = false;
         }
-        else if (settings.keyboardAlt < 0 && Input.GetAxis("Horizontal") == 0 && Input.GetAxis("Horizontal_ZQSD") == 0)
+        else if (settings.keyboardAlt < 0 && Input.GetAxis("Horizontal") == 0 && Input.GetAxis("Horizontal_ZQSD") == 0 && Input.GetAxis(settings.customHorizontalAxis) == 0)
         {
             buttonPushed = false;
         }
