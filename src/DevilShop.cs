@@ -470,43 +470,43 @@ public class DevilShop : MonoBehaviour {
 	/// </summary>
 	void SoldCheck() {
 		if (ProgressManager.instance.data.blackNurseUnlocked) {
-			if (itemObjs[1].material != soldMat) {
-				itemObjs[1].material = soldMat;
+			if (itemObjs[1].sharedMaterial != soldMat) {
+				itemObjs[1].sharedMaterial = soldMat;
 			}
 			if (soldMarks[0].activeSelf == false) {
 				soldMarks[0].SetActive(true);
 			}
 		}
 		if (ProgressManager.instance.data.dualPistolsSold) {
-			if (itemObjs[3].material != soldMat) {
-				itemObjs[3].material = soldMat;
+			if (itemObjs[3].sharedMaterial != soldMat) {
+				itemObjs[3].sharedMaterial = soldMat;
 			}
-			if (itemObjs[4].material != soldMat) {
-				itemObjs[4].material = soldMat;
+			if (itemObjs[4].sharedMaterial != soldMat) {
+				itemObjs[4].sharedMaterial = soldMat;
 			}
 			if (soldMarks[1].activeSelf == false) {
 				soldMarks[1].SetActive(true);
 			}
 		}
 		if (ProgressManager.instance.data.demonDressUnlocked) {
-			if (itemObjs[0].material != soldMat) {
-				itemObjs[0].material = soldMat;
+			if (itemObjs[0].sharedMaterial != soldMat) {
+				itemObjs[0].sharedMaterial = soldMat;
 			}
 			if (soldMarks[2].activeSelf == false) {
 				soldMarks[2].SetActive(true);
 			}
 		}
 		if (ProgressManager.instance.data.trapSold) {
-			if (trap.material != soldMat) {
-				trap.material = soldMat;
+			if (trap.sharedMaterial != soldMat) {
+				trap.sharedMaterial = soldMat;
 			}
 			if (soldMarks[3].activeSelf == false) {
 				soldMarks[3].SetActive(true);
 			}
 		}
 		if (ProgressManager.instance.data.bulletBeltsUnlocked) {
-			if (itemObjs[2].material != soldMat) {
-				itemObjs[2].material = soldMat;
+			if (itemObjs[2].sharedMaterial != soldMat) {
+				itemObjs[2].sharedMaterial = soldMat;
 			}
 			if (soldMarks[4].activeSelf == false) {
 				soldMarks[4].SetActive(true);

@@ -155,32 +155,32 @@ public class Octoqueen : EnemyController {
             // the array needs at least nine entries. Each check only assigns when the material
             // differs, so it does not reassign every frame.
             bodyMatChangeTimer += 1 * Time.deltaTime;
-            if(bodyMatChangeTimer > 0.38f && bodyMatChangeTimer < 0.76f && graphics.material != material[0]){
-                graphics.material = material[0];
+            if(bodyMatChangeTimer > 0.38f && bodyMatChangeTimer < 0.76f && graphics.sharedMaterial != material[0]){
+                graphics.sharedMaterial = material[0];
             }
-            if(bodyMatChangeTimer > 0.76f && bodyMatChangeTimer < 1.14f && graphics.material != material[1]){
-                graphics.material = material[1];
+            if(bodyMatChangeTimer > 0.76f && bodyMatChangeTimer < 1.14f && graphics.sharedMaterial != material[1]){
+                graphics.sharedMaterial = material[1];
             }
-            if(bodyMatChangeTimer > 1.14f && bodyMatChangeTimer < 1.52f && graphics.material != material[2]){
-                graphics.material = material[2];
+            if(bodyMatChangeTimer > 1.14f && bodyMatChangeTimer < 1.52f && graphics.sharedMaterial != material[2]){
+                graphics.sharedMaterial = material[2];
             }
-            if(bodyMatChangeTimer > 1.52f && bodyMatChangeTimer < 1.9f && graphics.material != material[3]){
-                graphics.material = material[3];
+            if(bodyMatChangeTimer > 1.52f && bodyMatChangeTimer < 1.9f && graphics.sharedMaterial != material[3]){
+                graphics.sharedMaterial = material[3];
             }
-            if(bodyMatChangeTimer > 1.9f && bodyMatChangeTimer < 2.28f && graphics.material != material[4]){
-                graphics.material = material[4];
+            if(bodyMatChangeTimer > 1.9f && bodyMatChangeTimer < 2.28f && graphics.sharedMaterial != material[4]){
+                graphics.sharedMaterial = material[4];
             }
-            if(bodyMatChangeTimer > 2.28f && bodyMatChangeTimer < 2.66f && graphics.material != material[5]){
-                graphics.material = material[5];
+            if(bodyMatChangeTimer > 2.28f && bodyMatChangeTimer < 2.66f && graphics.sharedMaterial != material[5]){
+                graphics.sharedMaterial = material[5];
             }
-            if(bodyMatChangeTimer > 2.66f && bodyMatChangeTimer < 3.04f && graphics.material != material[6]){
-                graphics.material = material[6];
+            if(bodyMatChangeTimer > 2.66f && bodyMatChangeTimer < 3.04f && graphics.sharedMaterial != material[6]){
+                graphics.sharedMaterial = material[6];
             }
-            if(bodyMatChangeTimer > 3.04f && bodyMatChangeTimer < 3.42f && graphics.material != material[7]){
-                graphics.material = material[7];
+            if(bodyMatChangeTimer > 3.04f && bodyMatChangeTimer < 3.42f && graphics.sharedMaterial != material[7]){
+                graphics.sharedMaterial = material[7];
             }
-            if(bodyMatChangeTimer > 3.42f && bodyMatChangeTimer < 3.8f && graphics.material != material[8]){
-                graphics.material = material[8];
+            if(bodyMatChangeTimer > 3.42f && bodyMatChangeTimer < 3.8f && graphics.sharedMaterial != material[8]){
+                graphics.sharedMaterial = material[8];
             }
             // At 4.8 seconds the body bursts. The shadow's active state is used as a run-once
             // guard, because this branch turns the shadow off.
