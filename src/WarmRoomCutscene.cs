@@ -301,8 +301,8 @@ public class WarmRoomCutscene : MonoBehaviour
 		playerAnim.ResetTrigger("CutsceneNext");
 		polAnim.ResetTrigger("CutsceneNext");
         polAnim.ResetTrigger("Skip");
-        player.transform.position = targetPosition.localPosition;
-        player.transform.localRotation = targetPosition.localRotation;
+        player.transform.position = targetPosition.position;
+        player.transform.rotation = targetPosition.rotation;
         ProgressManager.instance.data.cutscene03 = false;
         yield return new WaitForSeconds(1);
         fadeControl.SetBool("Fade", false);
