@@ -81,8 +81,11 @@ public class CherubArrow : MonoBehaviour
 				}
 			}
 
-			// This is not an else branch of the enemy check above, so a collider matching both
-			// could be processed twice in one call.
+			if (hit)
+			{
+				return;
+			}
+
 			if (collision.tag == "Block")
 			{
 				EnemyController enemy = collision.transform.GetComponentInParent<EnemyController>();

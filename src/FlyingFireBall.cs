@@ -71,7 +71,7 @@ public class FlyingFireBall : MonoBehaviour {
                             }else {
                                 Explode03();
                             }
-
+                            return;
                         }
                     }
             }
