@@ -184,18 +184,24 @@ public class MusicPlayer : MonoBehaviour {
 
     public void PlayOutsideSong() {
         audioSource.clip = outsideSong;
+        fading = false;
+        quickFading = false;
         fader = 0.8f;
         audioSource.Play();
     }
 
     public void PlayInHouseSong() {
         audioSource.clip = inHouseSong;
+        fading = false;
+        quickFading = false;
         fader = 0.7f;
         audioSource.Play();
     }
 
     public void PlayForestSong() {
         // Starts silent and rises to 0.7 through the quick fade-in in Update.
+        fading = false;
+        quickFading = false;
         fader = 0f;
         quickFadingIn = true;
         audioSource.clip = forestSong;
@@ -208,12 +214,16 @@ public class MusicPlayer : MonoBehaviour {
         audioSource.clip = voidSong;
         // This and the credits turn looping off; later Play methods never turn it back on.
         audioSource.loop = false;
+        fading = false;
+        quickFading = false;
         fader = 0.9f;
         audioSource.Play();
     }
 
     public void PlayForestBattleMusic() {
         audioSource.clip = forestBattleSong;
+        fading = false;
+        quickFading = false;
         fader = 0.95f;
         audioSource.Play();
     }
@@ -234,90 +244,120 @@ public class MusicPlayer : MonoBehaviour {
         // Resets the global listener volume in case something lowered it before the game over.
         AudioListener.volume = 1f;
         audioSource.clip = gameOverSong;
+        fading = false;
+        quickFading = false;
         fader = 1f;
         audioSource.Play();
     }
 
     public void PlayFunHouseMusic() {
         audioSource.clip = funHouseSong;
+        fading = false;
+        quickFading = false;
         fader = 1f;
         audioSource.Play();
     }
 
     public void PlayFunCorridorMusic() {
         audioSource.clip = funCorridorSong;
+        fading = false;
+        quickFading = false;
         fader = 1f;
         audioSource.Play();
     }
 
     public void PlayOperationRoomMusic() {
         audioSource.clip = operationRoomSong;
+        fading = false;
+        quickFading = false;
         fader = 1f;
         audioSource.Play();
     }
 
     public void PlaySpaceRoomMusic() {
         audioSource.clip = spaceRoomSong;
+        fading = false;
+        quickFading = false;
         fader = 1f;
         audioSource.Play();
     }
 
     public void PlayEdmistonBossMusic() {
         audioSource.clip = edmistonFightSong;
+        fading = false;
+        quickFading = false;
         fader = 1f;
         audioSource.Play();
     }
 
     public void PlayPushCageMusic() {
         audioSource.clip = pushCageRoomSong;
+        fading = false;
+        quickFading = false;
         fader = 1f;
         audioSource.Play();
     }
 
     public void PlayRedSafeRoom() {
         audioSource.clip = redSafeRoomSong;
+        fading = false;
+        quickFading = false;
         fader = 1f;
         audioSource.Play();
     }
 
     public void PlayBallerinaMusic() {
         audioSource.clip = ballerinaSong;
+        fading = false;
+        quickFading = false;
         fader = 1f;
         audioSource.Play();
     }
 
     public void PlayDeepCorridorMusic() {
         audioSource.clip = deepCorridorSong;
+        fading = false;
+        quickFading = false;
         fader = 1f;
         audioSource.Play();
     }
 
     public void PlayDeepMazeMusic() {
         audioSource.clip = deepMazeSong;
+        fading = false;
+        quickFading = false;
         fader = 1f;
         audioSource.Play();
     }
 
     public void PlayOctoqueenFightMusic() {
         audioSource.clip = octoqueenFightSong;
+        fading = false;
+        quickFading = false;
         fader = 1f;
         audioSource.Play();
     }
 
     public void PlayEliseGameMusic() {
         audioSource.clip = eliseGameSong;
+        fading = false;
+        quickFading = false;
         fader = 1f;
         audioSource.Play();
     }
 
     public void PlayDeepSafeRoomMusic() {
         audioSource.clip = deepSafeRoomSong;
+        fading = false;
+        quickFading = false;
         fader = 1f;
         audioSource.Play();
     }
 
     public void PlayTrapRoomMusic() {
         audioSource.clip = trapRoomSong;
+        fading = false;
+        quickFading = false;
         fader = 1f;
         audioSource.Play();
     }
@@ -336,11 +376,15 @@ public class MusicPlayer : MonoBehaviour {
 
     public void PlayIronGarden01Music() {
         audioSource.clip = ironGarden01Song;
+        fading = false;
+        quickFading = false;
         fader = 1f;
         audioSource.Play();
     }
 
     public void PlayIronGarden02Music() {
+        fading = false;
+        quickFading = false;
         fader = 0f;
         quickFadingIn = true;
         maxVolume = 0.85f;
@@ -350,11 +394,15 @@ public class MusicPlayer : MonoBehaviour {
 
     public void PlayFloraBossMusic() {
         audioSource.clip = floraFightSong;
+        fading = false;
+        quickFading = false;
         fader = 1f;
         audioSource.Play();
     }
 
     public void PlayUpperHeavenMusic() {
+        fading = false;
+        quickFading = false;
         fader = 0f;
         quickFadingIn = true;
         maxVolume = 0.55f;
@@ -365,24 +413,32 @@ public class MusicPlayer : MonoBehaviour {
     public void PlayCriminalBossIntroMusic() {
         // Stop first so the looping clip does not play under the one-shot intro.
         audioSource.Stop();
+        fading = false;
+        quickFading = false;
         fader = 1f;
         audioSource.PlayOneShot(criminalBossIntroSong);
     }
 
     public void PlayCriminalBossMusic() {
         audioSource.clip = criminalBossSong;
+        fading = false;
+        quickFading = false;
         fader = 1f;
         audioSource.Play();
     }
 
     public void PlayCandleRoomMusic() {
         audioSource.clip = candleRoomSong;
+        fading = false;
+        quickFading = false;
         fader = 1f;
         audioSource.Play();
     }
 
     public void PlayDollmasterMusic() {
         audioSource.clip = dollMasterSong;
+        fading = false;
+        quickFading = false;
         fader = 1f;
         audioSource.Play();
     }
@@ -391,22 +447,29 @@ public class MusicPlayer : MonoBehaviour {
         // Cancels a slow fade so the one-shot is not cut off when the fader drops below zero and
         // StopMusic runs.
         fading = false;
+        quickFading = false;
         fader = 1f;
         audioSource.PlayOneShot(escapeSong);
     }
 
     public void PlayEliseDisappearMusic() {
+        fading = false;
+        quickFading = false;
         fader = 1f;
         audioSource.PlayOneShot(eliseDisappearSound);
     }
 
     public void PlayDollmasterSee() {
+        fading = false;
+        quickFading = false;
         fader = 1f;
         audioSource.PlayOneShot(dollmasterSeeSound);
     }
 
     public void PlayBabaMusic() {
         audioSource.clip = babaChaseSong;
+        fading = false;
+        quickFading = false;
         fader = 1f;
         audioSource.Play();
     }
@@ -425,6 +488,8 @@ public class MusicPlayer : MonoBehaviour {
 
     public void PlayDevilRoomSong() {
         audioSource.clip = devilRoomSong;
+        fading = false;
+        quickFading = false;
         fader = 0.85f;
         audioSource.Play();
     }
@@ -432,6 +497,8 @@ public class MusicPlayer : MonoBehaviour {
     public void PlayFishingCalm() {
         audioSource.Stop();
         audioSource.clip = fishingCalmSong;
+        fading = false;
+        quickFading = false;
         fader = 0.8f;
         audioSource.Play();
     }
@@ -439,6 +506,8 @@ public class MusicPlayer : MonoBehaviour {
     public void PlayFishingWild() {
         audioSource.Stop();
         audioSource.clip = fishingWildSong;
+        fading = false;
+        quickFading = false;
         fader = 0.8f;
         audioSource.Play();
     }
@@ -446,6 +515,8 @@ public class MusicPlayer : MonoBehaviour {
     public void PlayDarkCredits() {
         audioSource.clip = darkCreditsSong;
         audioSource.loop = false;
+        fading = false;
+        quickFading = false;
         fader = 1f;
         audioSource.Play();
     }
