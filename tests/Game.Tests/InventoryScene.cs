@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// The player, its UI and the persistent root that the in-game menus (jobs 13-18) find.
+    /// The player, its UI and the persistent root that the in-game menus find.
     public abstract class InventoryScene : EngineTest
     {
         protected GameObject props, player, alisa, playerUI, equipmentScreen, iconHolder, closetScreen, mapScreen, renderSet;

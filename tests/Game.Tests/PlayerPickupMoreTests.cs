@@ -111,7 +111,7 @@ namespace Game.Tests
         }
     }
 
-    /// The crossbow bolt taken back from a kill, and the dual pistols' hands (job 19).
+    /// The crossbow bolt taken back from a kill, and the dual pistols' hands.
     public class PlayerPickupMoreWeaponTests : WeaponTestBase
     {
         static GameObject Gun(GameObject slot, string name)

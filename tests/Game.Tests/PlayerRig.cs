@@ -2,7 +2,7 @@ using UnityEngine;
 
 namespace Game.Tests
 {
-    /// The player's part of the common scene wiring (JOBS.md), built inactive and woken at once so
+    /// The player's part of the common scene wiring, built inactive and woken at once so
     /// every Awake finds the others: AlisaController with Alisa, the RayCastPoint (Interaction) and
     /// TextManager (TextBoxManager); PlayerUIHolder/PlayerUI with the FadeEffect and Text; the
     /// MusicPlayer; an EventSystem, and a new one in each scene loaded. The player and UI holders

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// Job 41: achievements through the store stand-in.
+    /// Achievements through the store stand-in.
     public class StoryAchievementTests : EngineTest
     {
         [Fact]

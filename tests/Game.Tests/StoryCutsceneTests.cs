@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// Job 38: the story cutscenes, each from its trigger, skipped where it can be.
+    /// The story cutscenes, each from its trigger, skipped where it can be.
     public class StoryCutsceneTests : EngineTest
     {
         static GameObject Inactive(string name, GameObject parent = null)

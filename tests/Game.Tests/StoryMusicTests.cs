@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// Job 42: music, ambience and scene light.
+    /// Music, ambience and scene light.
     public class StoryMusicTests : EngineTest
     {
         [Fact]

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// Job 38: the prologue (train intro, Jean's road, the house door) and the criminal boss scenes.
+    /// The prologue (train intro, Jean's road, the house door) and the criminal boss scenes.
     public class StoryPrologueTests : EngineTest
     {
         /// The criminal boss's room: the boss and two gunners with their rigs, sixteen cameras, the

@@ -3,7 +3,7 @@ using UnityEngine;
 
 namespace Game.Tests
 {
-    /// The common scene wiring (JOBS.md) a cutscene finds: the persistent root, FadeEffect, the
+    /// The common scene wiring a cutscene finds: the persistent root, FadeEffect, the
     /// MusicPlayer with a named clip in every song slot, the main camera, the player with Alisa's
     /// animator, the RayCastPoint, PlayerUI with its QuickUI, SceneContent and a "Cutscene" canvas with
     /// its black bars. Scripts other jobs own are there for their fields but disabled.

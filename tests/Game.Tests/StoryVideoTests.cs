@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// Jobs 39 and 40: the videos with their subtitles, the results and the credits.
+    /// The videos with their subtitles, the results and the credits.
     public class StoryVideoTests : EngineTest
     {
         static TextAsset Lines(int count) => new TextAsset(string.Join("\n", Enumerable.Range(0, count).Select(i => "line" + i)));
