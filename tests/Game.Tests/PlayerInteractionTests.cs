@@ -347,7 +347,7 @@ namespace Game.Tests
         [InlineData(typeof(AppleKeyDoor), "GardenBossGate", "gardenBossGateLocked", "gardenBossGateUnlocked", "DoorToGardenBoss")]
         public void AKeyDoorRecordsTheLockedFlagItsUnlockClearsAndOpensUnderItsDestinationName(System.Type script, string which, string locked, string unlocked, string open)
         {
-            var rig = Rig();
+            Rig();
             var data = ProgressManager.instance.data;
             System.Func<string, bool> flag = name => (bool)typeof(ProgressData).GetField(name).GetValue(data);
             MonoBehaviour Door()

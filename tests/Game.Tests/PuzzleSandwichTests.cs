@@ -236,7 +236,7 @@ namespace Game.Tests
         {
             Scene();
             ProgressManager.instance.data.sandwichState = 1;
-            var after = BuildAfter();
+            BuildAfter();
             Engine.Run(2.5f);
             Tap(settings.keys["Select"], 0f);
             UntilWeaponsBack();

@@ -78,7 +78,6 @@ namespace Game.Tests
             Assert.Equal("DialogueCollider", waves.ladder.name);
             Assert.False(waves.GetComponent<BoxCollider>().enabled);
 
-            var music = GameObject.FindWithTag("MusicPlayer").GetComponent<AudioSource>();
             bool sawTwoAmmo = false, sawWave3Banner = false;
             for (int i = 0; i < 30 * 300 && data.eliseQuestCurrent != 2; i++)
             {

@@ -15,7 +15,7 @@ namespace Game.Tests
             SceneManager.LoadScene("WarmRoom");
             Frames(1);
             var rig = new StoryRig();
-            var achievements = rig.persistence.AddComponent<AchievementManager>();
+            rig.persistence.AddComponent<AchievementManager>();
             SteamManager.Initialized = true;
             rig.player.AddComponent<NoteProgress>();
             for (int i = 0; i < 18; i++) rig.data.noteScenes[i] = i != 10;

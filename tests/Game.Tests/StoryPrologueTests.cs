@@ -274,7 +274,7 @@ namespace Game.Tests
         public void JeanSearchingTalksWhenAskedThenLeadsToTheFirstTargetOncePlayerPasses()
         {
             var rig = new StoryRig();
-            var box = rig.TextBox();
+            rig.TextBox();
             var jean = Jean(rig);
             var text = jean.GetComponent<ActivateTextAtLine>();
             text.startLine = 30;
@@ -385,7 +385,7 @@ namespace Game.Tests
         {
             var rig = new StoryRig();
             var sceneBefore = SceneManager.GetActiveScene().name;
-            var scene = CriminalScene(rig, phase);
+            CriminalScene(rig, phase);
             Events(rig);
             Engine.Run(3f, Time.fixedDeltaTime);
             Input.PressKey(rig.settings.keys["Select"]);
@@ -403,7 +403,7 @@ namespace Game.Tests
         public void JeanTalksAtTheHousesSearchesEveryPointAndWalksToTheDoor()
         {
             var rig = new StoryRig();
-            var box = rig.TextBox();
+            rig.TextBox();
             var jean = Jean(rig);
             jean.GetComponent<ActivateTextAtLine>().endLine = 48;
             jean.gameObject.SetActive(true);

@@ -113,7 +113,7 @@ namespace Game.Tests
             var trapAnim = trap.AddComponent<Animator>();
             trap.AddComponent<AudioSource>();
             trap.AddComponent<BoxCollider>().isTrigger = true;
-            var jaws = trap.AddComponent<TrapOnGround>();
+            trap.AddComponent<TrapOnGround>();
             trap.SetActive(true);
             Frames(2);
             Assert.True(trapAnim.GetBool("Open"));
