@@ -71,7 +71,7 @@ public class AmmoDrop : MonoBehaviour
             if (ProgressManager.instance.data.slot01Weapon == 1 || ProgressManager.instance.data.slot02Weapon == 1
                 || ProgressManager.instance.data.slot01Weapon == 10 || ProgressManager.instance.data.slot02Weapon == 10)
             { 
-                GameObject spawnedAmmo = Instantiate(ammo[0], transform.position, rot) as GameObject;
+                Instantiate(ammo[0], transform.position, rot);
             }
             else
             {
@@ -85,7 +85,7 @@ public class AmmoDrop : MonoBehaviour
             if (ProgressManager.instance.data.slot01Weapon == 2 || ProgressManager.instance.data.slot02Weapon == 2
                 || ProgressManager.instance.data.slot01Weapon == 11 || ProgressManager.instance.data.slot02Weapon == 11)
             { 
-                GameObject spawnedAmmo = Instantiate(ammo[1], transform.position, rot) as GameObject;
+                Instantiate(ammo[1], transform.position, rot);
             }
             else
             {
@@ -97,7 +97,7 @@ public class AmmoDrop : MonoBehaviour
             if (ProgressManager.instance.data.slot01Weapon == 4 || ProgressManager.instance.data.slot02Weapon == 4
                 || ProgressManager.instance.data.slot01Weapon == 6 || ProgressManager.instance.data.slot02Weapon == 6)
             { 
-                GameObject spawnedAmmo = Instantiate(ammo[2], transform.position, rot) as GameObject;
+                Instantiate(ammo[2], transform.position, rot);
             }
             else
             {
@@ -109,7 +109,7 @@ public class AmmoDrop : MonoBehaviour
             if (ProgressManager.instance.data.slot01Weapon == 5 || ProgressManager.instance.data.slot02Weapon == 5
                 || ProgressManager.instance.data.slot01Weapon == 8 || ProgressManager.instance.data.slot02Weapon == 8)
             { 
-                GameObject spawnedAmmo = Instantiate(ammo[3], transform.position, rot) as GameObject;
+                Instantiate(ammo[3], transform.position, rot);
             }
             else
             {
@@ -120,7 +120,7 @@ public class AmmoDrop : MonoBehaviour
         {
             if (ProgressManager.instance.data.slot01Weapon == 7 || ProgressManager.instance.data.slot02Weapon == 7)
             { 
-                GameObject spawnedAmmo = Instantiate(ammo[4], transform.position, rot) as GameObject;
+                Instantiate(ammo[4], transform.position, rot);
             }
             else
             {

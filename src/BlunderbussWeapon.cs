@@ -218,7 +218,6 @@ public class BlunderbussWeapon : MonoBehaviour
 											{
 												foreach (EnemyController enemy in enemiesToHit)
 												{
-													float pDist = Vector3.Distance(rayPoint.position, enemy.centerPoint);
 													damage = weaponStrength;
 
 													if (enemy.gameObject.name == "BigDoll")

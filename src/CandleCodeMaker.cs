@@ -70,14 +70,14 @@ public class CandleCodeMaker : MonoBehaviour
     {
         // Peels digits off the saved code from the top. For 37182564 this gives 3, then (37182564
         // - 30000000) / 1000000 = 7, and so on down to the last digit, 4.
-        candleNumber[0] = (int)Mathf.Floor(ProgressManager.instance.data.candleCode / 10000000);
-        candleNumber[1] = (int)Mathf.Floor((ProgressManager.instance.data.candleCode - (candleNumber[0] * 10000000)) / 1000000);
-        candleNumber[2] = (int)Mathf.Floor((ProgressManager.instance.data.candleCode - (candleNumber[1] * 1000000) - (candleNumber[0] * 10000000)) / 100000);
-        candleNumber[3] = (int)Mathf.Floor((ProgressManager.instance.data.candleCode - (candleNumber[2] * 100000) - (candleNumber[1] * 1000000) - (candleNumber[0] * 10000000)) / 10000);
-        candleNumber[4] = (int)Mathf.Floor((ProgressManager.instance.data.candleCode - (candleNumber[3] * 10000) - (candleNumber[2] * 100000) - (candleNumber[1] * 1000000) - (candleNumber[0] * 10000000)) / 1000);
-        candleNumber[5] = (int)Mathf.Floor((ProgressManager.instance.data.candleCode - (candleNumber[4] * 1000) - (candleNumber[3] * 10000) - (candleNumber[2] * 100000) - (candleNumber[1] * 1000000) - (candleNumber[0] * 10000000)) / 100);
-        candleNumber[6] = (int)Mathf.Floor((ProgressManager.instance.data.candleCode - (candleNumber[5] * 100) - (candleNumber[4] * 1000) - (candleNumber[3] * 10000) - (candleNumber[2] * 100000) - (candleNumber[1] * 1000000) - (candleNumber[0] * 10000000)) / 10);
-        candleNumber[7] = (int)Mathf.Floor((ProgressManager.instance.data.candleCode - (candleNumber[6] * 10) - (candleNumber[5] * 100) - (candleNumber[4] * 1000) - (candleNumber[3] * 10000) - (candleNumber[2] * 100000) - (candleNumber[1] * 1000000) - (candleNumber[0] * 10000000)));
+        candleNumber[0] = ProgressManager.instance.data.candleCode / 10000000;
+        candleNumber[1] = (ProgressManager.instance.data.candleCode - (candleNumber[0] * 10000000)) / 1000000;
+        candleNumber[2] = (ProgressManager.instance.data.candleCode - (candleNumber[1] * 1000000) - (candleNumber[0] * 10000000)) / 100000;
+        candleNumber[3] = (ProgressManager.instance.data.candleCode - (candleNumber[2] * 100000) - (candleNumber[1] * 1000000) - (candleNumber[0] * 10000000)) / 10000;
+        candleNumber[4] = (ProgressManager.instance.data.candleCode - (candleNumber[3] * 10000) - (candleNumber[2] * 100000) - (candleNumber[1] * 1000000) - (candleNumber[0] * 10000000)) / 1000;
+        candleNumber[5] = (ProgressManager.instance.data.candleCode - (candleNumber[4] * 1000) - (candleNumber[3] * 10000) - (candleNumber[2] * 100000) - (candleNumber[1] * 1000000) - (candleNumber[0] * 10000000)) / 100;
+        candleNumber[6] = (ProgressManager.instance.data.candleCode - (candleNumber[5] * 100) - (candleNumber[4] * 1000) - (candleNumber[3] * 10000) - (candleNumber[2] * 100000) - (candleNumber[1] * 1000000) - (candleNumber[0] * 10000000)) / 10;
+        candleNumber[7] = (ProgressManager.instance.data.candleCode - (candleNumber[6] * 10) - (candleNumber[5] * 100) - (candleNumber[4] * 1000) - (candleNumber[3] * 10000) - (candleNumber[2] * 100000) - (candleNumber[1] * 1000000) - (candleNumber[0] * 10000000));
     }
 
     void ShowTheCode()

@@ -216,7 +216,7 @@ public class ClosetButtonsSorting : MonoBehaviour {
 					button.transform.localPosition = new Vector3(165.7f, 189.8f, -1);
 					
 					if(buttonsCurrentSlot01.Count > 1){
-						button.transform.localPosition = new Vector3(165.7f, button.transform.localPosition.y - 72.2f*(float)(buttonsCurrentSlot01.Count-1), -1);
+						button.transform.localPosition = new Vector3(165.7f, button.transform.localPosition.y - 72.2f*(buttonsCurrentSlot01.Count-1), -1);
 					}
 					
 					button.GetComponent<ButtonSelected>().myHighlightedBackground = slot01Backgrounds[buttonsCurrentSlot01.Count-1];
@@ -241,12 +241,12 @@ public class ClosetButtonsSorting : MonoBehaviour {
 					
 					buttonsCurrentSlot01_2.Add(button);
 					
-					button.transform.localPosition = new Vector3(165.7f, 189.8f - 72.2f*(float)(buttonsCurrentSlot01_2.Count-1), -1);
+					button.transform.localPosition = new Vector3(165.7f, 189.8f - 72.2f*(buttonsCurrentSlot01_2.Count-1), -1);
 					
 					button.GetComponent<ButtonSelected>().myHighlightedBackground = slot01Backgrounds[buttonsCurrentSlot01_2.Count-1];
 				}else if(buttonsCurrentSlot01_2.Count > 1 && buttonsCurrentSlot01_2.Count <= 5){
 					buttonsCurrentSlot01_2.Add(button);
-					button.transform.localPosition = new Vector3(165.7f, 189.8f - 72.2f*(float)(buttonsCurrentSlot01_2.Count-1), -1);
+					button.transform.localPosition = new Vector3(165.7f, 189.8f - 72.2f*(buttonsCurrentSlot01_2.Count-1), -1);
 					button.GetComponent<ButtonSelected>().myHighlightedBackground = slot01Backgrounds[buttonsCurrentSlot01_2.Count-1];
 				} else if(buttonsCurrentSlot01_2.Count == 6 && buttonsCurrentSlot01_3.Count == 0){
 					buttonNextPage01_2.SetActive(true);
@@ -268,10 +268,10 @@ public class ClosetButtonsSorting : MonoBehaviour {
 					buttonsCurrentSlot01_3.Add(button);
 					
 					button.GetComponent<ButtonSelected>().myHighlightedBackground = slot01Backgrounds[buttonsCurrentSlot01_3.Count-1];
-					button.transform.localPosition = new Vector3(165.7f, 189.8f - 72.2f*(float)(buttonsCurrentSlot01_3.Count-1), -1);
+					button.transform.localPosition = new Vector3(165.7f, 189.8f - 72.2f*(buttonsCurrentSlot01_3.Count-1), -1);
 				} else if(buttonsCurrentSlot01_3.Count > 1){
 					buttonsCurrentSlot01_3.Add(button);
-					button.transform.localPosition = new Vector3(165.7f, 189.8f - 72.2f*(float)(buttonsCurrentSlot01_3.Count-1), -1);
+					button.transform.localPosition = new Vector3(165.7f, 189.8f - 72.2f*(buttonsCurrentSlot01_3.Count-1), -1);
 					button.GetComponent<ButtonSelected>().myHighlightedBackground = slot01Backgrounds[buttonsCurrentSlot01_3.Count-1];
 				}
 			}
@@ -289,7 +289,7 @@ public class ClosetButtonsSorting : MonoBehaviour {
 					button.transform.localPosition = new Vector3(165.7f, 189.8f, -1);
 					
 					if(buttonsCurrentSlot02.Count > 1){
-						button.transform.localPosition = new Vector3(165.7f, button.transform.localPosition.y - 72.2f*(float)(buttonsCurrentSlot02.Count-1), -1);
+						button.transform.localPosition = new Vector3(165.7f, button.transform.localPosition.y - 72.2f*(buttonsCurrentSlot02.Count-1), -1);
 					}
 					
 					button.GetComponent<ButtonSelected>().myHighlightedBackground = slot02Backgrounds[buttonsCurrentSlot02.Count-1];
@@ -314,10 +314,10 @@ public class ClosetButtonsSorting : MonoBehaviour {
 					buttonsCurrentSlot02_2.Add(button);
 
 					button.GetComponent<ButtonSelected>().myHighlightedBackground = slot02Backgrounds[buttonsCurrentSlot02_2.Count-1];
-					button.transform.localPosition = new Vector3(165.7f, 189.8f - 72.2f*(float)(buttonsCurrentSlot02_2.Count-1), -1);
+					button.transform.localPosition = new Vector3(165.7f, 189.8f - 72.2f*(buttonsCurrentSlot02_2.Count-1), -1);
 				}else if(buttonsCurrentSlot02_2.Count > 1 && buttonsCurrentSlot02_2.Count <= 5){
 					buttonsCurrentSlot02_2.Add(button);
-					button.transform.localPosition = new Vector3(165.7f, 189.8f - 72.2f*(float)(buttonsCurrentSlot02_2.Count-1), -1);
+					button.transform.localPosition = new Vector3(165.7f, 189.8f - 72.2f*(buttonsCurrentSlot02_2.Count-1), -1);
 					button.GetComponent<ButtonSelected>().myHighlightedBackground = slot02Backgrounds[buttonsCurrentSlot02_2.Count-1];
 				}else if(buttonsCurrentSlot02_2.Count == 6 && buttonsCurrentSlot02_3.Count == 0){
 					buttonNextPage02_2.SetActive(true);
@@ -340,10 +340,10 @@ public class ClosetButtonsSorting : MonoBehaviour {
 					buttonsCurrentSlot02_3.Add(button);
 					
 					button.GetComponent<ButtonSelected>().myHighlightedBackground = slot02Backgrounds[buttonsCurrentSlot02_3.Count-1];
-					button.transform.localPosition = new Vector3(165.7f, 189.8f - 72.2f*(float)(buttonsCurrentSlot02_3.Count-1), -1);
+					button.transform.localPosition = new Vector3(165.7f, 189.8f - 72.2f*(buttonsCurrentSlot02_3.Count-1), -1);
 				} else if(buttonsCurrentSlot02_3.Count > 1){
 					buttonsCurrentSlot02_3.Add(button);
-					button.transform.localPosition = new Vector3(165.7f, 189.8f - 72.2f*(float)(buttonsCurrentSlot02_3.Count-1), -1);
+					button.transform.localPosition = new Vector3(165.7f, 189.8f - 72.2f*(buttonsCurrentSlot02_3.Count-1), -1);
 					button.GetComponent<ButtonSelected>().myHighlightedBackground = slot02Backgrounds[buttonsCurrentSlot02_3.Count-1];
 				}
 			}

@@ -101,8 +101,8 @@ public class DieEffect : MonoBehaviour {
 		for (int i = 0; i < 320; i+=2) {
 			// Two frequencies: i/32 gives broad bands and i/7 finer detail. Averaging keeps the
 			// result near the 0..1 Perlin range.
-			float noiseAX = Mathf.PerlinNoise(seedX + ((float)i) / 32.0f, 0.0f);
-			float noiseAY = Mathf.PerlinNoise(seedY + ((float)i) / 7.0f, 0.0f);
+			float noiseAX = Mathf.PerlinNoise(seedX + i / 32.0f, 0.0f);
+			float noiseAY = Mathf.PerlinNoise(seedY + i / 7.0f, 0.0f);
 			
 			float noise = (noiseAX + noiseAY) / 2.0f;
 			

@@ -122,8 +122,8 @@ public class EliseCombat : MonoBehaviour {
 		
 		audioSource = GetComponent<AudioSource>();
 		
-		// The cast truncates, so the interval is a whole number of seconds from 5 to 19.
-		weaponSwitchTimerMax = (int) Random.Range(5, 20);
+		// Whole-number bounds give a whole number of seconds from 5 to 19.
+		weaponSwitchTimerMax = Random.Range(5, 20);
 		
 		if (!gardenBoss) {
 			health = 100;
@@ -179,7 +179,7 @@ public class EliseCombat : MonoBehaviour {
 				
 				if (weaponSwitchTimer > weaponSwitchTimerMax) {
 					weaponSwitchTimer = 0;
-					weaponSwitchTimerMax = (int) Random.Range (5, 20);
+					weaponSwitchTimerMax = Random.Range (5, 20);
 
 					weaponSwitch = !weaponSwitch;
 				}

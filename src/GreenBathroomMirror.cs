@@ -65,8 +65,8 @@ public class GreenBathroomMirror : MonoBehaviour
         {
             // Decodes the code by integer division. For example, 472 gives red 4, yellow
             // (472-400)/10 = 7 and blue 472-470 = 2.
-            redFishAmount = (int)Mathf.Floor(ProgressManager.instance.data.pianoCode / 100);
-            yellowFishAmount = (int)Mathf.Floor((ProgressManager.instance.data.pianoCode - redFishAmount * 100) / 10);
+            redFishAmount = ProgressManager.instance.data.pianoCode / 100;
+            yellowFishAmount = (ProgressManager.instance.data.pianoCode - redFishAmount * 100) / 10;
             blueFishAmount = ProgressManager.instance.data.pianoCode - (redFishAmount * 100 + yellowFishAmount * 10);
         }
         SetCorrectFishActive();

@@ -2197,8 +2197,6 @@ public partial class Interaction : MonoBehaviour
 				disabled = true;
 				equipmentMenuScript.canOpenMenu = false;
 				
-				Vector3 d = GameObject.FindWithTag("Enemy").transform.position - player.transform.position;
-				d.y = 0.0f;
 				// LookAt aims at the first object tagged Enemy. The next line zeroes pitch and
 				// roll so the character stays upright.
 				player.transform.LookAt(GameObject.FindWithTag("Enemy").transform);

@@ -916,7 +916,7 @@ public class JavelinWeapon : MonoBehaviour
         {
             graphics.enabled = false;
             javelinGone = true;
-            GameObject instance = (GameObject)Instantiate(flyingJavelinPrefab, spawnPoint.position, spawnPoint.rotation);
+            Instantiate(flyingJavelinPrefab, spawnPoint.position, spawnPoint.rotation);
             ProgressManager.instance.data.weaponOfChoice[17]++;
             // Setting javelin_Holding to 0 keeps javelinGone true in later frames until something
             // raises it again.
@@ -1033,7 +1033,7 @@ public class JavelinWeapon : MonoBehaviour
             threwIt = true;
             handFire.Stop();
 
-            GameObject instance = (GameObject)Instantiate(fireBall, fireSpawn.position, fireSpawn.rotation);
+            Instantiate(fireBall, fireSpawn.position, fireSpawn.rotation);
         }
         
     }

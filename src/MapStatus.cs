@@ -549,9 +549,8 @@ public class MapStatus : MonoBehaviour
         }
         if (currentScene.name == "InHouse")
         {
-            GameObject camera1 = GameObject.Find("CameraPoint01/Camera01");
             GameObject camera3 = GameObject.Find("CameraPoint03/Camera03");
-            // Only Camera03 decides the second InHouse part. camera1 is looked up but not tested.
+            // Only Camera03 decides the second InHouse part.
             if (camera3 != null && camera3.activeSelf)
             {
                 ProgressManager.instance.data.inHousePart2 = true;

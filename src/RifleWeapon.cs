@@ -198,7 +198,7 @@ public class RifleWeapon : MonoBehaviour
                                         }
                                         else
                                         {
-                                            endPoint.position = rayPoint.position + (rayPoint.forward * 100);
+                                            endPoint.position = rayPoint.position + (rayPoint.forward * shootDistance);
                                         }
                                     
                                 // The piercing pass only reaches as far as the world hit, so

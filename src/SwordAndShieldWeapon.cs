@@ -251,8 +251,7 @@ public class SwordAndShieldWeapon : MonoBehaviour
         // Glow index is tenths of the build-up, floored: 0–9.9 gives material 0, 27 gives 2, 49.9
         // gives 4. shieldGlow needs at least five entries, because build-up is reset once it
         // passes 50.
-        float decimalNumber = Mathf.Floor(blockBuildUp / 10);
-        glow = (int)decimalNumber;
+        glow = (int)Mathf.Floor(blockBuildUp / 10);
 
         // After the clamp blockBuildUp is never negative, so glow is never below zero. The check
         // still keeps a negative index away from the material array.

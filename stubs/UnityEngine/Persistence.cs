@@ -341,7 +341,7 @@ namespace UnityEngine
                 value = Enum.ToObject(t, raw);
                 return true;
             }
-            if (t.IsPrimitive) { bool ok = TryReadInteger(text, t, out value); return ok; }
+            if (t.IsPrimitive) return TryReadInteger(text, t, out value);
             if (ElementType(t) is Type e)
             {
                 if (k != JsonValueKind.Array) return false;

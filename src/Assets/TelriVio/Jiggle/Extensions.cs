@@ -35,8 +35,6 @@ namespace Assets.TelriVio.Jiggle {
 		
 		public static List<Vector3> GetOrthogonalVectors(this Vector3 source, int numVectors)
 		{
-			Vector3 normal = source.normalized;
-			
 			Vector3 tangent;
 			// Crossing a vertical vector with up gives zero, so right is used instead.
 			if (Mathf.Abs(source.normalized.y) != 1) 
