@@ -65,21 +65,21 @@ public class CollectorEnemy : EnemyController
 
         // Requires a SceneContent object with AmbientLight; a fully transparent black
         // materialColor means "unset", and the model's own tint is kept.
-        AmbientLight ground = GameObject.Find("SceneContent").GetComponent<AmbientLight>();
-        Color a = ground.materialColor;
-        Color b = new Color(0, 0, 0, 0);
-        Color c = graphics.material.GetColor("_Tint");
+        AmbientLight ambientLight = GameObject.Find("SceneContent").GetComponent<AmbientLight>();
+        Color sceneColor = ambientLight.materialColor;
+        Color unsetColor = new Color(0, 0, 0, 0);
+        Color ownTint = graphics.material.GetColor("_Tint");
 
         // Tints the death materials so the dissolve sequence matches the scene lighting.
         foreach (Material m in material)
         {
-            if (a != b)
+            if (sceneColor != unsetColor)
             {
-                m.SetColor("_Tint", a);
+                m.SetColor("_Tint", sceneColor);
             }
             else
             {
-                m.SetColor("_Tint", c);
+                m.SetColor("_Tint", ownTint);
             }
         }
     }

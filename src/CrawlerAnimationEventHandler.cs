@@ -52,20 +52,20 @@ public class CrawlerAnimationEventHandler : MonoBehaviour
 
         // Same tint rule as the collector: a fully transparent black scene colour keeps the
         // model's tint.
-        AmbientLight ground = GameObject.Find("SceneContent").GetComponent<AmbientLight>();
-        Color a = ground.materialColor;
-        Color b = new Color(0, 0, 0, 0);
-        Color c = graphics.material.GetColor("_Tint");
+        AmbientLight ambientLight = GameObject.Find("SceneContent").GetComponent<AmbientLight>();
+        Color sceneColor = ambientLight.materialColor;
+        Color unsetColor = new Color(0, 0, 0, 0);
+        Color ownTint = graphics.material.GetColor("_Tint");
 
         foreach (Material m in material)
         {
-            if (a != b)
+            if (sceneColor != unsetColor)
             {
-                m.SetColor("_Tint", a);
+                m.SetColor("_Tint", sceneColor);
             }
             else
             {
-                m.SetColor("_Tint", c);
+                m.SetColor("_Tint", ownTint);
             }
         }
 
