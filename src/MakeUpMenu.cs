@@ -376,9 +376,7 @@ public class MakeUpMenu : MonoBehaviour {
 		character.eulerAngles = new Vector3(0, 0, 0);
 		ResetIconRot();
 		audioSource.PlayOneShot(changeMakeUpSound);
-		bool demonShown = ProgressManager.instance.data.slot03Dress == 10 && slotSelected == 0;
-		wings.SetActive(demonShown);
-		tail.SetActive(demonShown);
+		ShowDemonParts();
 	}
 
 	void ExitMenu () {
@@ -455,8 +453,12 @@ public class MakeUpMenu : MonoBehaviour {
 		playerMesh.sharedMaterial = costumeMats[ProgressManager.instance.data.currectMakeUp];
 		characterMesh.sharedMesh = costumeMeshes[ProgressManager.instance.data.currectMakeUp];
 		characterMesh.sharedMaterial = costumeMats[ProgressManager.instance.data.currectMakeUp];
-		// Wings and tail go with the demon dress (10) only while make-up 0 is shown, since only
-		// slot 0 carries the dress.
+		ShowDemonParts();
+	}
+
+	// Wings and tail go with the demon dress (10) only while make-up 0 is shown, since only
+	// slot 0 carries the dress.
+	void ShowDemonParts () {
 		if(ProgressManager.instance.data.slot03Dress == 10 && ProgressManager.instance.data.currectMakeUp == 0) {
 			wings.SetActive(true);
 			tail.SetActive(true);
