@@ -6,7 +6,7 @@ namespace Game.Tests
     public class PuzzleLibraryTests : PuzzleTest
     {
         const float posIn = 0.0011f;
-        GameObject root, collider;
+        GameObject shelf, collider;
         LibraryPuzzle library;
         ActivateTextAtLine interactorText;
         Transform[] books = new Transform[20];
@@ -28,34 +28,34 @@ namespace Game.Tests
             interactorText = Talk(collider, 530, 531);
             var interactor = collider.AddComponent<GenericSpecialInteraction>();
 
-            root = Make("LibraryPuzzle", active: false);
-            root.transform.position = new Vector3(0, 5, 0);
-            Talk(root, 543, 545);
-            library = root.AddComponent<LibraryPuzzle>();
+            shelf = Make("LibraryPuzzle", active: false);
+            shelf.transform.position = new Vector3(0, 5, 0);
+            Talk(shelf, 543, 545);
+            library = shelf.AddComponent<LibraryPuzzle>();
             library.interactor = interactor;
-            library.gameCam = Make("GameCam", parent: root);
-            library.puzzleCam = Make("PuzzleCam", parent: root, active: false);
-            library.endCam = Make("EndCam", parent: root, active: false);
-            library.mainBook = Make("MainBook", parent: root).transform;
+            library.gameCam = Make("GameCam", parent: shelf);
+            library.puzzleCam = Make("PuzzleCam", parent: shelf, active: false);
+            library.endCam = Make("EndCam", parent: shelf, active: false);
+            library.mainBook = Make("MainBook", parent: shelf).transform;
             library.mainBook.localPosition = new Vector3(0.0015f, 0, 0);
             for (int i = 0; i < 20; i++)
             {
-                books[i] = Make("Book" + i, parent: root).transform;
+                books[i] = Make("Book" + i, parent: shelf).transform;
                 books[i].localPosition = new Vector3(posIn, 0, 0.001f * i);
             }
             library.books = books;
-            library.cursor = Make("Cursor", parent: root, active: false).transform;
-            library.glowBit = Make("Glow", parent: root, active: false).transform;
+            library.cursor = Make("Cursor", parent: shelf, active: false).transform;
+            library.glowBit = Make("Glow", parent: shelf, active: false).transform;
             library.glowBit.gameObject.AddComponent<MeshRenderer>().sharedMaterial = new Material();
-            library.outsideMiddleBookGraphics = Make("OutsideBook", parent: root).transform;
-            library.keyAnim = Make("Key", parent: root).AddComponent<Animator>();
+            library.outsideMiddleBookGraphics = Make("OutsideBook", parent: shelf).transform;
+            library.keyAnim = Make("Key", parent: shelf).AddComponent<Animator>();
             library.takeKey = new AudioClip("takeKey", 1f);
             library.bookFall = new AudioClip("bookFall", 1f);
             library.bookOut = new AudioClip("bookOut", 1f);
             library.bookIn = new AudioClip("bookIn", 1f);
             library.booksMove = new AudioClip("booksMove", 0.2f);
             collider.SetActive(true);
-            root.SetActive(true);
+            shelf.SetActive(true);
             Frames(1);
         }
 
