@@ -54,6 +54,19 @@ namespace Game.Tests
         {
             for (int i = 0; i < count; i++) Engine.Step(dt);
         }
+
+        protected static void Press(KeyCode key, int frames = 1)
+        {
+            Input.PressKey(key);
+            Frames(frames);
+        }
+
+        /// The action key (the default key for Action), then wait seconds of play.
+        protected static void Press(float wait = 1f)
+        {
+            Press(KeyCode.LeftControl);
+            Engine.Run(wait);
+        }
     }
 
     /// What a scene's inspector hands a script: every unset public field (null, a destroyed object

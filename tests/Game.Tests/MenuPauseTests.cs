@@ -10,12 +10,6 @@ namespace Game.Tests
     {
         static GameObject Selected => EventSystem.current.currentSelectedGameObject;
 
-        static void Press(KeyCode key)
-        {
-            Input.PressKey(key);
-            Frames(1);
-        }
-
         /// A game scene with the player, its UI and the pause menu under it.
         static (Settings, MenuRig.PlayerParts, PauseMenu) Scene()
         {

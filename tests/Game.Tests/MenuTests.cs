@@ -205,12 +205,6 @@ namespace Game.Tests
 
         static GameObject Selected => EventSystem.current.currentSelectedGameObject;
 
-        static void Press(KeyCode key)
-        {
-            Input.PressKey(key);
-            Frames(1);
-        }
-
         [Fact]
         public void MainMenuButtonsOpenEachLevelChangeEverySettingAndStartThePrologue()
         {

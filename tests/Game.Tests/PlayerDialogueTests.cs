@@ -34,13 +34,6 @@ namespace Game.Tests
             return text;
         }
 
-        static void Press(float wait = 1f)
-        {
-            Input.PressKey(KeyCode.LeftControl);
-            Frames(1);
-            Engine.Run(wait);
-        }
-
         [Fact]
         public void ReadingANoteTypesItsLinesInTheChosenLanguageShowsTheNoteAndRecordsIt()
         {

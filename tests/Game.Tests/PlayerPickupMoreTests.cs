@@ -42,13 +42,6 @@ namespace Game.Tests
             return item;
         }
 
-        static void Press(float wait)
-        {
-            Input.PressKey(KeyCode.LeftControl);
-            Frames(1);
-            Engine.Run(wait);
-        }
-
         /// Takes the item: Action, the text shown, Action again to read on; the item is gone.
         void Take(ItemIdentity item)
         {
@@ -128,23 +121,7 @@ namespace Game.Tests
         public void ABoltThatKilledIsTakenBackWhenThePlayerComesNearTheBody()
         {
             BuildPlayer(7, 0);
-            var gun = Gun(slot1, "Crossbow");
-            gun.AddComponent<Animator>();
-            var crossbow = control.crossbow01 = gun.AddComponent<CrossbowWeapon>();
-            crossbow.bolt = Make("LoadedBolt", parent: gun);
-            crossbow.boltSpawn = gun.transform;
-            var bolt = crossbow.boltPrefab = Engine.Prefab("Bolt");
-            bolt.transform.localScale = Vector3.one * 0.2f;
-            bolt.AddComponent<Rigidbody>().useGravity = false;
-            bolt.AddComponent<BoxCollider>().isTrigger = true;
-            var pickUp = bolt.AddComponent<SphereCollider>();
-            pickUp.isTrigger = true;
-            pickUp.enabled = false;
-            bolt.AddComponent<AudioSource>();
-            var flying = bolt.AddComponent<CrossbowBolt>();
-            flying.shatter = Particles(bolt, "Shatter");
-            flying.checkPoint = Make("CheckPoint", parent: bolt).transform;
-            flying.pickupSound = new AudioClip("boltPickup", 0.5f);
+            Crossbow(Gun(slot1, "Crossbow")).pickupSound = new AudioClip("boltPickup", 0.5f);
             data.crossbow_CurrentAmmo = 1;
             data.sigwardBolts_Total = 0;
             var enemy = Enemy(health: 30f);

@@ -31,13 +31,6 @@ namespace Game.Tests
             return item;
         }
 
-        static void Press(float wait)
-        {
-            Input.PressKey(KeyCode.LeftControl);
-            Frames(1);
-            Engine.Run(wait);
-        }
-
         [Fact]
         public void PickingUpAmmoAddsItShowsItsTextAndTheItemStaysTakenWhenTheRoomIsReloaded()
         {

@@ -95,11 +95,5 @@ namespace Game.Tests
                 parent = parent.transform.Find(part)?.gameObject ?? Make(part, parent: parent);
             return parent;
         }
-
-        protected static void Press(KeyCode key, int frames = 1)
-        {
-            Input.PressKey(key);
-            Frames(frames);
-        }
     }
 }

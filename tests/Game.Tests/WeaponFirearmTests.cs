@@ -242,19 +242,7 @@ namespace Game.Tests
                     loaded = () => data.shotgun_CurrentAmmo; pool = () => data.bobShells_Total;
                     break;
                 case 7:
-                    gun.AddComponent<Animator>();
-                    var crossbow = control.crossbow01 = gun.AddComponent<CrossbowWeapon>();
-                    crossbow.bolt = Make("LoadedBolt", parent: gun);
-                    crossbow.boltSpawn = gun.transform;
-                    var bolt = crossbow.boltPrefab = Engine.Prefab("Bolt");
-                    bolt.transform.localScale = Vector3.one * 0.2f;
-                    bolt.AddComponent<Rigidbody>().useGravity = false;
-                    bolt.AddComponent<BoxCollider>().isTrigger = true;
-                    bolt.AddComponent<SphereCollider>().enabled = false;
-                    bolt.AddComponent<AudioSource>();
-                    var flyingBolt = bolt.AddComponent<CrossbowBolt>();
-                    flyingBolt.shatter = Particles(bolt, "Shatter");
-                    flyingBolt.checkPoint = Make("CheckPoint", parent: bolt).transform;
+                    Crossbow(gun);
                     data.sigwardBolts_Total = 3;
                     loaded = () => data.crossbow_CurrentAmmo; pool = () => data.sigwardBolts_Total;
                     break;

@@ -134,5 +134,27 @@ namespace Game.Tests
             t.localPosition = new Vector3(0, 1, 0.5f);
             return t;
         }
+
+        /// The crossbow in the gun with its loaded bolt, and the bolt it fires, whose pickup
+        /// trigger waits off until the bolt has landed.
+        protected CrossbowBolt Crossbow(GameObject gun)
+        {
+            gun.AddComponent<Animator>();
+            var crossbow = control.crossbow01 = gun.AddComponent<CrossbowWeapon>();
+            crossbow.bolt = Make("LoadedBolt", parent: gun);
+            crossbow.boltSpawn = gun.transform;
+            var bolt = crossbow.boltPrefab = Engine.Prefab("Bolt");
+            bolt.transform.localScale = Vector3.one * 0.2f;
+            bolt.AddComponent<Rigidbody>().useGravity = false;
+            bolt.AddComponent<BoxCollider>().isTrigger = true;
+            var pickUp = bolt.AddComponent<SphereCollider>();
+            pickUp.isTrigger = true;
+            pickUp.enabled = false;
+            bolt.AddComponent<AudioSource>();
+            var flying = bolt.AddComponent<CrossbowBolt>();
+            flying.shatter = Particles(bolt, "Shatter");
+            flying.checkPoint = Make("CheckPoint", parent: bolt).transform;
+            return flying;
+        }
     }
 }
