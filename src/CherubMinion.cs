@@ -345,7 +345,8 @@ public class CherubMinion : MonoBehaviour
                 anim.transform.localScale = new Vector3(0, 0, 0);
                 glitters.Stop();
                 // Moved back into the active scene so it no longer persists, then deactivated
-                // after one second so the sound and particles can finish.
+                // after one second so the sound and particles can finish, freeing the single
+                // instance for the next summon.
                 SceneManager.MoveGameObjectToScene(gameObject, SceneManager.GetActiveScene());
                 StartCoroutine("WaitForGone");
             }
@@ -360,6 +361,7 @@ public class CherubMinion : MonoBehaviour
     IEnumerator WaitForGone()
     {
         yield return new WaitForSeconds(1);
+        myObject = null;
         gameObject.SetActive(false);
     }
 

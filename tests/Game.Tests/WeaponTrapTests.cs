@@ -177,6 +177,18 @@ namespace Game.Tests
             control.WeaponHolster();
             control.WeaponUnholster();
             Assert.False(slot1.activeSelf);
+
+            // At the end of its life the cherub shrinks away, and a later summon is not taken for
+            // a second copy of the gone one.
+            var first = CherubMinion.myObject;
+            first.GetComponent<CherubMinion>().lifeTimer = 600f;
+            Engine.Run(2.5f);
+            Assert.False(first.activeSelf);
+            keys.UseCherub();
+            Frames(2);
+            Assert.NotNull(CherubMinion.myObject);
+            Assert.NotSame(first, CherubMinion.myObject);
+            Assert.True(CherubMinion.myObject.activeSelf);
             Assert.Empty(Debug.exceptions);
         }
 
