@@ -136,9 +136,9 @@ public class FlyingJavelin : MonoBehaviour
                 enemy.GotMeleeHit();
                 enemy.meleeHitActive = true;
 
-                damageCollider.enabled = false;
-
                 HitEnemy();
+
+                damageCollider.enabled = false;
 
                 enemy.hitHeight = transform.position.y;
                 enemy.enemyHealth -= damage;

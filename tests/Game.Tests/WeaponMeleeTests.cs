@@ -130,6 +130,7 @@ namespace Game.Tests
             spear.hitSound = new AudioClip("hit", 0.5f);
             spear.sparks = Make("Sparks", parent: flying).AddComponent<ParticleSystem>();
             Make("SpearModel", parent: flying).AddComponent<MeshRenderer>();
+            Make("PickUp", "Javelin", flying).AddComponent<BoxCollider>().enabled = false;
             var enemy = Enemy<WeaponTestEnemy>(z: 5f, trigger: true);
             var shield = Make("Shield", "Block", enemy.gameObject);
             shield.transform.localPosition = new Vector3(0, 0, -1);
@@ -151,7 +152,8 @@ namespace Game.Tests
             var thrown = GameObject.Find("FlyingJavelin(Clone)").GetComponent<FlyingJavelin>();
             Assert.Equal(50f, enemy.enemyHealth);
             Assert.True(enemy.meleeHitActive);
-            Assert.True(thrown.GetComponentsInChildren<BoxCollider>()[0].enabled);
+            Assert.False(thrown.GetComponent<BoxCollider>().enabled);
+            Assert.True(thrown.transform.Find("PickUp").GetComponent<BoxCollider>().enabled);
 
             thrown.TakeJavelin();
             Engine.Run(0.5f);
