@@ -282,8 +282,8 @@ public class Gunner : EnemyController {
 
 	/// <summary>
 	/// Patrol walks index by index; the two end points each start a 7 second wait, after which the
-	/// direction flips and the index moves one step inward, so patrolPath needs at least two
-	/// points.
+	/// direction turns away from that end and the index moves one step inward, so patrolPath needs
+	/// at least two points.
 	/// </summary>
 	void Patrolling() {
 		if (alertedState == false) {
@@ -321,7 +321,7 @@ public class Gunner : EnemyController {
 				if (patrolWaitTimer > 7f) {
 					patrolWaitTimer = 0f;
 					patrolWait = false;
-					patrolDirection = !patrolDirection;
+					patrolDirection = patrolState != 0;
 					interestTimer = 0f;
 					if (patrolDirection == true) {
 						patrolState--;

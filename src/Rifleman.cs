@@ -458,6 +458,8 @@ public class Rifleman : EnemyController {
 
             StopAllCoroutines();
             ShortThinkStart();
+            // The stopped attack can no longer clear its own flag.
+            attacking = false;
 
         }
 

@@ -298,6 +298,7 @@ public class Sentinel_Female : EnemyController
         {
             WeaponsOff();
             StopAllCoroutines();
+            shooting = false;
             CR_Running = true;
             anim.SetTrigger("Die");
             // Both colliders are turned off so the body stops taking hits and blocking the player.
@@ -378,9 +379,11 @@ public class Sentinel_Female : EnemyController
 
     public override void BlockReflect()
     {
-        // StopAllCoroutines cancels any attack or stagger under way before the short pause starts.
-        // ShortThink then clears CR_Running so movement can resume.
+        // StopAllCoroutines cancels any attack or stagger under way before the short pause starts,
+        // so the shot it may have stopped is ended here. ShortThink then clears CR_Running so
+        // movement can resume.
         StopAllCoroutines();
+        shooting = false;
         if (enemyHealth > 0)
         {
             StopAllCoroutines();

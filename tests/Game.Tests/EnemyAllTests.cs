@@ -466,6 +466,10 @@ namespace Game.Tests
             player.transform.rotation = Quaternion.Euler(0, 180, 0);
             Frames(1);
             Assert.Equal(0, angle.GetValue(gunner));
+            // The wait at the first point, where he starts out, turns him on toward the next.
+            Engine.Run(11f);
+            Assert.Equal(1, gunner.patrolState);
+            Clean();
 
             gunner.GotHit();
             Frames(2);
@@ -530,6 +534,45 @@ namespace Game.Tests
             ((Rifleman)rifleman).SlideForward();
             Frames(30);
             Assert.Equal("hitGroundSound", rifleman.GetComponent<AudioSource>().lastOneShot.name);
+            Clean();
+        }
+
+        [Fact]
+        public void ARiflemanWhoseSwingIsBlockedSwingsAgain()
+        {
+            player.transform.position = new Vector3(0, 0, 30);
+            var rifleman = Build("Rifleman");
+            Frames(2);
+            rifleman.awake = true;
+            rifleman.anim.SetStateInfo("Idle", "Idle");
+            PlaceBeside(rifleman.gameObject, 1f);
+            for (int i = 0; i < 60 && !rifleman.anim.GetBool("Melee"); i++) Frames(1);
+            Assert.True(rifleman.anim.GetBool("Melee"));
+
+            rifleman.BlockReflect();
+            rifleman.anim.ResetTrigger("Melee");
+            bool again = false;
+            for (int i = 0; i < 60; i++) { Frames(1); again |= rifleman.anim.GetBool("Melee"); }
+            Assert.True(again);
+            Clean();
+        }
+
+        [Fact]
+        public void AFemaleSentinelKilledMidShotStopsTurningToThePlayer()
+        {
+            player.transform.position = new Vector3(0, 0, 30);
+            var sentinel = Build("SentinelFemale");
+            Engine.Run(4.5f);
+            player.transform.position = new Vector3(0, 0, 3.5f);
+            for (int i = 0; i < 30 && !sentinel.anim.GetBool("Attack02"); i++) Frames(1);
+            Assert.True(sentinel.anim.GetBool("Attack02"));
+            sentinel.enemyHealth = 0;
+            Frames(2);
+            Assert.True(sentinel.enemyIsDead);
+            var facing = sentinel.transform.rotation;
+            player.transform.position = new Vector3(3.5f, 0, 0);
+            Frames(10);
+            Assert.Equal(facing, sentinel.transform.rotation);
             Clean();
         }
 
