@@ -254,10 +254,10 @@ public class EnemyWeaponCollider : MonoBehaviour
                         }
                     }
                 }
-                // A light hit while sliding always knocks the player down, rather than playing the
-                // front hit. The particle is placed low, at local y -0.4, to match the grounded
-                // pose.
-                if (animEvents.sliding || playerAnim.GetCurrentAnimatorStateInfo(0).IsTag("Slide"))
+                // A light hit other than glass while sliding always knocks the player down, rather
+                // than playing the front hit. The particle is placed low, at local y -0.4, to match
+                // the grounded pose.
+                if (isGlass == false && (animEvents.sliding || playerAnim.GetCurrentAnimatorStateInfo(0).IsTag("Slide")))
                 {
                     player.Translate(Vector3.forward * 0);
                     player.GetComponent<Rigidbody>().velocity = Vector3.zero;

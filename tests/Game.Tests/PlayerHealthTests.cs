@@ -125,6 +125,16 @@ namespace Game.Tests
             Engine.Run(4f);
             Assert.False(rig.attributes.invulnerable);
 
+            // Glass that lands on a slide hurts once, by the dress rule alone.
+            rig.anim.SetStateInfo("Slide", "Slide");
+            data.slot03Dress = 0;
+            var glass = Weapon(10);
+            glass.isGlass = true;
+            glass.uniqueHitSound = new AudioClip("glass", 0.2f);
+            Strike(glass);
+            Assert.Equal(60f, data.PlayerHealth, 3);
+            rig.anim.SetStateInfo("Idle", "Idle");
+
             rig.attributes.GetHitBehind();
             Assert.True(rig.anim.GetBool("HitBack"));
             Assert.StartsWith("pain", rig.audio.lastOneShot.name);
