@@ -79,9 +79,9 @@ public class JeanBehaviour3 : MonoBehaviour {
             }
         }
 
-        // In stages 6, 8 and 9, being ahead of the player on x sets stayBehind. Only stage 7 reads
+        // In stages 6 to 9, being ahead of the player on x sets stayBehind. Only stage 7 reads
         // it, holding her still until the player catches up.
-        if ((stage == 6 || stage == 8 || stage == 9) && transform.position.x > player.position.x)
+        if ((stage == 6 || stage == 7 || stage == 8 || stage == 9) && transform.position.x > player.position.x)
             stayBehind = true;
         else
             stayBehind = false;

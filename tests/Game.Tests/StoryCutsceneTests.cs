@@ -533,6 +533,16 @@ namespace Game.Tests
             Assert.False(jean.running);
             Assert.Equal(4, jean.stage);
             Assert.Equal(9f, jeanGo.transform.position.x, 0);
+
+            // On the way to the last waypoint she waits while she is ahead of the player.
+            jean.stage = 7;
+            jeanGo.transform.position = new Vector3(19, 0, 0);
+            rig.player.transform.position = new Vector3(18.5f, 0, -3);
+            Engine.Run(1f, Time.fixedDeltaTime);
+            Assert.Equal(19f, jeanGo.transform.position.x, 3);
+            rig.player.transform.position = new Vector3(20, 0, -3);
+            Engine.Run(1f, Time.fixedDeltaTime);
+            Assert.True(jeanGo.transform.position.x > 19.2f);
             Assert.Empty(Debug.exceptions);
         }
 
