@@ -211,7 +211,7 @@ public class PushCage : MonoBehaviour
 
 				// Side 2 faces the opposite way from side 1, so the sign is flipped to keep the
 				// same screen direction moving the cage the same way. Each later source that
-				// writes inputV is flipped again for the same reason.
+				// writes inputV is flipped again for the same reason, and only when it writes.
 				if (currentPos == 2) {
 					inputV = inputV * -1;
 				}
@@ -220,14 +220,14 @@ public class PushCage : MonoBehaviour
 					if (Input.GetAxis (settings.customHorizontalAxis) != 0f) {
 						inputV = Input.GetAxis (settings.customHorizontalAxis);
 					}
-					if (currentPos == 2) {
+					if (currentPos == 2 && Input.GetAxis (settings.customHorizontalAxis) != 0f) {
 						inputV = inputV * -1;
 					}
 				} else if (settings.horizontalAxis < 0) {
 					if (Input.GetAxis (settings.customHorizontalAxis) != 0f) {
 						inputV = -Input.GetAxis (settings.customHorizontalAxis);
 					}
-					if (currentPos == 2) {
+					if (currentPos == 2 && Input.GetAxis (settings.customHorizontalAxis) != 0f) {
 						inputV = inputV * -1;
 					}
 				}
@@ -236,14 +236,14 @@ public class PushCage : MonoBehaviour
 					if (Input.GetAxis ("Horizontal_WASD") != 0f) {
 						inputV = Input.GetAxis ("Horizontal_WASD");
 					}
-					if (currentPos == 2) {
+					if (currentPos == 2 && Input.GetAxis ("Horizontal_WASD") != 0f) {
 						inputV = inputV * -1;
 					}
 				} else if (settings.keyboardAlt < 0) { //ZQSD
 					if (Input.GetAxis ("Horizontal_ZQSD") != 0f) {
 						inputV = Input.GetAxis ("Horizontal_ZQSD");
 					}
-					if (currentPos == 2) {
+					if (currentPos == 2 && Input.GetAxis ("Horizontal_ZQSD") != 0f) {
 						inputV = inputV * -1;
 					}
 				}
@@ -269,14 +269,14 @@ public class PushCage : MonoBehaviour
 					if (Input.GetAxis (settings.customVerticalAxis) != 0f) {
 						inputV = Input.GetAxis (settings.customVerticalAxis);
 					}
-					if (currentPos == 4) {
+					if (currentPos == 4 && Input.GetAxis (settings.customVerticalAxis) != 0f) {
 						inputV = inputV * -1;
 					}
 				} else if (settings.verticalAxis < 0) {
 					if (Input.GetAxis (settings.customVerticalAxis) != 0f) {
 						inputV = -Input.GetAxis (settings.customVerticalAxis);
 					}
-					if (currentPos == 4) {
+					if (currentPos == 4 && Input.GetAxis (settings.customVerticalAxis) != 0f) {
 						inputV = inputV * -1;
 					}
 				}
@@ -285,14 +285,14 @@ public class PushCage : MonoBehaviour
 					if (Input.GetAxis ("Vertical_WASD") != 0f) {
 						inputV = Input.GetAxis ("Vertical_WASD");
 					}
-					if (currentPos == 4) {
+					if (currentPos == 4 && Input.GetAxis ("Vertical_WASD") != 0f) {
 						inputV = inputV * -1;
 					}
 				} else if (settings.keyboardAlt < 0) { //ZQSD
 					if (Input.GetAxis ("Vertical_ZQSD") != 0f) {
 						inputV = Input.GetAxis ("Vertical_ZQSD");
 					}
-					if (currentPos == 4) {
+					if (currentPos == 4 && Input.GetAxis ("Vertical_ZQSD") != 0f) {
 						inputV = inputV * -1;
 					}
 				}

@@ -211,6 +211,25 @@ namespace Game.Tests
             Engine.Run(0.3f);
             Assert.False(rig.interact.interactionIsActive);
             Assert.False(rig.movement.pushPull);
+
+            // Under camera-relative controls the far sides mirror the near ones: the plain axis
+            // on side 2 or 4 is flipped once, with a custom axis set but not pressed.
+            rig.movement.enabled = false; // her own camera-relative walk needs the camera
+            var settings = ProgressManager.instance.GetComponent<Settings>();
+            settings.controlType = true;
+            settings.horizontalAxis = settings.verticalAxis = 1;
+            settings.customHorizontalAxis = "1stAxis";
+            settings.customVerticalAxis = "2ndAxis";
+            push.clamp = true;
+            push.currentPos = 2;
+            Input.SetAxis("Horizontal", 1);
+            Frames(2);
+            Assert.Equal(-1f, push.inputV);
+            Input.ClearAxis("Horizontal");
+            push.currentPos = 4;
+            Input.SetAxis("Vertical", 1);
+            Frames(2);
+            Assert.Equal(-1f, push.inputV);
             Assert.Empty(Debug.exceptions);
         }
     
